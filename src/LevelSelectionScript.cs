@@ -1,0 +1,62 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using Object = System.Object;
+
+[Serializable]
+public partial class LevelSelectionScript : MonoBehaviour
+{
+  public GameObject levelCamera;
+  internal GameObject selectedCountry;
+  public float citySpritesInvisPositionZ;
+  public float citySpritesVisiblePositionZ;
+  internal float defaultBackX;
+  internal float defaultBackY;
+  internal Vector3 defaultBackScale;
+  public AudioClip iranSound;
+
+  public virtual void SetCamScale(float newScale)
+  {
+    ((tk2dCamera)levelCamera.GetComponent(typeof (tk2dCamera))).zoomScale = newScale;
+  }
+
+  public virtual void MainSpriteDown()
+  {
+    // A release counts as a tap only when CamScroll reports no drag. A drag that ends on the
+    // backdrop keeps the country selected.
+    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null && !((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).bDidDrag)
+      DeselectCountry();
+  }
+
+  public virtual void Down()
+  {
+    // Stores this object so CamScroll can tell which item the press started on.
+    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null)
+      ((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).downLevelGameObject = gameObject;
+  }
+
+  public virtual void PlaySound()
+  {
+    AudioClip audioClip = null;
+    print("PlaySound");
+    if ((UnityEngine.Object)GameObject.FindGameObjectWithTag("Audio") != (UnityEngine.Object)null)
+    {
+      print("1");
+      // selectedCountry must be set first, or this throws.
+      string str = selectedCountry.tag;
+      if (str == "Iran")
+        ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).PlayIranSound();
+      // Any earlier AudioSource is destroyed before a fresh one is added, so two looping sources
+      // don't play at once.
+      if ((UnityEngine.Object)((AudioSource)gameObject.GetComponent(typeof (AudioSource))) != (UnityEngine.Object)null)
+        UnityEngine.Object.Destroy((UnityEngine.Object)((AudioSource)gameObject.GetComponent(typeof (AudioSource))));
+      AudioSource audioSource = null;
+      audioSource = (AudioSource)gameObject.AddComponent(typeof (AudioSource));
+      // audioClip is never assigned above, so the new source gets no clip.
+      audioSource.clip = (AudioClip) audioClip;
+      print("2" + audioClip);
+      audioSource.loop = true;
+      audioSource.Play();
+    }
+  }
+}

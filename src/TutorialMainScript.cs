@@ -1,0 +1,1067 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public partial class TutorialMainScript : MonoBehaviour
+{
+	public int tedadSatrhaUnitha = 5;
+
+	public int tedadSotoonhaUnitha = 5;
+
+	public GameObject[,] units;
+
+	public GameObject[] UnitPrefabs = new GameObject[5];
+
+	public GameObject[] SpecialUnitPrefabs = new GameObject[3];
+
+	public float unit1XPosition = 140;
+
+	public float unit1YPosition = 500;
+
+	public float columnOffsetUnit = 60;
+
+	public float rowOffsetUnit = 20;
+
+	internal Vector2 spawnInterval = new Vector2((float)1, (float)2);
+
+	public GameObject[] typePrefabs;
+
+	public int tedadSatrhaTypeha = 5;
+
+	public int tedadSotoonhaTypeha = 5;
+
+	public float Type1XPosition;
+
+	public float Type1YPosition;
+
+	public float rowOffsetType;
+
+	public float columnOffsetType;
+
+	internal GameObject[,] types;
+
+	internal GameObject currentType;
+
+	internal bool bIsFindingMatch;
+
+	internal Vector2 selectedGreed = new Vector2((float)-1, (float)-1);
+
+	public GameObject unitGreedPrefab;
+
+	internal float lastUnitGreedZ;
+
+	internal GameObject[,] unitGreedArray;
+
+	internal bool bIsDraggingResourceOne = true;
+
+	public int resourceOneCost = 100;
+
+	public GameObject resourceOnePrefab;
+
+	internal bool bIsDraggingNewsaper = true;
+
+	public int newspaperCost = 100;
+
+	public int newspaperTimeAdd = 4;
+
+	public GameObject newspaperPrefab;
+
+	internal GameObject draggingResource;
+
+	public Vector3 DownLeftWorldPosition;
+
+	public Vector3 UpRightWorldPosition;
+
+	public float matchBeginInternal;
+
+	internal float lastUnitSpawnTime;
+
+	internal GameObject[,] typeGreedArray;
+
+	public GameObject typeGreedPrefab;
+
+	internal string kerkereDownTag;
+
+	internal bool bCanFindMatch = true;
+
+	internal int successfulUnitKills;
+
+	internal int unsuccessfulUnitKills;
+
+	internal int outOfSceneBreads;
+
+	internal int neededBreadReceived;
+
+	public float delayDestroyType;
+
+	public float delayMovingTypeToTop;
+
+	public float delaySpawnType;
+
+	public float delayMatchCheck;
+
+	public int killGoldEarn;
+
+	public int gold = 500;
+
+	public int minimumGold = 500;
+
+	internal int goldMax = 100000;
+
+	public GameObject goldTextObject;
+
+	internal int threeMatch;
+
+	internal int fourMatch;
+
+	internal int fiveMatch;
+
+	internal int sixMatch;
+
+	internal int sevenMatch;
+
+	internal int eightMatch;
+
+	internal int nineMatch;
+
+	public GameObject disablere;
+
+	public List<GameObject> newspaperGreeds = new List<GameObject>();
+
+	public GameObject levelCamera;
+
+	public Vector3 levelCameraPosition;
+
+	public List<Vector3> angryPicLic = new List<Vector3>();
+
+	public GameObject timeText;
+
+	public GameObject boss;
+
+	public List<Wave> waves = new List<Wave>();
+
+	internal float lastWaveSpawnTime;
+
+	internal List<UnitQueue> unitQueues = new List<UnitQueue>();
+
+	internal float matchBeginTime;
+
+	public List<GameObject> matchParticles = new List<GameObject>();
+
+	public GameObject winMenuLevel;
+
+	public Vector3 menusLoc;
+
+	internal List<GameObject> winScoreList = new List<GameObject>();
+
+	internal List<GameObject> loseScoreList = new List<GameObject>();
+
+	public GameObject orangeTextPrefab;
+
+	public GameObject timeScroller;
+
+	public GameObject breadPrefab;
+
+	public GameObject message;
+
+	public int stage;
+
+	public GameObject fastWaveObject;
+
+	public string[] AnimNames;
+
+	public GameObject animatedCoin;
+
+	public GameObject pauseHint;
+
+	public List<MatchHintInfo> matchHintInfos = new List<MatchHintInfo>();
+
+	public GameObject matchHint;
+
+	internal List<GameObject> fastWaveText = new List<GameObject>();
+
+	public GameObject fastTextPos;
+
+	public GameObject finishedNeededBreadPrefab;
+
+	public bool bFound5Match;
+
+	public GameObject gameTextPrefab;
+
+	public GameObject[] endQueueBars;
+
+	public GameObject[] endQueueBarBGs;
+
+	public AudioClip spawnBreadAudio;
+
+	public AudioClip matchingAudio;
+
+	public AudioClip coinAudio;
+
+	public AudioClip fiveMatchAudio;
+
+	public List<AudioClip> lostAudios = new List<AudioClip>();
+
+	public List<AudioClip> wonAudios = new List<AudioClip>();
+
+    /// <summary>
+    /// Overlay sprite appears on every pause. At stage 3 it is shown only as a visual: its collider
+    /// stays off and time keeps running, so the player can still act.
+    /// </summary>
+    public virtual void Pause()
+    {
+        disablere.renderer.enabled = true;
+        if (stage == 3)
+            return;
+        disablere.collider.enabled = true;
+        Time.timeScale = 0;
+    }
+
+    /// <summary>
+    /// Always restores normal speed 1, which also ends the double speed set in Start.
+    /// </summary>
+    public virtual void UnPause()
+    {
+        disablere.collider.enabled = false;
+        disablere.renderer.enabled = false;
+        Time.timeScale = 1;
+        print("unpause");
+        // Leaving the stage 4 pause hides its hint, resets the message animation and moves the
+        // message 4 units further along z.
+        if (stage == 4)
+        {
+            pauseHint.renderer.enabled = false;
+            ((tk2dSpriteAnimator)message.GetComponent(typeof(tk2dSpriteAnimator))).StopAndResetFrame();
+            float i = (message.transform.position.z + 4);
+            Vector3 a = message.transform.position;
+            a.z = i;
+            message.transform.position = a;
+        }
+    }
+
+    /// <summary>
+    /// A null matchHint is ignored. Otherwise the hint is shown and moved to the given location and
+    /// rotation.
+    /// </summary>
+    public virtual void SetMatchHint(MatchHintInfo matchHintInfo)
+    {
+        if (matchHint != null)
+        {
+            if (!matchHint.renderer.enabled)
+                matchHint.renderer.enabled = true;
+            matchHint.transform.position = matchHintInfo.loc;
+            matchHint.transform.rotation = Quaternion.Euler(matchHintInfo.rot);
+        }
+    }
+
+    public virtual void Update()
+    {
+        // Escape has two steps. If TopKerkere is already down it leaves to level selection;
+        // otherwise the first press only lowers it.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            if (((TopKerkere)GameObject.Find("TopKerkere").GetComponent(typeof(TopKerkere))).bIsDown)
+                ((Button)GameObject.Find("BackToMainMenu").GetComponent(typeof(Button))).BackToLevelSelection();
+            else
+                ((Button)GameObject.Find("TopKerkereButton").GetComponent(typeof(Button))).TopKerkereButtonKerkereDown();
+        }
+    }
+
+    public virtual void Stage10()
+    {
+        SetStage();
+    }
+
+    public virtual void Anim1Finished()
+    {
+    }
+
+    public virtual void Stage17()
+    {
+        // Once no unit is left, SetStage is scheduled after 0.2 s and any pending Invoke of
+        // Stage17 is cancelled, so the stage advances once.
+        if (DidAllDie())
+        {
+            InvokeRepeating("SetStage", 0.2f, 0);
+            CancelInvoke("Stage17");
+        }
+    }
+
+    public virtual void SpawnUnit(Vector2 greed, int neededBread, Vector2 dest)
+    {
+        // The unit is stored in units at its spawn cell, then sent toward dest.
+        InitUnit(0, greed, neededBread, 0);
+        ((TutorialUnit)units[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialUnit))).SetNewGreed(dest);
+    }
+
+    public virtual void Anim2Finished()
+    {
+    }
+
+    public virtual void Anim3Finished()
+    {
+    }
+
+    public virtual void Anim4Finished()
+    {
+        // Same blocking as Pause but with no stage 3 exception.
+        disablere.collider.enabled = true;
+        Time.timeScale = 0;
+    }
+
+    public virtual void Anim5Finished()
+    {
+        // The message stops taking clicks and the fast wave button becomes clickable. FastWave
+        // switches that button off again.
+        message.collider.enabled = false;
+        fastWaveObject.collider.enabled = true;
+    }
+
+    public virtual void Anim6Finished()
+    {
+        WonTheMatch();
+    }
+
+    public virtual void PlayNextMessage()
+    {
+        print(RuntimeServices.op_Addition("playmessage ", stage));
+        message.renderer.enabled = true;
+        message.collider.enabled = true;
+        ((TutorialMessage)message.GetComponent(typeof(TutorialMessage))).PlayNextMessage();
+    }
+
+    public virtual void StageTwo()
+    {
+        // Unlocks only two tiles in row 1, columns 3 and 4, each allowed to swap only toward the
+        // other, and places a unit at (3,3) needing 3 bread.
+        types[1, 3].collider.enabled = true;
+        ((TutorialTypeScript)types[1, 3].GetComponent(typeof(TutorialTypeScript))).bAllowRight = true;
+        types[1, 4].collider.enabled = true;
+        ((TutorialTypeScript)types[1, 4].GetComponent(typeof(TutorialTypeScript))).bAllowLeft = true;
+        InitUnit(0, new Vector2((float)3, (float)3), 3, 0);
+    }
+
+    public virtual void FastWave()
+    {
+        // Fast wave grants 300 gold, shown as "+300", and spawns three units across row 1, columns
+        // 1 to 3.
+        int i = 300;
+        string str = RuntimeServices.op_Addition("+", i.ToString());
+        SetFastWaveText(str);
+        InitUnit(1, new Vector2((float)1, (float)1), 2, 0);
+        InitUnit(0, new Vector2((float)1, (float)2), 2, 0);
+        InitUnit(1, new Vector2((float)1, (float)3), 2, 0);
+        UpdateGold(i);
+        fastWaveObject.collider.enabled = false;
+    }
+
+    public virtual void SetFastWaveText(string str)
+    {
+        // A clear still pending from earlier text runs now and is cancelled. Otherwise its 2 s
+        // timer could wipe the new text early.
+        if (IsInvoking("ClearFastWaveText"))
+        {
+            ClearFastWaveText();
+            CancelInvoke("ClearFastWaveText");
+        }
+        SetText(orangeTextPrefab, fastTextPos.transform.position, (float)7, str, fastWaveText);
+        InvokeRepeating("ClearFastWaveText", (float)2, (float)0);
+    }
+
+    public virtual void ClearFastWaveText()
+    {
+        for (int i = 0; i < fastWaveText.Count; i++) Destroy(fastWaveText[i]);
+    }
+
+    /// <summary>
+    /// Overwrites whatever is stored at that cell. index selects the UnitPrefabs entry and greed.x
+    /// is the row.
+    /// </summary>
+    public virtual void InitUnit(int index, Vector2 greed, int neededBreadAmount, float waitTime)
+    {
+        units[(int)greed.x, (int)greed.y] = (GameObject)Instantiate(UnitPrefabs[index], GreedToWorldPositionUnits(new Vector2(greed.x, greed.y)), Quaternion.identity);
+        ((TutorialUnit)units[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialUnit))).main = this;
+        ((TutorialUnit)units[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialUnit))).SetNewGreed(new Vector2(greed.x, greed.y));
+        ((TutorialUnit)units[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialUnit))).SetNeededBreadAmount(neededBreadAmount);
+        ((TutorialUnit)units[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialUnit))).waitTime = waitTime;
+    }
+
+    public virtual void Awake()
+    {
+        // A persistent object tagged "dontdestroy" names the level to load additively alongside
+        // this scene.
+        if (GameObject.FindGameObjectWithTag("dontdestroy") != null)
+            Application.LoadLevelAdditive(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName);
+    }
+
+    public virtual void Start()
+    {
+        levelCamera.transform.position = levelCameraPosition;
+        // The grids must exist before StartLevel runs, because initType indexes types.
+        typeGreedArray = (GameObject[,])Array.CreateInstance(typeof(GameObject), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        types = (GameObject[,])Array.CreateInstance(typeof(GameObject), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        units = (GameObject[,])Array.CreateInstance(typeof(GameObject), new int[]{tedadSatrhaUnitha, tedadSotoonhaUnitha});
+        // The level runs at double speed until a pause sets 0 or UnPause sets 1.
+        Time.timeScale = 2;
+        StartCoroutine_Auto(StartLevel());
+    }
+
+    /// <summary>
+    /// Fixed starting layout that the scripted steps rely on. It assumes a 5x5 board and at least
+    /// four typePrefabs.
+    /// </summary>
+    public virtual IEnumerator StartLevel()
+    {
+        matchBeginTime = Time.time;
+        print("startlevel");
+        if (timeScroller != null)
+            ((TimeScroller)timeScroller.GetComponent(typeof(TimeScroller))).init(80, 120, 420);
+        initTypeGreeds();
+        initType(typePrefabs[0].tag, new Vector2((float)0, (float)0));
+        initType(typePrefabs[1].tag, new Vector2((float)0, (float)1));
+        initType(typePrefabs[2].tag, new Vector2((float)0, (float)2));
+        initType(typePrefabs[3].tag, new Vector2((float)0, (float)3));
+        initType(typePrefabs[3].tag, new Vector2((float)0, (float)4));
+        initType(typePrefabs[2].tag, new Vector2((float)1, (float)0));
+        initType(typePrefabs[2].tag, new Vector2((float)1, (float)1));
+        initType(typePrefabs[0].tag, new Vector2((float)1, (float)2));
+        initType(typePrefabs[2].tag, new Vector2((float)1, (float)3));
+        initType(typePrefabs[2].tag, new Vector2((float)1, (float)4));
+        initType(typePrefabs[3].tag, new Vector2((float)2, (float)0));
+        initType(typePrefabs[1].tag, new Vector2((float)2, (float)1));
+        initType(typePrefabs[1].tag, new Vector2((float)2, (float)2));
+        initType(typePrefabs[0].tag, new Vector2((float)2, (float)3));
+        initType(typePrefabs[0].tag, new Vector2((float)2, (float)4));
+        initType(typePrefabs[0].tag, new Vector2((float)3, (float)0));
+        initType(typePrefabs[2].tag, new Vector2((float)3, (float)1));
+        initType(typePrefabs[0].tag, new Vector2((float)3, (float)2));
+        initType(typePrefabs[3].tag, new Vector2((float)3, (float)3));
+        initType(typePrefabs[2].tag, new Vector2((float)3, (float)4));
+        initType(typePrefabs[1].tag, new Vector2((float)4, (float)0));
+        initType(typePrefabs[3].tag, new Vector2((float)4, (float)1));
+        initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
+        initType(typePrefabs[2].tag, new Vector2((float)4, (float)3));
+        initType(typePrefabs[0].tag, new Vector2((float)4, (float)4));
+        SetToolkitText(goldTextObject, RuntimeServices.op_Addition("$", gold.ToString()));
+        // WaitForSeconds uses scaled time, so at timeScale 2 this is 0.75 real seconds.
+        yield return new WaitForSeconds(1.5f);
+        message.collider.enabled = true;
+        PlayNextMessage();
+    }
+
+    public virtual void initTypeGreeds()
+    {
+        for (int i = 0; i < tedadSatrhaTypeha; i++)
+        {
+            for (int x = 0; x < tedadSotoonhaTypeha; x++)
+            {
+                typeGreedArray[i, x] = (GameObject)Instantiate(typeGreedPrefab, GreedToWorldPositionTypes(new Vector2((float)i, (float)x)), Quaternion.identity);
+                // Grid cells sit 20 units further along z than the tiles, which are at z 0, so
+                // they never share a depth.
+                float y = (typeGreedArray[i, x].transform.position.z + 20);
+                Vector3 z = typeGreedArray[i, x].transform.position;
+                z.z = y;
+                typeGreedArray[i, x].transform.position = z;
+            }
+        }
+    }
+
+    public virtual void UpdateGold(int addedGold)
+    {
+        // Gold stays in [0, goldMax]. For example, 500 + 300 = 800, and 500 - 1000 clamps to 0.
+        gold = Mathf.Clamp(gold + addedGold, 0, goldMax);
+        SetToolkitText(goldTextObject, RuntimeServices.op_Addition("$", gold.ToString()));
+        if (timeScroller != null)
+            ((TimeScroller)timeScroller.GetComponent(typeof(TimeScroller))).UpdateScroller(gold);
+    }
+
+    public virtual void SetMatchNumberVariable(int number)
+    {
+        int i = number;
+        // Only 3 to 8 have their own counter. Every other number, including values below 3, counts
+        // as nineMatch.
+        if (i == 3)
+            threeMatch++;
+        else
+        {
+            if (i == 4)
+                fourMatch++;
+            else
+            {
+                if (i == 5)
+                {
+                    // FillTypes checks this flag and runs FiveMatchAction instead of the stage
+                    // step.
+                    bFound5Match = true;
+                    fiveMatch++;
+                }
+                else
+                {
+                    if (i == 6)
+                        sixMatch++;
+                    else
+                    {
+                        if (i == 7)
+                            sevenMatch++;
+                        else
+                        {
+                            if (i == 8)
+                                eightMatch++;
+                            else
+                                nineMatch++;
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Returns -1 when no prefab has the tag. initType indexes with the result, so its tag must
+    /// exist in typePrefabs.
+    /// </summary>
+    public virtual int getPrefabIndex(GameObject[] ary, string tag)
+    {
+        int i = 0;
+        for (; i < ary.Length; i++)
+            if (tag == ary[i].tag)
+            {
+            return i;
+            }
+        return -1;
+    }
+    
+    public virtual Vector3 GreedToWorldPositionUnits(Vector2 greed)
+    {
+        // x is the row and y the column. Unit (2,3) with default offsets gives (140+3*60,
+        // 500-2*20, -2) = (320, 460, -2). Later rows get a smaller z.
+        return new Vector3(unit1XPosition + (greed.y * columnOffsetUnit), unit1YPosition - (greed.x * rowOffsetUnit), -greed.x);
+    }
+
+    /// <summary>
+    /// Clears every visible tile, 0.02 s apart, and then refills. With bSpawnBread each tile also
+    /// yields bread and particles as a 3-match.
+    /// </summary>
+    public virtual IEnumerator Shuffle(bool bSpawnBread)
+    {
+        int i = 0;
+        while (i < tedadSatrhaTypeha)
+        {
+            int j;
+            for (j = 0; j < tedadSotoonhaTypeha; j++)
+            {
+                if (types[i, j].renderer.enabled)
+                {
+                    if (!bSpawnBread)
+                        ((TutorialTypeScript)types[i, j].GetComponent(typeof(TutorialTypeScript))).DestroyIt(0);
+                    else
+                    {
+                        SpawnBread(types[i, j].tag, SetBreadType(3), GreedToWorldPositionTypes(new Vector2((float)i, (float)j)));
+                        SpawnMatchParticle(new Vector2((float)i, (float)j), 3);
+                        ((TutorialTypeScript)types[i, j].GetComponent(typeof(TutorialTypeScript))).DestroyIt(0);
+                    }
+                    yield return new WaitForSeconds(0.02f);
+                }
+            }
+            i++;
+        }
+        StartCoroutine_Auto(FillTypes());
+    }
+
+    public virtual IEnumerator DestroyMatches(int[,] matches)
+    {
+        int i = 0;
+        while (i < tedadSatrhaTypeha)
+        {
+            int j;
+            for (j = 0; j < tedadSotoonhaTypeha; j++)
+            {
+                // Only cells marked with a match of 3 or more that are still visible are cleared.
+                // The count selects bread type and particle.
+                if (matches[i, j] > 2 && types[i, j].renderer.enabled)
+                {
+                    ((TutorialTypeScript)types[i, j].GetComponent(typeof(TutorialTypeScript))).DestroyIt(matches[i, j]);
+                    SpawnBread(types[i, j].tag, SetBreadType(matches[i, j]), GreedToWorldPositionTypes(new Vector2((float)i, (float)j)));
+                    SpawnMatchParticle(new Vector2((float)i, (float)j), matches[i, j]);
+                    yield return new WaitForSeconds(delayDestroyType);
+                }
+            }
+            i++;
+        }
+        StartCoroutine_Auto(FillTypes());
+    }
+
+    /// <summary>
+    /// Works one column at a time from row 0 downward. A hidden tile marks an empty slot. Each
+    /// visible tile below a slot moves into the lowest empty row, and its own row becomes the slot.
+    /// </summary>
+    public virtual IEnumerator FillTypes()
+    {
+        // Example: in a column where rows 0 and 1 are empty, row 2 moves to 0 and row 3 moves to
+        // 1. The empty rows end at the bottom and are not refilled here.
+        int i = 0;
+        List<int> emptySpots = new List<int>();
+        int emptySpotsAccumulator= 0;
+        while (i < tedadSotoonhaTypeha)
+        {
+            emptySpots.Clear();
+            emptySpotsAccumulator = 0;
+            int j;
+            for (j = 0; j < tedadSatrhaTypeha; j++)
+            {
+                // Needs every cell in types to be non-null, as StartLevel leaves it.
+                if (!types[j, i].renderer.enabled)
+                {
+                    emptySpots.Add(j);
+                    emptySpots.Sort();
+                    emptySpotsAccumulator++;
+                    continue;
+                }
+                if (emptySpots.Count > 0)
+                {
+                    yield return new WaitForSeconds(delayMovingTypeToTop);
+                    ((TutorialTypeScript)types[j, i].GetComponent(typeof(TutorialTypeScript))).DestroyIt(0);
+                    ((TutorialTypeScript)types[emptySpots[0], i].GetComponent(typeof(TutorialTypeScript))).Init(types[j, i].tag, new Vector2(emptySpots[0], i));
+                    emptySpots[0] = j;
+                    emptySpots.Sort();
+                }
+            }
+            i++;
+        }
+        // A five-match skips the stage step here. The clear it starts ends in another FillTypes,
+        // which reaches afterFillTypes with the flag cleared.
+        if (bFound5Match)
+        {
+            FiveMatchAction();
+            yield break;
+        }
+        yield return new WaitForSeconds(delayMatchCheck);
+        afterFillTypes(stage);
+    }
+
+    public virtual void FiveMatchAction()
+    {
+        // Marks every cell of rows 0 and 1 as a 3-match, so both rows are cleared and turn into
+        // bread.
+        int[,] i = (int[,])Array.CreateInstance(typeof(int), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        int x = 0;
+        for (; x < 2; x++)
+        {
+            int y;
+            for (y = 0; y < tedadSotoonhaTypeha; y++)
+                i[x, y] = 3;
+        }
+        // Cleared before the new clear starts, so the next FillTypes does not trigger this again.
+        bFound5Match = false;
+        StartCoroutine_Auto(DestroyMatches(i));
+    }
+
+    /// <summary>
+    /// Stage-specific refill of the cells the scripted match emptied. It also re-locks swaps that
+    /// the stage had opened, and hides the "Alpha" object. Other stages do nothing.
+    /// </summary>
+    public virtual void afterFillTypes(int newstage)
+    {
+        int i = newstage;
+        if (i == 4)
+        {
+            matchHint.renderer.enabled = false;
+            initType(typePrefabs[0].tag, new Vector2((float)2, (float)2));
+            initType(typePrefabs[1].tag, new Vector2((float)3, (float)2));
+            initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
+            ((TutorialTypeScript)types[2, 2].GetComponent(typeof(TutorialTypeScript))).bAllowRight = false;
+            types[2, 3].collider.enabled = false;
+            ((TutorialTypeScript)types[2, 3].GetComponent(typeof(TutorialTypeScript))).bAllowLeft = false;
+            GameObject.Find("Alpha").renderer.enabled = false;
+        }
+        else
+        {
+            if (i == 6)
+            {
+                matchHint.renderer.enabled = false;
+                initType(typePrefabs[1].tag, new Vector2((float)4, (float)1));
+                initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
+                initType(typePrefabs[0].tag, new Vector2((float)4, (float)3));
+                GameObject.Find("Alpha").renderer.enabled = false;
+            }
+            else
+            {
+                if (i == 13)
+                {
+                    types[2, 2].collider.enabled = false;
+                    ((TutorialTypeScript)types[2, 2].GetComponent(typeof(TutorialTypeScript))).bAllowRight = false;
+                    types[2, 3].collider.enabled = false;
+                    ((TutorialTypeScript)types[2, 3].GetComponent(typeof(TutorialTypeScript))).bAllowLeft = false;
+                    matchHint.renderer.enabled = false;
+                    initType(typePrefabs[0].tag, new Vector2((float)1, (float)2));
+                    initType(typePrefabs[3].tag, new Vector2((float)2, (float)2));
+                    initType(typePrefabs[1].tag, new Vector2((float)3, (float)2));
+                    initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
+                    GameObject.Find("Alpha").renderer.enabled = false;
+                }
+                else
+                {
+                    if (i == 16)
+                    {
+                        matchHint.renderer.enabled = false;
+                        types[0, 2].collider.enabled = false;
+                        ((TutorialTypeScript)types[0, 2].GetComponent(typeof(TutorialTypeScript))).bAllowDown = false;
+                        types[1, 2].collider.enabled = false;
+                        ((TutorialTypeScript)types[1, 2].GetComponent(typeof(TutorialTypeScript))).bAllowUp = false;
+                        initType(typePrefabs[0].tag, new Vector2((float)2, (float)0));
+                        initType(typePrefabs[2].tag, new Vector2((float)2, (float)1));
+                        initType(typePrefabs[3].tag, new Vector2((float)2, (float)2));
+                        initType(typePrefabs[1].tag, new Vector2((float)2, (float)3));
+                        initType(typePrefabs[2].tag, new Vector2((float)2, (float)4));
+                        initType(typePrefabs[2].tag, new Vector2((float)3, (float)0));
+                        initType(typePrefabs[3].tag, new Vector2((float)3, (float)1));
+                        initType(typePrefabs[1].tag, new Vector2((float)3, (float)2));
+                        initType(typePrefabs[0].tag, new Vector2((float)3, (float)3));
+                        initType(typePrefabs[1].tag, new Vector2((float)3, (float)4));
+                        initType(typePrefabs[1].tag, new Vector2((float)4, (float)0));
+                        initType(typePrefabs[2].tag, new Vector2((float)4, (float)1));
+                        initType(typePrefabs[0].tag, new Vector2((float)4, (float)2));
+                        initType(typePrefabs[1].tag, new Vector2((float)4, (float)3));
+                        initType(typePrefabs[2].tag, new Vector2((float)4, (float)4));
+                        GameObject.Find("Alpha").renderer.enabled = false;
+                    }
+                }
+            }
+        }
+    }
+
+    public virtual EBreadType SetBreadType(int i)
+    {
+        int x = i;
+        // Match size to bread type: 3 gives 1, 4 gives 2, 5 gives 3 and 6 gives 1. Any other size
+        // gives 0.
+        return (EBreadType)((x != 3) ? ((x != 4) ? ((x != 5) ? ((x != 6) ? 0 : 1) : 3) : 2) : 1);
+    }
+
+    public virtual void SpawnBread(string breadTag, EBreadType type, Vector3 pos)
+    {
+        // No object and no sound for NoBread.
+        if (type != EBreadType.NoBread)
+        {
+            GameObject i = null;
+            i = (GameObject)Instantiate(breadPrefab, pos, Quaternion.identity);
+            ((TutorialBread)i.GetComponent(typeof(TutorialBread))).init(breadTag, new Vector3(0, 1, 0), type);
+            if (spawnBreadAudio != null)
+                audio.PlayOneShot(spawnBreadAudio);
+        }
+    }
+
+    public virtual void SpawnMatchParticle(Vector2 greed, int i)
+    {
+        Vector3 a = default(Vector3);
+        a = GreedToWorldPositionTypes(greed);
+        // The match sound plays for any i. Particles appear only for matches of 3 or more.
+        if (matchingAudio != null)
+            audio.PlayOneShot(matchingAudio);
+        // Moved 3 units along -z from the tile so the particle does not share its depth.
+        a.z = (a.z - 3);
+        if (i > 2)
+        {
+            int y = i;
+            if (y == 3)
+                Instantiate(matchParticles[0], a, Quaternion.identity);
+            else
+            {
+                // Index 0 is for 3, 1 for 4 and 2 for 5 or more, so matchParticles needs three
+                // entries.
+                if (y == 4)
+                    Instantiate(matchParticles[1], a, Quaternion.identity);
+                else
+                    Instantiate(matchParticles[2], a, Quaternion.identity);
+            }
+        }
+    }
+
+    public virtual void initType(string typeTag, Vector2 greed)
+    {
+        // The first call for a cell creates the tile. Later calls reuse it with a new tag, so
+        // types cells never return to null.
+        if (types[(int)greed.x, (int)greed.y] == null)
+        {
+            types[(int)greed.x, (int)greed.y] = (GameObject)Instantiate(typePrefabs[getPrefabIndex(typePrefabs, typeTag)], GreedToWorldPositionTypes(greed), Quaternion.identity);
+            ((TutorialTypeScript)types[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialTypeScript))).main = this;
+            ((TutorialTypeScript)types[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialTypeScript))).SetGreed(greed);
+        }
+        else
+            ((TutorialTypeScript)types[(int)greed.x, (int)greed.y].GetComponent(typeof(TutorialTypeScript))).Init(typeTag, greed);
+    }
+
+    /// <summary>
+    /// True if some pair of same-tag tiles, or two tiles with one gap between them, can become a
+    /// line of three with one more tile that is one swap away. Compares tags only, including hidden
+    /// tiles.
+    /// </summary>
+    public virtual bool WillThereBeMatch()
+    {
+        int i = 0;
+        int x = 0;
+        string[,] y = (string[,])Array.CreateInstance(typeof(string), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        i = 0;
+        for (; i < tedadSatrhaTypeha; i++)
+        {
+            x = 0;
+            for (; x < tedadSotoonhaTypeha; x++)
+                y[i, x] = types[i, x].tag;
+        }
+        i = 0;
+        for (; i < tedadSatrhaTypeha; i++)
+        {
+            x = 0;
+            for (; x < tedadSotoonhaTypeha; x++)
+            {
+                // Horizontal pair at x, x+1. The third tile is checked diagonally beside x+2, or
+                // straight at x+3.
+                if (x + 1 < tedadSotoonhaTypeha && y[i, x] == y[i, x + 1])
+                {
+                    if (i - 1 >= 0 && x + 2 < tedadSotoonhaTypeha && y[i, x] == y[i - 1, x + 2])
+                    {
+                        return true;
+                    }
+                    if (x + 3 < tedadSotoonhaTypeha && y[i, x] == y[i, x + 3])
+                    {
+                        return true;
+                    }
+                    if (i + 1 < tedadSatrhaTypeha && x + 2 < tedadSotoonhaTypeha && y[i, x] == y[i + 1, x + 2])
+                    {
+                        return true;
+                    }
+                }
+                else
+                {
+                    // Horizontal pair ending at x. The third tile is checked on the left side.
+                    if (x - 1 >= 0 && y[i, x] == y[i, x - 1])
+                    {
+                        if (i - 1 >= 0 && x - 2 >= 0 && y[i, x] == y[i - 1, x - 2])
+                        {
+                            return true;
+                        }
+                        if (x - 3 >= 0 && y[i, x] == y[i, x - 3])
+                        {
+                            return true;
+                        }
+                        if (i + 1 < tedadSatrhaTypeha && x - 2 >= 0 && y[i, x] == y[i + 1, x - 2])
+                        {
+                            return true;
+                        }
+                    }
+                    else
+                    {
+                        // Vertical pair at rows i, i+1, checked below.
+                        if (i + 1 < tedadSatrhaTypeha && y[i, x] == y[i + 1, x])
+                        {
+                            if (x - 1 >= 0 && i + 2 < tedadSatrhaTypeha && y[i, x] == y[i + 2, x - 1])
+                            {
+                                return true;
+                            }
+                            if (i + 3 < tedadSatrhaTypeha && y[i, x] == y[i + 3, x])
+                            {
+                                return true;
+                            }
+                            if (x + 1 < tedadSotoonhaTypeha && i + 2 < tedadSatrhaTypeha && y[i, x] == y[i + 2, x + 1])
+                            {
+                                return true;
+                            }
+                        }
+                        else
+                        {
+                            if (i - 1 > 0 && y[i, x] == y[i - 1, x])
+                            {
+                                if (x - 1 >= 0 && i - 2 >= 0 && y[i, x] == y[i - 2, x - 1])
+                                {
+                                    return true;
+                                }
+                                if (i - 3 >= 0 && y[i, x] == y[i - 3, x])
+                                {
+                                    return true;
+                                }
+                                if (x + 1 < tedadSotoonhaTypeha && i - 2 >= 0 && y[i, x] == y[i - 2, x + 1])
+                                {
+                                    return true;
+                                }
+                            }
+                            else
+                            {
+                                // Gap pattern: the same tag at x and x+2, with the middle filled
+                                // from the row above or below.
+                                if (x + 2 < tedadSotoonhaTypeha && y[i, x] == y[i, x + 2])
+                                {
+                                    if (i - 1 >= 0 && y[i, x] == y[i - 1, x + 1])
+                                    {
+                                        return true;
+                                    }
+                                    if (i + 1 < tedadSatrhaTypeha && y[i, x] == y[i + 1, x + 1])
+                                    {
+                                        return true;
+                                    }
+                                }
+                                else
+                                {
+                                    if (i + 2 < tedadSatrhaTypeha && y[i, x] == y[i + 2, x])
+                                    {
+                                        if (x - 1 >= 0 && y[i, x] == y[i + 1, x - 1])
+                                        {
+                                            return true;
+                                        }
+                                        if (x + 1 < tedadSotoonhaTypeha && y[i, x] == y[i + 1, x + 1])
+                                        {
+                                            return true;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        return false;
+    }
+    
+    public virtual bool FindIntInList(List<int> list, int x)
+    {
+        int i = 0;
+        for (; i < list.Count; i++)
+            if (list[i] == x)
+            {
+            return true;
+            }
+        return false;
+    }
+    
+    public virtual Vector3 GreedToWorldPositionTypes(Vector2 greed)
+    {
+        return new Vector3(Type1XPosition + (greed.y * columnOffsetType), Type1YPosition - (greed.x * rowOffsetType), 0);
+    }
+
+    public virtual Vector3 GetMouseWorldLocation()
+    {
+        // Maps screen pixels onto the world span. Zero is the screen's lower-left corner, since
+        // DownLeftWorldPosition only sets the span. For example, with a span 800 wide, a mouse at
+        // half the screen width gives 400.
+        return new Vector3((UpRightWorldPosition.x - DownLeftWorldPosition.x) * Input.mousePosition.x / Screen.width, (UpRightWorldPosition.y - DownLeftWorldPosition.y) * Input.mousePosition.y / Screen.height, -400);
+    }
+
+    /// <summary>
+    /// Destroyed units compare equal to null in Unity, so cells whose unit was destroyed count as
+    /// empty.
+    /// </summary>
+    public virtual bool DidAllDie()
+    {
+        int i = 0;
+        int x = 0;
+        i = 0;
+        for (; i < tedadSatrhaUnitha; i++)
+        {
+            x = 0;
+            for (; x < tedadSotoonhaUnitha; x++)
+                if (units[i, x] != null)
+            {
+            return false;
+            }
+        }
+        return true;
+    }
+
+    public virtual void Stage13()
+    {
+        // Advances the stage 2 s after the last unit is gone.
+        if (DidAllDie())
+            InvokeRepeating("SetStage", (float)2, (float)0);
+    }
+
+    public virtual void CheckForGameEnd()
+    {
+        int i = 0;
+        int x = 0;
+        i = 0;
+        for (; i < tedadSatrhaUnitha; i++)
+        {
+            x = 0;
+            for (; x < tedadSotoonhaUnitha; x++)
+                if (units[i, x] != null)
+                    return;
+        }
+    }
+
+    public virtual void ClearEverything()
+    {
+        for (int i = 0; i < tedadSatrhaUnitha; i++)
+        {
+            for (int x = 0; x < tedadSotoonhaUnitha; x++)
+                if (units[i, x] != null)
+                    Destroy(units[i, x]);
+        }
+    }
+
+    public virtual void EndLevel()
+    {
+        if (GameObject.FindGameObjectWithTag("IO") != null)
+        {
+        }
+    }
+
+    public virtual void InitEndGameMenu()
+    {
+        if (GameObject.FindGameObjectWithTag("EndGameMenu") != null)
+        {
+            // Brings the end game menu to z -200 and leaves its x and y unchanged.
+            int i = -200;
+            Vector3 a = GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position;
+            a.z = (float)i;
+            GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position = a;
+        }
+    }
+
+    public virtual void WonTheMatch()
+    {
+        if (GameObject.FindGameObjectWithTag("dontdestroy") != null)
+        {
+            // A level named N stores 3 under N and gold under "NScore". Without the persistent
+            // object nothing is saved, but the win screen still opens.
+            PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 3);
+            PlayerPrefs.SetInt(RuntimeServices.op_Addition(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, "Score"), gold);
+            print(RuntimeServices.op_Addition("loadedlevel", ((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName));
+        }
+        SetWinScore();
+    }
+
+    public virtual void SetWinScore()
+    {
+        // The overlay blocks input behind the win menu, which is moved into view at menusLoc.
+        disablere.renderer.enabled = true;
+        disablere.collider.enabled = true;
+        winMenuLevel.transform.position = menusLoc;
+        ((WinManagerScript)winMenuLevel.GetComponent(typeof(WinManagerScript))).BeginClass(gold, 3);
+    }
+
+    public virtual void LostTheMatch()
+    {
+    }
+
+    public virtual void SetLoseScoreText()
+    {
+    }
+
+    /// <summary>
+    /// The 2D Toolkit text mesh needs Commit before the new text is shown.
+    /// </summary>
+    public virtual void SetToolkitText(GameObject textObject, string newText)
+    {
+        ((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).text = newText;
+        ((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).Commit();
+    }
+
+    public virtual void Main()
+    {
+    }
+
+}
