@@ -108,6 +108,32 @@ public partial class Boss1Script : MonoBehaviour
 		}
 	}
 	
+	public virtual void InitTimerText()
+	{
+		// Whole seconds are rounded up, so the count reaches 0 only when the time is up.
+		remainingTime = Mathf.Max(oneStarsGameWinTime - (UnityEngine.Time.time - mainScript.matchBeginTime), 0);
+		for ( int i = 0; i < timerTextList.Count; i++ )
+		{
+			UnityEngine.Object.Destroy(timerTextList[i]);
+		}
+		timerTextList.Clear();
+		mainScript.SetText(mainScript.gameTextPrefab, timerTextPosition, 7, Mathf.CeilToInt(remainingTime).ToString(), timerTextList);
+	}
+	
+	public virtual void SetTime()
+	{
+		// Nothing to show before init; the text is redrawn only when the shown second changes.
+		if ( mainScript != null )
+		{
+			int shownTime = Mathf.CeilToInt(remainingTime);
+			remainingTime = Mathf.Max(oneStarsGameWinTime - (UnityEngine.Time.time - mainScript.matchBeginTime), 0);
+			if ( Mathf.CeilToInt(remainingTime) != shownTime )
+			{
+				InitTimerText();
+			}
+		}
+	}
+	
 	public virtual void NextMove()
 	{
 		SetIdleAnimation();

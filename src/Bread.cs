@@ -16,6 +16,15 @@ public class Bread : MonoBehaviour
 		this.speed = 700;
 	}
 	
+	public virtual void init(string tag, Vector3 direction, EBreadType type)
+	{
+		// Customers read the tag to tell which bread this is.
+		base.gameObject.tag = tag;
+		((tk2dSprite)base.gameObject.GetComponent(typeof(tk2dSprite))).SetSprite(this.TypeTagToSpriteBread(tag));
+		this.direction = direction;
+		this.type = type;
+	}
+	
 	public virtual void Rotate()
 	{
 	}

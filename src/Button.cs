@@ -33,6 +33,13 @@ public class Button : MonoBehaviour
 		}
 	}
 	
+	public virtual void BackToLevelSelection()
+	{
+		// A level left while paused would keep the map frozen.
+		Time.timeScale = 1f;
+		Application.LoadLevel("TehranLevels");
+	}
+	
 	public virtual void EndGameControllerDown()
 	{
 	}

@@ -102,8 +102,9 @@ public class CamScroll : MonoBehaviour
 				}
 			}
 			break;
-		// Two touches leave the state unchanged here.
+		// Two touches enter the zoom state; a fresh two-finger touch takes the pinch baseline again.
 		case 2:
+			this.SetCamStates("zoom");
 			break;
 		default:
 			this.SetCamStates(String.Empty);

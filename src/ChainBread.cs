@@ -72,6 +72,58 @@ public partial class ChainBread : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Picks a random customer on the field that this bread has not reached yet and flies to it;
+	/// with none left the bread is destroyed.
+	/// </summary>
+	public virtual void findARandomUnit()
+	{
+		List<GameObject> candidates = new List<GameObject>();
+		if (this.mainScript != null)
+		{
+			for (int i = 0; i < this.mainScript.tedadSatrhaUnitha; i++)
+			{
+				for (int x = 0; x < this.mainScript.tedadSotoonhaUnitha; x++)
+				{
+					if (this.mainScript.units[i, x] != null && !this.unitsRecieved.Contains(this.mainScript.units[i, x]) && !candidates.Contains(this.mainScript.units[i, x]))
+					{
+						candidates.Add(this.mainScript.units[i, x]);
+					}
+				}
+			}
+		}
+		if (candidates.Count == 0)
+		{
+			this.currentDestActor = null;
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+		else
+		{
+			this.currentDestActor = candidates[UnityEngine.Random.Range(0, candidates.Count)];
+			this.destination = this.currentDestActor.transform.position;
+		}
+	}
+	
+	public virtual void Update()
+	{
+		// The target is followed while it walks; within 15 units the bread has arrived.
+		if (this.currentDestActor != null)
+		{
+			this.destination = this.currentDestActor.transform.position;
+		}
+		this.direction = this.destination - base.transform.position;
+		this.direction.z = 0f;
+		if (this.direction.magnitude >= 15f)
+		{
+			base.rigidbody.velocity = this.direction.normalized * (float)this.speed;
+		}
+		else
+		{
+			base.rigidbody.velocity = Vector3.zero;
+			this.RecievedBread();
+		}
+	}
+	
 	public virtual void Main()
 	{
 	}

@@ -52,6 +52,13 @@ public class CityLevelsMainScript : MonoBehaviour
     bCanPanCam = true;
   }
 
+  public virtual void Start()
+  {
+    // In list order, so each level reads the situation of the one before it.
+    foreach (GameObject city in cities)
+      ((CityLevelsScript)city.GetComponent(typeof (CityLevelsScript))).Begin();
+  }
+
   public virtual void MainSpriteDown()
   {
   }

@@ -57,4 +57,68 @@ public partial class CityLevelsScript : MonoBehaviour
     else
       levelSituation = LevelSituation.Locked;
   }
+
+  public virtual void SetSprites()
+  {
+    CityLevelsMainScript m = cityLevelsMainScript;
+    if (levelSituation == LevelSituation.Locked)
+    {
+      currentUpSprite = bIsBoss ? m.lockedBossCityUpSprite : m.lockedCityUpSprite;
+      currentDownSprite = bIsBoss ? m.lockedBossCityDownSprite : m.lockedCityDownSprite;
+    }
+    else if (levelSituation == LevelSituation.Ready)
+    {
+      currentUpSprite = bIsBoss ? m.readyBossCityUpSprite : m.readyCityUpSprite;
+      currentDownSprite = bIsBoss ? m.readyBossCityDownSprite : m.readyCityDownSprite;
+    }
+    // A won or lost level shows its stars; a saved count above 3 shows three.
+    else if (stars >= 3)
+    {
+      currentUpSprite = bIsBoss ? m.threeStarBossCityUpSprite : m.threeStarCityUpSprite;
+      currentDownSprite = bIsBoss ? m.threeStarBossCityDownSprite : m.threeStarCityDownSprite;
+    }
+    else if (stars == 2)
+    {
+      currentUpSprite = bIsBoss ? m.twoStarBossCityUpSprite : m.twoStarCityUpSprite;
+      currentDownSprite = bIsBoss ? m.twoStarBossCityDownSprite : m.twoStarCityDownSprite;
+    }
+    else if (stars == 1)
+    {
+      currentUpSprite = bIsBoss ? m.oneStarBossCityUpSprite : m.oneStarCityUpSprite;
+      currentDownSprite = bIsBoss ? m.oneStarBossCityDownSprite : m.oneStarCityDownSprite;
+    }
+    else
+    {
+      currentUpSprite = bIsBoss ? m.zeroStarBossCityUpSprite : m.zeroStarCityUpSprite;
+      currentDownSprite = bIsBoss ? m.zeroStarBossCityDownSprite : m.zeroStarCityDownSprite;
+    }
+    Up();
+  }
+
+  public virtual void Down()
+  {
+    // Stores this object so CamScroll can release it when the press turns into a drag or pinch.
+    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null)
+      ((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).downLevelGameObject = gameObject;
+    ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(currentDownSprite);
+  }
+
+  public virtual void Up()
+  {
+    ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(currentUpSprite);
+  }
+
+  public virtual void Click()
+  {
+    Up();
+    // A release counts as a tap only when CamScroll reports no drag. Level data objects outlive
+    // their level, so the ones left by an earlier level go before the chosen one is loaded.
+    if (levelSituation != LevelSituation.Locked && !((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).bDidDrag)
+    {
+      foreach (GameObject oldLevel in GameObject.FindGameObjectsWithTag("NextLevel"))
+        UnityEngine.Object.Destroy((UnityEngine.Object)oldLevel);
+      ((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof (NextLevel))).SetNextLevel(levelName);
+      ((Loading)cityLevelsMainScript.loadingAnim.GetComponent(typeof (Loading))).StartAnim(nextMainLevelName);
+    }
+  }
 }

@@ -17,4 +17,43 @@ public class CountryButton : MonoBehaviour
   public bool bIsUnlocked;
   public string lockedSprite;
   public Vector3 camPos;
+
+  public virtual void Start()
+  {
+    if ((UnityEngine.Object)GameObject.FindGameObjectWithTag("LevelSelection") != (UnityEngine.Object)null)
+      levelSelectionScript = (LevelSelectionScript)GameObject.FindGameObjectWithTag("LevelSelection").GetComponent(typeof (LevelSelectionScript));
+  }
+
+  public virtual void Down()
+  {
+    // Stores this object so CamScroll can release it when the press turns into a drag or pinch.
+    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null)
+      ((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).downLevelGameObject = gameObject;
+    if (bIsUnlocked)
+      ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(downIndex);
+  }
+
+  public virtual void Up()
+  {
+    if (bIsUnlocked)
+      ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(upIndex);
+    else
+      ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(lockedSprite);
+  }
+
+  public virtual void Click()
+  {
+    Up();
+    // A release counts as a tap only when CamScroll reports no drag. The tapped country replaces
+    // the one selected before: its cities come in front of the map and the camera goes to camPos.
+    if (bIsUnlocked && !((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).bDidDrag)
+    {
+      levelSelectionScript.DeselectCountry();
+      levelSelectionScript.selectedCountry = gameObject;
+      foreach (GameObject city in cities)
+        city.transform.position = new Vector3(city.transform.position.x, city.transform.position.y, levelSelectionScript.citySpritesVisiblePositionZ);
+      levelSelectionScript.levelCamera.transform.position = camPos;
+      levelSelectionScript.PlaySound();
+    }
+  }
 }

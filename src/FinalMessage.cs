@@ -28,6 +28,12 @@ public class FinalMessage : MonoBehaviour
 		this.InvokeRepeating("SetCollision", 0.2f, 0f);
 	}
 	
+	public virtual void SetCollision()
+	{
+		// The collider is turned on only now, so the tap that opened the message does not reach it.
+		this.gameObject.collider.enabled = true;
+	}
+	
 	public virtual void Main()
 	{
 	}

@@ -28,6 +28,17 @@ public partial class LevelSelectionScript : MonoBehaviour
       DeselectCountry();
   }
 
+  public virtual void DeselectCountry()
+  {
+    // The selected country's cities go back behind the map.
+    if ((UnityEngine.Object)selectedCountry != (UnityEngine.Object)null)
+    {
+      foreach (GameObject city in ((CountryButton)selectedCountry.GetComponent(typeof (CountryButton))).cities)
+        city.transform.position = new Vector3(city.transform.position.x, city.transform.position.y, citySpritesInvisPositionZ);
+    }
+    selectedCountry = null;
+  }
+
   public virtual void Down()
   {
     // Stores this object so CamScroll can tell which item the press started on.

@@ -339,6 +339,35 @@ public partial class MainScript : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// The sale button: the next wave comes at once and pays the sale's and the wave's award;
+	/// then, for the sale's duration, gold is scaled, the button is off and the game runs at
+	/// SaleTimeScale.
+	/// </summary>
+	public virtual void Sale(){
+		if(sales.Count > 0 && !IsInvoking("UpdateSale")){
+			int award = sales[0].award;
+			for(var i = 0 ; i < waves.Count ; i++){
+				if(waves[i].waveSpawnTime >= 0){
+					award += waves[i].waveFastSpawnAward;
+					break;
+				}
+			}
+			UpdateGold(award);
+			SetFastWaveText("+" + award);
+			FastWave();
+			SetSaleBtn(false);
+			Time.timeScale = SaleTimeScale;
+			InvokeRepeating("UpdateSale", 0.25f, 0.25f);
+		}
+	}
+	
+	public virtual void DeactivateSale(){
+		sales.RemoveAt(0);
+		Time.timeScale = 1;
+		SetSaleBtn(sales.Count > 0);
+	}
+	
 	public virtual void SetFastWaveText(string str){
 		if(IsInvoking("ClearFastWaveText")){
 			CancelInvoke("ClearFastWaveText");
@@ -360,7 +389,9 @@ public partial class MainScript : MonoBehaviour
 	public virtual void Awake () {
 		GameObject DontDestroy;
 		DontDestroy = GameObject.FindGameObjectWithTag("dontdestroy");
-		if(DontDestroy != null){}
+		// The level's data scene is loaded beside this one; each load adds another copy of its level object.
+		if(DontDestroy != null)
+			Application.LoadLevelAdditive(DontDestroy.GetComponent<NextLevel>().levelName);
 	}
 	
 	public virtual void Start () {
@@ -509,6 +540,45 @@ public partial class MainScript : MonoBehaviour
 			obj.GetComponent<IsfahanTutorialOne>().Begin();
 		}else
 			InitAssets();
+	}
+	
+	public virtual void InitAssets(){
+		level nextLevel = GameObject.FindGameObjectWithTag("NextLevel").GetComponent<level>();
+		// The level object lives on between plays, so its waves, their spawns and its sales are
+		// copied and only the copies are used up.
+		waves.Clear();
+		for(var i = 0 ; i < nextLevel.unitSpawnList.Count ; i++){
+			waves.Add(new Wave());
+			waves[i].waveSpawnTime = nextLevel.unitSpawnList[i].waveSpawnTime;
+			waves[i].waveFastSpawnAward = nextLevel.unitSpawnList[i].waveFastSpawnAward;
+			for(var x = 0 ; x < nextLevel.unitSpawnList[i].unitSpawnList.Count ; x++){
+				UnitSpawn spawn = nextLevel.unitSpawnList[i].unitSpawnList[x];
+				waves[i].unitSpawnList.Add(new UnitSpawn(spawn.unitTag, spawn.waitTime, spawn.neededBreadAmount, spawn.speed));
+				waves[i].unitSpawnList[x].time = spawn.time;
+				waves[i].unitSpawnList[x].line = spawn.line;
+			}
+		}
+		sales.Clear();
+		for(var i = 0 ; i < nextLevel.sales.Count ; i++){
+			sales.Add(new FastWaveModifier());
+			sales[i].award = nextLevel.sales[i].award;
+			sales[i].duration = nextLevel.sales[i].duration;
+			sales[i].goldScale = nextLevel.sales[i].goldScale;
+		}
+		boss = nextLevel.boss;
+		// The first wave's time counts from now; CheckWavesToBegin chains the others to it.
+		if(waves.Count > 0)
+			waves[0].waveSpawnTime += Time.time;
+		lastWaveSpawnTime = Time.time;
+		if(timeScroller != null)
+			timeScroller.GetComponent<TimeScroller>().init(nextLevel.oneStarGold, nextLevel.twoStarGold, nextLevel.threeStarGold);
+		if(boss != null){
+			GameObject bossObj = Instantiate(boss, boss.transform.position, Quaternion.identity) as GameObject;
+			bossObj.GetComponent<Boss1Script>().init(this);
+		}else{
+			InvokeRepeating("SpawnUnit", 0.5f, 0.5f);
+			InvokeRepeating("CheckMoves", 0.25f, 0.25f);
+		}
 	}
 	
 	public virtual void initTypeGreeds(){
@@ -1313,6 +1383,12 @@ public partial class MainScript : MonoBehaviour
 				SetText(gameTextPrefab, i.position, 7f, gold + "", loseScoreList);
 			}
 		}
+	}
+	
+	public virtual void SetText(GameObject textPrefab, Vector3 position, float size, string text, List<GameObject> list){
+		GameObject textObject = Object.Instantiate(textPrefab, position, Quaternion.identity) as GameObject;
+		SetToolkitText(textObject, text);
+		list.Add(textObject);
 	}
 	
 	public virtual void SetToolkitText(GameObject textObject, string newText){

@@ -36,4 +36,14 @@ public partial class MenuButton : MonoBehaviour
   public virtual void MenuProfileDown()
   {
   }
+
+  public virtual void MenuExitDown()
+  {
+    Application.Quit();
+  }
+
+  public virtual void BackToMainMenu()
+  {
+    Application.LoadLevel("MainMenu");
+  }
 }

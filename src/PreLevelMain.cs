@@ -148,6 +148,59 @@ public partial class PreLevelMain : MonoBehaviour
 	}
 
 	//--------------------------------------------
+	//shows the screen's children again, the level's customers, the stars earned and the gold for the next star
+	public void Init()
+	{
+		foreach(Transform child in transform)
+		{
+			if(child.gameObject == unitMessage) continue;
+			if(child.renderer != null) child.renderer.enabled = true;
+			if(child.collider != null) child.collider.enabled = true;
+			foreach(Transform child1 in child.transform)
+			{
+				if(child1.renderer != null) child1.renderer.enabled = true;
+				if(child1.collider != null) child1.collider.enabled = true;
+			}
+		}
+		
+		level obj = (level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level));
+		SetUnitPic(pic1, obj.preLevelUnitPicOne);
+		SetUnitPic(pic2, obj.preLevelUnitPicTwo);
+		SetUnitPic(pic3, obj.preLevelUnitPicThree);
+		SetUnitPic(pic4, obj.preLevelUnitPicFour);
+		SetUnitPic(pic5, obj.preLevelUnitPicFive);
+		SetUnitPic(pic6, obj.preLevelUnitPicSix);
+		
+		// One full star per saved star; a level never played has none.
+		int stars = PlayerPrefs.GetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 0);
+		GameObject[] starObjects = new GameObject[] { star1, star2, star3 };
+		for(int i = 0; i < starObjects.Length && i < stars; i++)
+			((tk2dSprite)starObjects[i].GetComponent(typeof(tk2dSprite))).SetSprite(fullStarSpriteName);
+		
+		// Parented to the screen so the number goes with it.
+		GameObject textObject = Object.Instantiate(textPrefab, scoreLoc.transform.position, Quaternion.identity) as GameObject;
+		textObject.transform.parent = transform;
+		((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).text = GetScore(scoreLoc.transform).ToString();
+		((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).Commit();
+		scoreList.Add(textObject);
+	}
+	
+	//--------------------------------------------
+	public void SetUnitPic(GameObject pic, EnumUnits eUnit)
+	{
+		// A pic of none stays hidden.
+		pic.renderer.enabled = eUnit != EnumUnits.none;
+		if(eUnit != EnumUnits.none)
+			((tk2dSprite)pic.GetComponent(typeof(tk2dSprite))).SetSprite(EnumUnitToSpriteName(eUnit));
+	}
+	
+	//--------------------------------------------
+	public void SetUnitMessage(int index)
+	{
+		((tk2dSprite)unitMessage.GetComponent(typeof(tk2dSprite))).SetSprite(unitMessages[index].SpriteName);
+	}
+	
+	//--------------------------------------------
 	public void Enable()
 	{
 		((tk2dSpriteAnimator)unitMessage.GetComponent(typeof(tk2dSpriteAnimator))).Play();

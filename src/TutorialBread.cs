@@ -13,6 +13,15 @@ public class TutorialBread : MonoBehaviour
 	public int speed=700;
 	public EBreadType type;
 	
+	public virtual void init(string tag, Vector3 newDirection, EBreadType newType)
+	{
+		// Customers read the tag to tell which bread this is.
+		gameObject.tag = tag;
+		((tk2dSprite)gameObject.GetComponent(typeof(tk2dSprite))).SetSprite(TypeTagToSpriteBread(tag));
+		direction = newDirection;
+		type = newType;
+	}
+	
 	public virtual void Rotate() {
 		
 	}

@@ -56,6 +56,43 @@ public partial class TutorialChainBread : MonoBehaviour {
 				}
 		}
 	
+	/// <summary>
+	/// Picks a random customer still standing that this bread has not fed yet and flies to it; with
+	/// none left the bread is destroyed.
+	/// </summary>
+	public virtual void findARandomUnit(){
+		List<GameObject> candidates = new List<GameObject>();
+		if(mainScript!=null)
+			for(int i=0;i<mainScript.tedadSatrhaUnitha;i++)
+				for(int x=0;x<mainScript.tedadSotoonhaUnitha;x++)
+					if(mainScript.units[i,x]!=null && !unitsRecieved.Contains(mainScript.units[i,x]) && !candidates.Contains(mainScript.units[i,x]))
+						candidates.Add(mainScript.units[i,x]);
+		if(candidates.Count==0){
+			currentDestActor=null;
+			Destroy(gameObject);
+		}
+		else{
+			currentDestActor=candidates[UnityEngine.Random.Range(0,candidates.Count)];
+			destination=currentDestActor.transform.position;
+		}
+	}
+	
+	public virtual void Update(){
+		// The target is followed while it stands; once it is gone the bread ends its flight where it
+		// last was. Within 15 units it has arrived.
+		if(currentDestActor!=null)
+			destination=currentDestActor.transform.position;
+		direction=destination-transform.position;
+		direction.z=0;
+		Rotate();
+		if(direction.magnitude>=15)
+			rigidbody.velocity=direction.normalized*speed;
+		else{
+			rigidbody.velocity=Vector3.zero;
+			RecievedBread();
+		}
+	}
+	
 	public virtual void Main() {
 	}
 }

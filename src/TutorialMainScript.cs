@@ -182,6 +182,9 @@ public partial class TutorialMainScript : MonoBehaviour
 
 	public GameObject matchHint;
 
+	// The two cells of the swap the lesson opened, (-1,-1) while none is open.
+	internal Vector2[] lessonSwap = new Vector2[]{new Vector2((float)-1, (float)-1), new Vector2((float)-1, (float)-1)};
+
 	internal List<GameObject> fastWaveText = new List<GameObject>();
 
 	public GameObject fastTextPos;
@@ -1058,6 +1061,201 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         ((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).text = newText;
         ((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).Commit();
+    }
+
+    /// <summary>
+    /// Advances the lesson one stage and runs that stage's step. A call waits, and is repeated every
+    /// 0.1 s, while a match's refill is pending (so afterFillTypes sees the stage of its swap), while
+    /// stage 3 waits for the top shutter to be down and while stage 8 waits for the fast wave.
+    /// </summary>
+    public virtual void SetStage()
+    {
+        bool wait = (stage == 3 && !((TopKerkere)GameObject.Find("TopKerkere").GetComponent(typeof(TopKerkere))).bIsDown) || (stage == 8 && fastWaveObject.collider.enabled);
+        for (int i = 0; i < tedadSatrhaTypeha; i++)
+            for (int x = 0; x < tedadSotoonhaTypeha; x++)
+                if (!types[i, x].renderer.enabled)
+                    wait = true;
+        if (wait)
+        {
+            InvokeRepeating("SetStage", 0.1f, 0);
+            return;
+        }
+        stage++;
+        print(RuntimeServices.op_Addition("stage ", stage));
+        switch (stage)
+        {
+            case 2:
+                // The first customers: one sits at (3,3), one walks down lane 2 to be fed by the first match.
+                StageTwo();
+                SpawnUnit(new Vector2((float)0, (float)2), 3, new Vector2((float)3, (float)2));
+                PlayNextMessage();
+                break;
+            case 3:
+                // Message 4's first step: the shutter lesson. Its second step waits here for the shutter.
+                pauseHint.renderer.enabled = true;
+                break;
+            case 4:
+                // The shutter is down: the pause now holds until the player raises it (UnPause), and the
+                // first swap waits behind it.
+                Anim4Finished();
+                OpenSwap(0, new Vector2((float)2, (float)2), new Vector2((float)2, (float)3));
+                break;
+            case 6:
+                OpenSwap(1, new Vector2((float)2, (float)2), new Vector2((float)3, (float)2));
+                break;
+            case 8:
+                // The fast wave lesson: the next stage comes once the fast wave has been used.
+                Anim5Finished();
+                SetStage();
+                break;
+            case 10:
+                InvokeRepeating("Stage10", (float)1, (float)0);
+                break;
+            case 12:
+                // The four-match's swap opens at 13, the stage whose refill afterFillTypes knows.
+                SetStage();
+                break;
+            case 13:
+                // The four-match: its chain bread feeds the fast wave's customers and the one at (3,3).
+                OpenSwap(2, new Vector2((float)2, (float)2), new Vector2((float)2, (float)3));
+                break;
+            case 14:
+                CancelInvoke("Stage13");
+                PlayNextMessage();
+                break;
+            case 15:
+                // Two neighbours for the five-match's splash bread; its swap opens at 16.
+                InitUnit(0, new Vector2((float)3, (float)1), 2, 0);
+                InitUnit(1, new Vector2((float)3, (float)2), 2, 0);
+                SetStage();
+                break;
+            case 16:
+                OpenSwap(3, new Vector2((float)0, (float)2), new Vector2((float)1, (float)2));
+                break;
+            case 18:
+                Anim6Finished();
+                break;
+            default:
+                // 1, 5, 7, 9, 11 and 17 show the next message.
+                PlayNextMessage();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Opens the lesson's swap of tile a with b, its right or lower neighbour: both take taps, each
+    /// may move only toward the other, and the hint arrow and Alpha show.
+    /// </summary>
+    public virtual void OpenSwap(int hint, Vector2 a, Vector2 b)
+    {
+        TutorialTypeScript i = (TutorialTypeScript)types[(int)a.x, (int)a.y].GetComponent(typeof(TutorialTypeScript));
+        TutorialTypeScript x = (TutorialTypeScript)types[(int)b.x, (int)b.y].GetComponent(typeof(TutorialTypeScript));
+        i.collider.enabled = true;
+        x.collider.enabled = true;
+        i.bAllowRight = x.bAllowLeft = a.x == b.x;
+        i.bAllowDown = x.bAllowUp = a.x != b.x;
+        lessonSwap[0] = a;
+        lessonSwap[1] = b;
+        SetMatchHint(matchHintInfos[hint]);
+        GameObject.Find("Alpha").renderer.enabled = true;
+    }
+
+    /// <summary>
+    /// A dragged tile landed on otherGreed. Only the swap the lesson opened counts. With the two tiles
+    /// exchanged in types (and their greeds) the runs of three or more are found and counted as
+    /// MainScript.FindMatch counts them: a crossing counts once, as both lengths less the shared tile.
+    /// With no run they are exchanged back and false sends them gliding back; else the runs clear and
+    /// the lesson moves on: at 13 and 16 once every customer is gone, otherwise after the refill.
+    /// </summary>
+    public virtual bool FindMatchAt(Vector2 greed, Vector2 otherGreed)
+    {
+        bIsFindingMatch = false;
+        if (!((greed == lessonSwap[0] && otherGreed == lessonSwap[1]) || (greed == lessonSwap[1] && otherGreed == lessonSwap[0])))
+            return false;
+        ExchangeTypes(greed, otherGreed);
+        List<MatchNumberClass> hoMatches = new List<MatchNumberClass>();
+        List<MatchNumberClass> veMatches = new List<MatchNumberClass>();
+        int i = 0;
+        int x = 0;
+        int y = 0;
+        for (i = 0; i < tedadSatrhaTypeha; i++)
+            for (x = 0; x < tedadSotoonhaTypeha; x = y)
+            {
+                for (y = x + 1; y < tedadSotoonhaTypeha && types[i, y].tag == types[i, x].tag; y++) ;
+                if (y - x >= 3)
+                    hoMatches.Add(new MatchNumberClass(i, new Vector2((float)x, (float)(y - 1)), y - x));
+            }
+        for (x = 0; x < tedadSotoonhaTypeha; x++)
+            for (i = 0; i < tedadSatrhaTypeha; i = y)
+            {
+                for (y = i + 1; y < tedadSatrhaTypeha && types[y, x].tag == types[i, x].tag; y++) ;
+                if (y - i >= 3)
+                    veMatches.Add(new MatchNumberClass(x, new Vector2((float)i, (float)(y - 1)), y - i));
+            }
+        if (hoMatches.Count + veMatches.Count == 0)
+        {
+            ExchangeTypes(greed, otherGreed);
+            return false;
+        }
+        int[] hoNum = new int[hoMatches.Count];
+        int[] veNum = new int[veMatches.Count];
+        for (i = 0; i < hoMatches.Count; i++)
+            hoNum[i] = hoMatches[i].length;
+        for (x = 0; x < veMatches.Count; x++)
+            veNum[x] = veMatches[x].length;
+        for (i = 0; i < hoMatches.Count; i++)
+            for (x = 0; x < veMatches.Count; x++)
+                if (veMatches[x].line >= hoMatches[i].match.x && veMatches[x].line <= hoMatches[i].match.y && hoMatches[i].line >= veMatches[x].match.x && hoMatches[i].line <= veMatches[x].match.y)
+                    hoNum[i] = veNum[x] = hoMatches[i].length + veMatches[x].length - 1;
+        int[,] matches = (int[,])Array.CreateInstance(typeof(int), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        for (i = 0; i < hoMatches.Count; i++)
+        {
+            for (y = (int)hoMatches[i].match.x; y <= hoMatches[i].match.y; y++)
+                matches[hoMatches[i].line, y] = hoNum[i];
+            SetMatchNumberVariable(hoNum[i]);
+        }
+        for (x = 0; x < veMatches.Count; x++)
+        {
+            for (y = (int)veMatches[x].match.x; y <= veMatches[x].match.y; y++)
+                matches[y, veMatches[x].line] = veNum[x];
+            // A crossed column run was counted with its row.
+            if (veNum[x] == veMatches[x].length)
+                SetMatchNumberVariable(veNum[x]);
+        }
+        lessonSwap[0] = lessonSwap[1] = new Vector2((float)-1, (float)-1);
+        StartCoroutine_Auto(DestroyMatches(matches));
+        if (stage == 13)
+            InvokeRepeating("Stage13", (float)1, 2.5f);
+        else
+        {
+            if (stage == 16)
+                InvokeRepeating("Stage17", (float)1, 0.5f);
+            else
+                SetStage();
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Exchanges the tiles of two cells in types, each taking its new cell as currentGreed.
+    /// </summary>
+    public virtual void ExchangeTypes(Vector2 a, Vector2 b)
+    {
+        GameObject i = types[(int)a.x, (int)a.y];
+        types[(int)a.x, (int)a.y] = types[(int)b.x, (int)b.y];
+        types[(int)b.x, (int)b.y] = i;
+        ((TutorialTypeScript)types[(int)a.x, (int)a.y].GetComponent(typeof(TutorialTypeScript))).currentGreed = a;
+        ((TutorialTypeScript)i.GetComponent(typeof(TutorialTypeScript))).currentGreed = b;
+    }
+
+    /// <summary>
+    /// One instance of the text prefab at position shows text and joins list; callers clear their lists.
+    /// </summary>
+    public virtual void SetText(GameObject prefab, Vector3 position, float size, string text, List<GameObject> list)
+    {
+        GameObject i = (GameObject)Instantiate(prefab, position, Quaternion.identity);
+        SetToolkitText(i, text);
+        list.Add(i);
     }
 
     public virtual void Main()

@@ -45,6 +45,19 @@ public class TutorialTypeScript : MonoBehaviour
         gameObject.collider.enabled = false;
     }
 
+    /// <summary>
+    /// Re-initialises a hidden tile in place: that tag and the sprite of the typePrefabs entry with
+    /// that tag, shown and tappable again, at greed.
+    /// </summary>
+    public virtual void Init(string tag, Vector2 greed)
+    {
+        gameObject.tag = tag;
+        ((tk2dSprite)GetComponent(typeof(tk2dSprite))).SetSprite(((tk2dSprite)main.typePrefabs[main.getPrefabIndex(main.typePrefabs, tag)].GetComponent(typeof(tk2dSprite))).spriteName);
+        gameObject.renderer.enabled = true;
+        gameObject.collider.enabled = true;
+        SetGreed(greed);
+    }
+
     public virtual void SetGreed(Vector2 newGreed)
     {
         currentGreed = newGreed;

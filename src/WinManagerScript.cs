@@ -21,6 +21,7 @@ public partial class WinManagerScript : MonoBehaviour
 	public AudioClip oneStarAudio;
 	public AudioClip twoStarAudio;
 	public AudioClip threeStarAudio;
+	public string fullStarSpriteName;
 	public virtual void BeginClass(int newScore, int newStars)
 	{
 		this.score = newScore;
@@ -99,5 +100,60 @@ public partial class WinManagerScript : MonoBehaviour
 				((TutorialMainScript)GameObject.FindGameObjectWithTag("TutorialMainScript").GetComponent(typeof(TutorialMainScript))).Pause();
 			}
 		}
+	}
+	
+	/// <summary>
+	/// Replaces the text held in list with one textPrefab instance showing text at position.
+	/// </summary>
+	public virtual void SetScoreText(Vector3 position, float size, string text, List<GameObject> list)
+	{
+		for (int i = 0; i < list.Count; i++)
+		{
+			UnityEngine.Object.Destroy(list[i]);
+		}
+		list.Clear();
+		GameObject textObject = (GameObject)UnityEngine.Object.Instantiate(this.textPrefab, position, Quaternion.identity);
+		((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).text = text;
+		((tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh))).Commit();
+		list.Add(textObject);
+	}
+	
+	/// <summary>
+	/// A star's animation ended: the star sounds and shows full, then the next earned star plays;
+	/// after the last one 0 makes SetStars end the sequence.
+	/// </summary>
+	public virtual void starAnimCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		GameObject star = null;
+		AudioClip starAudio = null;
+		switch (this.currentSettingStar)
+		{
+		case 1:
+			star = this.Star1;
+			starAudio = this.oneStarAudio;
+			break;
+		case 2:
+			star = this.Star2;
+			starAudio = this.twoStarAudio;
+			break;
+		case 3:
+			star = this.Star3;
+			starAudio = this.threeStarAudio;
+			break;
+		}
+		if (starAudio != null && GameObject.FindGameObjectWithTag("Audio") != null)
+		{
+			((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript))).playoneshotaudio(starAudio);
+		}
+		((tk2dSprite)star.GetComponent(typeof(tk2dSprite))).SetSprite(this.fullStarSpriteName);
+		if (this.currentSettingStar < this.stars)
+		{
+			this.currentSettingStar++;
+		}
+		else
+		{
+			this.currentSettingStar = 0;
+		}
+		this.SetStars();
 	}
 }

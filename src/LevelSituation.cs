@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum LevelSituation
+{
+	Locked,
+	Ready,
+	Won,
+	Lost
+}
