@@ -102,7 +102,7 @@ public static class LevelScenes
 		TopKerkere top = Build.Add<TopKerkere>(topKerkere);
 		tk2dUIItem topItem = Build.Add<tk2dUIItem>(topKerkere);
 		topItem.sendMessageTarget = topKerkere;
-		topItem.SendMessageOnClickMethodName = "ToolkitButtonDown";
+		topItem.SendMessageOnDownMethodName = "ToolkitButtonDown";
 		Button<Button>("LevelSelection", topKerkere.transform.position + new Vector3(0, -20, -1), "BackToLevelSelection", topKerkere);
 		Button topButton = Button<Button>("TopKerkereButton", LevelView + new Vector3(250, 440, 85), "TopKerkereButtonKerkereDown");
 		topButton.kerkere = topKerkere;
@@ -113,7 +113,7 @@ public static class LevelScenes
 		Build.Add<BottomKerkere>(bottomKerkere);
 		tk2dUIItem bottomItem = Build.Add<tk2dUIItem>(bottomKerkere);
 		bottomItem.sendMessageTarget = bottomKerkere;
-		bottomItem.SendMessageOnClickMethodName = "ResourceKerkereDown";
+		bottomItem.SendMessageOnDownMethodName = "ResourceKerkereDown";
 		Button<Button>("BottomKerkereButton", LevelView + new Vector3(250, -440, 85), "BottomKerkereButtonDown").kerkere = bottomKerkere;
 
 		main.fastWaveButton = Button<Button>("FastWaveButton", LevelView + new Vector3(-250, 380, 90), "FastWavePressed").gameObject;

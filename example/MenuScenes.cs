@@ -26,10 +26,10 @@ public static class MenuScenes
 	static GameObject MapItem(string name, Vector3 pos, string sprite, GameObject target, string method, float w, float h)
 	{
 		GameObject go = Build.Box(Build.Sprite(name, pos, sprite), w, h);
-		PressItem item = Build.Add<PressItem>(go);
-		item.target = target ?? go;
-		item.down = "Down";
-		item.click = method;
+		tk2dUIItem item = Build.Add<tk2dUIItem>(go);
+		item.sendMessageTarget = target ?? go;
+		item.SendMessageOnDownMethodName = "Down";
+		item.SendMessageOnClickMethodName = method;
 		return go;
 	}
 
@@ -51,11 +51,11 @@ public static class MenuScenes
 		// The back button: its press switches CamScroll's back texture, its release switches it back and goes to the main menu.
 		Build.Add<MenuButton>(scroll.gameObject);
 		GameObject back = Build.Box(Build.Obj("Back", camera.transform.position + new Vector3(-200, -430, 10), camera), 250, 90);
-		PressItem item = Build.Add<PressItem>(back);
-		item.target = scroll.gameObject;
-		item.down = "BackDown";
-		item.release = "BackUp";
-		item.click = "BackToMainMenu";
+		tk2dUIItem item = Build.Add<tk2dUIItem>(back);
+		item.sendMessageTarget = scroll.gameObject;
+		item.SendMessageOnDownMethodName = "BackDown";
+		item.SendMessageOnReleaseMethodName = "BackUp";
+		item.SendMessageOnClickMethodName = "BackToMainMenu";
 		return scroll;
 	}
 
@@ -132,7 +132,7 @@ public static class MenuScenes
 			foreach (string kind in new[] { "City", "BossCity" })
 				foreach (string state in new[] { "Up", "Down" })
 					typeof(CityLevelsMainScript).GetField(situation + kind + state + "Sprite").SetValue(city, situation + kind + state);
-		MapItem("Map", new Vector3(0, 0, 10), "CityMap", city.gameObject, "MainSpriteDown", 1000, 3000).GetComponent<PressItem>().down = null;
+		MapItem("Map", new Vector3(0, 0, 10), "CityMap", city.gameObject, "MainSpriteDown", 1000, 3000).GetComponent<tk2dUIItem>().SendMessageOnDownMethodName = null;
 		Scroll(camera);
 
 		// The levels climb the map 200 apart, each reading the one before it.
@@ -160,33 +160,5 @@ public static class MenuScenes
 		city.loadingAnim = loadingAnim;
 
 		Build.Add<NextLevel>(Build.Obj("dontdestroy", Vector3.zero, null, "dontdestroy"));
-	}
-}
-
-// Stands in for tk2dUIItem's OnDown, OnRelease and OnClick messages, which the tk2d stand-in's item lacks (it sends one click at
-// the press): a press sends down to the target; letting go of the button and the touches sends release, then click.
-public class PressItem : MonoBehaviour
-{
-	public GameObject target;
-	public string down, release, click;
-	bool held;
-
-	void OnMouseDown()
-	{
-		held = true;
-		Send(down);
-	}
-
-	void Update()
-	{
-		if (!held || Input.GetButton("Fire1") || Input.touchCount > 0) return;
-		held = false;
-		Send(release);
-		Send(click);
-	}
-
-	void Send(string method)
-	{
-		if (method != null) target.SendMessage(method);
 	}
 }

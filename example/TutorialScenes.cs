@@ -123,7 +123,7 @@ public static class TutorialScenes
 		TopKerkere top = Build.Add<TopKerkere>(topKerkere);
 		tk2dUIItem topItem = Build.Add<tk2dUIItem>(topKerkere);
 		topItem.sendMessageTarget = topKerkere;
-		topItem.SendMessageOnClickMethodName = "ToolkitButtonDown";
+		topItem.SendMessageOnDownMethodName = "ToolkitButtonDown";
 		SelfButton<Button>("BackToMainMenu", new Vector3(320, 910, -13), "BackToLevelSelection", topKerkere);
 		Button topButton = SelfButton<Button>("TopKerkereButton", new Vector3(560, 900, -14), "TopKerkereButtonKerkereDown");
 		topButton.kerkere = topKerkere;

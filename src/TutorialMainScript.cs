@@ -1081,7 +1081,6 @@ public partial class TutorialMainScript : MonoBehaviour
             return;
         }
         stage++;
-        print(RuntimeServices.op_Addition("stage ", stage));
         switch (stage)
         {
             case 2:

@@ -22,11 +22,28 @@ public class tk2dTextMesh : MonoBehaviour
 	public void Commit() { }
 }
 
-// A tap on the item (Engine.Press) sends SendMessageOnClickMethodName to sendMessageTarget.
+// A press on the item (Engine.Press) sends SendMessageOnDownMethodName to sendMessageTarget; letting go of the button and
+// of every touch then sends SendMessageOnReleaseMethodName and SendMessageOnClickMethodName.
 public class tk2dUIItem : MonoBehaviour
 {
 	public GameObject sendMessageTarget;
+	public string SendMessageOnDownMethodName;
+	public string SendMessageOnReleaseMethodName;
 	public string SendMessageOnClickMethodName;
+	internal bool held;
+
+	internal void Send(string method)
+	{
+		if (sendMessageTarget != null && !string.IsNullOrEmpty(method)) sendMessageTarget.SendMessage(method);
+	}
+
+	internal void CheckRelease()
+	{
+		if (!held || Input.GetButton("Fire1") || Input.touchCount > 0) return;
+		held = false;
+		Send(SendMessageOnReleaseMethodName);
+		Send(SendMessageOnClickMethodName);
+	}
 }
 
 public class tk2dSpriteAnimationClip
@@ -62,6 +79,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	void Play(tk2dSpriteAnimationClip clip)
 	{
 		if (clip == null) { Debug.Log("tk2dSpriteAnimator: no clip to play on " + name); return; }
+		if (clip == current && playing) return; // a clip already playing goes on
 		current = clip;
 		clipTime = 0;
 		playing = true;

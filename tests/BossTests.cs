@@ -100,7 +100,7 @@ public class BossTests
 		Assert.NotNull(GameObject.Find("FinalMessagePicture(Clone)"));
 		Assert.Equal(-35, main.disablere.transform.position.z);
 		Assert.False(Host.Click("FinalMessage"));
-		Host.Wait(0.1f);
+		Host.Wait(0.2f);
 		Assert.True(Host.Click("FinalMessage"));
 		Assert.Equal("TehranLevels", Application.loadedLevelName);
 	}

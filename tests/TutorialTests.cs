@@ -195,9 +195,9 @@ public class TutorialTests
 		Assert.Null(main.units[1, 1]);
 		Assert.Equal(525, main.gold);
 		main.Stage13();
-		Host.Wait(1.5f);
+		Host.Wait(0.8f);
 		Assert.Equal(13, main.stage); // two seconds later, at double speed
-		Host.Wait(1);
+		Host.Wait(0.4f);
 		Assert.Equal(14, main.stage);
 
 		main.stage = 16;

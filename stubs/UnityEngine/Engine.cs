@@ -69,6 +69,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in Live<MonoBehaviour>())
 					if (!mb.started && mb.enabled && Alive(mb)) { Awake(mb); mb.started = more = true; Call(mb, "Start"); }
 			}
+			foreach (tk2dUIItem ui in Live<tk2dUIItem>()) if (Alive(ui)) ui.CheckRelease();
 			foreach (MonoBehaviour mb in Live<MonoBehaviour>()) if (mb.started && mb.enabled && Alive(mb)) Call(mb, "Update");
 			RunInvokes();
 			foreach (Coroutine c in coroutines.ToArray()) if (c.Ready) c.Step();
@@ -95,8 +96,7 @@ namespace UnityEngine
 			if (go == null || !go.Live || go.collider == null || !go.collider.enabled) return false;
 			foreach (Component c in go.comps.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, "OnMouseDown");
 			tk2dUIItem ui = go.GetComponent<tk2dUIItem>();
-			if (ui != null && ui.sendMessageTarget != null && !string.IsNullOrEmpty(ui.SendMessageOnClickMethodName))
-				ui.sendMessageTarget.SendMessage(ui.SendMessageOnClickMethodName);
+			if (ui != null) { ui.held = true; ui.Send(ui.SendMessageOnDownMethodName); }
 			return true;
 		}
 
