@@ -45,6 +45,13 @@ public static class Host
 		return new Vector3(d.x + Screen.width / 2, d.y + Screen.height / 2, 0);
 	}
 
+	// What the camera sees: objects whose position falls inside the screen.
+	static bool OnScreen(GameObject go)
+	{
+		Vector3 p = ScreenPoint(go);
+		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+	}
+
 	public static bool Click(string name)
 	{
 		GameObject go = Find(name);
@@ -171,7 +178,7 @@ public static class Host
 		}
 		foreach (GameObject go in Engine.SceneObjects.ToList())
 		{
-			if (!go.activeInHierarchy || (go.renderer != null && !go.renderer.enabled)) continue;
+			if (!go.activeInHierarchy || (go.renderer != null && !go.renderer.enabled) || !OnScreen(go)) continue;
 			tk2dTextMesh text = go.GetComponent<tk2dTextMesh>();
 			if (text != null && !string.IsNullOrEmpty(text.text))
 				sb.AppendLine("text " + go.name + ": " + text.text);
