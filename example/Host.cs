@@ -62,10 +62,12 @@ public static class Host
 	{
 		Input.mousePosition = ScreenPoint(go);
 		Input.SetButton(true);
+		Input.SetTouches(Input.mousePosition);
 		bool landed = Engine.Press(go);
 		Engine.Frame();
 		Engine.Frame();
 		Input.SetButton(false);
+		Input.SetTouches();
 		Engine.Frame();
 		Engine.Frame();
 		return landed;
@@ -82,11 +84,18 @@ public static class Host
 		Vector3 start = ScreenPoint(go);
 		Input.mousePosition = start;
 		Input.SetButton(true);
+		Input.SetTouches(start);
 		bool landed = Engine.Press(go);
 		Engine.Frame();
-		Input.mousePosition = start + new Vector3(dx, dy, 0);
-		Engine.Run(0.2f);
+		// The finger moves over 0.2 s, a step each frame.
+		for (int k = 1; k <= 12; k++)
+		{
+			Input.mousePosition = start + new Vector3(dx, dy, 0) * (k / 12f);
+			Input.SetTouches(Input.mousePosition);
+			Engine.Frame();
+		}
 		Input.SetButton(false);
+		Input.SetTouches();
 		Engine.Run(0.1f);
 		return landed;
 	}
@@ -162,6 +171,8 @@ public static class Host
 	{
 		var sb = new StringBuilder();
 		sb.AppendLine("scene " + Application.loadedLevelName + " time " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " timeScale " + Time.timeScale);
+		if (Camera.main != null)
+			sb.AppendLine("camera " + Camera.main.transform.position + (Camera.main.GetComponent<tk2dCamera>() != null ? " zoom " + Camera.main.GetComponent<tk2dCamera>().zoomScale.ToString("0.00", CultureInfo.InvariantCulture) : ""));
 		GameObject main = GameObject.FindGameObjectWithTag("MainScript");
 		if (main != null && main.GetComponent<MainScript>() != null)
 		{

@@ -81,7 +81,7 @@ public class BoardTests
 		Lay(main, Base);
 		GameObject moved = main.types[4, 2];
 		Assert.True(Host.Swipe(4, 2, "right"));
-		Host.Wait(0.1f);
+		Host.Wait(0.3f);
 
 		Assert.Same(moved, main.types[4, 3]);
 		Assert.Equal("cake1", main.types[4, 3].tag);
