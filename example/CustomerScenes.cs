@@ -93,8 +93,5 @@ public static class CustomerScenes
 		tutorial.sale = Build.Button("IsfahanOneMessage", Vector3.zero, intro, "Touched", intro);
 		tutorial.sale.GetComponent<Collider>().size = new Vector3(600, 400, 1);
 		main.isfahanOnePrefab = Build.Prefab(intro);
-
-		// The win menu (built by LevelScenes) shows an earned star with this sprite.
-		main.winMenuLevel.GetComponent<WinManagerScript>().fullStarSpriteName = "FullStar";
 	}
 }

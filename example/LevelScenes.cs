@@ -9,18 +9,6 @@ public static class LevelScenes
 	public static readonly Vector3 LevelView = new Vector3(260, 400, -100);
 	static readonly Vector3 PreLevelView = new Vector3(260, 2400, 0);
 
-	static AnimationEvent Event(float time, string function)
-	{
-		return new AnimationEvent { time = time, functionName = function };
-	}
-
-	static T Button<T>(string name, Vector3 pos, string method, GameObject parent = null) where T : Component
-	{
-		GameObject go = Build.Button(name, pos, null, method, parent);
-		go.GetComponent<tk2dUIItem>().sendMessageTarget = go;
-		return go.AddComponent<T>();
-	}
-
 	public static void Register()
 	{
 		Engine.RegisterScene("MainLevel", 4, BuildMainLevel);
@@ -97,27 +85,23 @@ public static class LevelScenes
 
 		// The shutters: clips carry the events their scripts are written for; the top one holds the LevelSelection
 		// button that Escape uses while it is down.
-		GameObject topKerkere = Build.Box(Build.Sprite("TopKerkere", LevelView + new Vector3(0, 430, 90), "TopKerkere"), 640, 100);
-		topKerkere.AddComponent<Animation>().AddClip("TopKerkere", 0.5f, Event(0, "StartGoingDown"), Event(0.5f, "EndGoingDown"));
-		TopKerkere top = Build.Add<TopKerkere>(topKerkere);
-		tk2dUIItem topItem = Build.Add<tk2dUIItem>(topKerkere);
-		topItem.sendMessageTarget = topKerkere;
-		topItem.SendMessageOnDownMethodName = "ToolkitButtonDown";
-		Button<Button>("LevelSelection", topKerkere.transform.position + new Vector3(0, -20, -1), "BackToLevelSelection", topKerkere);
-		Button topButton = Button<Button>("TopKerkereButton", LevelView + new Vector3(250, 440, 85), "TopKerkereButtonKerkereDown");
+		TopKerkere top = Build.TopKerkere(LevelView + new Vector3(0, 430, 90), 100);
+		GameObject topKerkere = top.gameObject;
+		Build.Button<Button>("LevelSelection", topKerkere.transform.position + new Vector3(0, -20, -1), "BackToLevelSelection", topKerkere);
+		Button topButton = Build.Button<Button>("TopKerkereButton", LevelView + new Vector3(250, 440, 85), "TopKerkereButtonKerkereDown");
 		topButton.kerkere = topKerkere;
 		top.button = topButton.gameObject;
 
 		GameObject bottomKerkere = Build.Box(Build.Sprite("BottomKerkere", LevelView + new Vector3(0, -440, 90), "BottomKerkere"), 640, 80);
-		bottomKerkere.AddComponent<Animation>().AddClip("BottomKerkere", 0.5f, Event(0.5f, "EndGoingDown"));
+		bottomKerkere.AddComponent<Animation>().AddClip("BottomKerkere", 0.5f, new AnimationEvent { time = 0.5f, functionName = "EndGoingDown" });
 		Build.Add<BottomKerkere>(bottomKerkere);
 		tk2dUIItem bottomItem = Build.Add<tk2dUIItem>(bottomKerkere);
 		bottomItem.sendMessageTarget = bottomKerkere;
 		bottomItem.SendMessageOnDownMethodName = "ResourceKerkereDown";
-		Button<Button>("BottomKerkereButton", LevelView + new Vector3(250, -440, 85), "BottomKerkereButtonDown").kerkere = bottomKerkere;
+		Build.Button<Button>("BottomKerkereButton", LevelView + new Vector3(250, -440, 85), "BottomKerkereButtonDown").kerkere = bottomKerkere;
 
-		main.fastWaveButton = Button<Button>("FastWaveButton", LevelView + new Vector3(-250, 380, 90), "FastWavePressed").gameObject;
-		Button<Button>("Backbtn", PreLevelView + new Vector3(-250, 420, 0), "BackToLevelSelection");
+		main.fastWaveButton = Build.Button<Button>("FastWaveButton", LevelView + new Vector3(-250, 380, 90), "FastWavePressed").gameObject;
+		Build.Button<Button>("Backbtn", PreLevelView + new Vector3(-250, 420, 0), "BackToLevelSelection");
 
 		// Start/Back of the pre-level screen and the win menu's Next (FinalMessage) send to these.
 		GameObject levelButtons = Build.Obj("PreLevelButton", PreLevelView);
@@ -135,29 +119,16 @@ public static class LevelScenes
 		final.finalMessageLoc = main.menusLoc + new Vector3(0, 0, -10);
 
 		// Menus wait off screen until SetWinScore / LostTheMatch move them to menusLoc.
-		main.winMenuLevel = Build.Sprite("WinMenu", new Vector3(3000, 400, -30), "WinMenu");
-		WinManagerScript win = Build.Add<WinManagerScript>(main.winMenuLevel);
-		win.countInterval = 50;
-		win.textPrefab = main.gameTextPrefab;
-		win.textLoc = Build.Obj("WinScoreLoc", new Vector3(3000, 480, -31), main.winMenuLevel);
-		win.Star1 = Build.Sprite("Star1", new Vector3(2900, 380, -31), "EmptyStar", main.winMenuLevel);
-		win.Star2 = Build.Sprite("Star2", new Vector3(3000, 380, -31), "EmptyStar", main.winMenuLevel);
-		win.Star3 = Build.Sprite("Star3", new Vector3(3100, 380, -31), "EmptyStar", main.winMenuLevel);
-		GameObject starAnim = Build.Sprite("StarAnim", Vector3.zero, "StarAnim");
-		Build.Animator(starAnim, ("Star", 0.3f, false));
-		win.starAnimPrefab = Build.Prefab(starAnim);
-		win.oneStarAudio = Build.Clip("OneStar");
-		win.twoStarAudio = Build.Clip("TwoStars");
-		win.threeStarAudio = Build.Clip("ThreeStars");
+		main.winMenuLevel = Build.WinMenu(new Vector3(3000, 400, -30), main.gameTextPrefab).gameObject;
 		Build.Button("Next", new Vector3(3100, 250, -31), finalMessage, "BackToLevelSelection", main.winMenuLevel);
 		Build.Box(Build.Sprite("Restart", new Vector3(2980, 250, -31), "Restart", main.winMenuLevel), 100, 60);
-		Button<Button>("LevelSelection", new Vector3(2860, 250, -31), "BackToLevelSelection", main.winMenuLevel);
+		Build.Button<Button>("LevelSelection", new Vector3(2860, 250, -31), "BackToLevelSelection", main.winMenuLevel);
 		Build.Box(Build.Sprite("MainMenu", new Vector3(2900, 160, -31), "MainMenu", main.winMenuLevel), 100, 60);
 
 		main.lostMenuLevel = Build.Sprite("LoseMenu", new Vector3(3000, 1400, -30), "LoseMenu");
 		Build.Obj("LoseScoreLoc", new Vector3(3000, 1480, -31), main.lostMenuLevel);
 		Build.Sprite("ScoreTitle", new Vector3(3000, 1530, -31), "ScoreTitle", main.lostMenuLevel);
-		Button<Button>("LoseBack", new Vector3(3000, 1250, -31), "BackToLevelSelection", main.lostMenuLevel);
+		Build.Button<Button>("LoseBack", new Vector3(3000, 1250, -31), "BackToLevelSelection", main.lostMenuLevel);
 
 		main.rateusPopup = Build.Sprite("RateUs", LevelView + new Vector3(0, 0, 60), "RateUs");
 		Build.Box(Build.Sprite("Yes", LevelView + new Vector3(-100, -100, 59), "Yes", main.rateusPopup), 100, 60).AddComponent<MenuButton_1>().isYes = true;
@@ -190,7 +161,7 @@ public static class LevelScenes
 		pre.unitMessage = Build.Sprite("UnitMessage", PreLevelView + new Vector3(0, 0, -5), "UnitMessage", bg);
 		pre.unitMessage.renderer.enabled = false;
 		Build.Animator(pre.unitMessage, ("UnitMessage", 0.5f, false));
-		Button<Button>("UnitMessageButton", PreLevelView + new Vector3(0, -200, -6), "UnitMessage", pre.unitMessage).sendMessageTo = bg;
+		Build.Button<Button>("UnitMessageButton", PreLevelView + new Vector3(0, -200, -6), "UnitMessage", pre.unitMessage).sendMessageTo = bg;
 		pre.unitMessages.Add(new UnitMessage { unitMessageSpritesCollection = pre.unitMessage, SpriteName = "SpecialUnit1Message" });
 		Build.Button("Start", PreLevelView + new Vector3(100, -300, -1), levelButtons, "StartLevel", bg);
 		Build.Button("Back", PreLevelView + new Vector3(-100, -300, -1), levelButtons, "BackToLevelSelection", bg);

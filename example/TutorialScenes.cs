@@ -27,13 +27,6 @@ public static class TutorialScenes
 		return go;
 	}
 
-	static T SelfButton<T>(string name, Vector3 pos, string method, GameObject parent = null) where T : Component
-	{
-		GameObject go = Build.Button(name, pos, null, method, parent);
-		go.GetComponent<tk2dUIItem>().sendMessageTarget = go;
-		return go.AddComponent<T>();
-	}
-
 	static void BuildTutorialLevel()
 	{
 		GameObject camera = Build.Obj("LevelCamera", Vector3.zero, null, "MainCamera");
@@ -117,35 +110,19 @@ public static class TutorialScenes
 		main.disablere = Hidden(Build.Box(Build.Sprite("Disabler", new Vector3(320, 480, -8), "Disabler"), 640, 960));
 
 		// The top shutter; Escape leaves through BackToMainMenu while it is down.
-		GameObject topKerkere = Build.Box(Build.Sprite("TopKerkere", new Vector3(320, 930, -12), "TopKerkere"), 640, 60);
-		topKerkere.AddComponent<Animation>().AddClip("TopKerkere", 0.5f,
-			new AnimationEvent { time = 0, functionName = "StartGoingDown" }, new AnimationEvent { time = 0.5f, functionName = "EndGoingDown" });
-		TopKerkere top = Build.Add<TopKerkere>(topKerkere);
-		tk2dUIItem topItem = Build.Add<tk2dUIItem>(topKerkere);
-		topItem.sendMessageTarget = topKerkere;
-		topItem.SendMessageOnDownMethodName = "ToolkitButtonDown";
-		SelfButton<Button>("BackToMainMenu", new Vector3(320, 910, -13), "BackToLevelSelection", topKerkere);
-		Button topButton = SelfButton<Button>("TopKerkereButton", new Vector3(560, 900, -14), "TopKerkereButtonKerkereDown");
+		TopKerkere top = Build.TopKerkere(new Vector3(320, 930, -12), 60);
+		GameObject topKerkere = top.gameObject;
+		Build.Button<Button>("BackToMainMenu", new Vector3(320, 910, -13), "BackToLevelSelection", topKerkere);
+		Button topButton = Build.Button<Button>("TopKerkereButton", new Vector3(560, 900, -14), "TopKerkereButtonKerkereDown");
 		topButton.kerkere = topKerkere;
 		top.button = topButton.gameObject;
 
 		// The win menu waits off screen until SetWinScore moves it to menusLoc.
 		main.menusLoc = new Vector3(320, 480, -30);
-		main.winMenuLevel = Build.Sprite("WinMenu", new Vector3(3000, 480, -30), "WinMenu");
-		WinManagerScript win = Build.Add<WinManagerScript>(main.winMenuLevel);
-		win.countInterval = 50;
-		win.textPrefab = main.gameTextPrefab;
-		win.textLoc = Build.Obj("WinScoreLoc", new Vector3(3000, 560, -31), main.winMenuLevel);
-		win.Star1 = Build.Sprite("Star1", new Vector3(2900, 460, -31), "EmptyStar", main.winMenuLevel);
-		win.Star2 = Build.Sprite("Star2", new Vector3(3000, 460, -31), "EmptyStar", main.winMenuLevel);
-		win.Star3 = Build.Sprite("Star3", new Vector3(3100, 460, -31), "EmptyStar", main.winMenuLevel);
-		win.fullStarSpriteName = "FullStar";
-		GameObject starAnim = Build.Sprite("StarAnim", Vector3.zero, "StarAnim");
-		Build.Animator(starAnim, ("Star", 0.3f, false));
-		win.starAnimPrefab = Build.Prefab(starAnim);
-		SelfButton<Button>("Next", new Vector3(3100, 330, -31), "BackToLevelSelection", main.winMenuLevel);
+		main.winMenuLevel = Build.WinMenu(new Vector3(3000, 480, -30), main.gameTextPrefab).gameObject;
+		Build.Button<Button>("Next", new Vector3(3100, 330, -31), "BackToLevelSelection", main.winMenuLevel);
 		Build.Box(Build.Sprite("Restart", new Vector3(2980, 330, -31), "Restart", main.winMenuLevel), 100, 60);
-		SelfButton<Button>("LevelSelection", new Vector3(2860, 330, -31), "BackToLevelSelection", main.winMenuLevel);
+		Build.Button<Button>("LevelSelection", new Vector3(2860, 330, -31), "BackToLevelSelection", main.winMenuLevel);
 		Build.Box(Build.Sprite("MainMenu", new Vector3(3000, 240, -31), "MainMenu", main.winMenuLevel), 100, 60);
 	}
 }
