@@ -12,8 +12,6 @@ public static class Host
 	public static void Boot()
 	{
 		Engine.Reset();
-		Screen.width = 640;
-		Screen.height = 960;
 		Scenes.RegisterAll();
 		Engine.StartAt("MainMenu");
 		Engine.Frame();
@@ -32,7 +30,7 @@ public static class Host
 
 	public static GameObject Find(string name)
 	{
-		return GameObject.Find(name) ?? Engine.SceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		return GameObject.Find(name);
 	}
 
 	public static Vector3 ScreenPoint(GameObject go)

@@ -59,7 +59,7 @@ namespace UnityEngine
 	{
 		public static Camera main
 		{
-			get { GameObject go = Engine.scene.Find(g => g.Live && g.tag == "MainCamera"); return go == null ? null : go.GetComponent<Camera>(); }
+			get { GameObject go = GameObject.FindGameObjectWithTag("MainCamera"); return go == null ? null : go.GetComponent<Camera>(); }
 		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{
