@@ -15,7 +15,7 @@ public class TutorialBread : MonoBehaviour
 	
 	public virtual void init(string tag, Vector3 newDirection, EBreadType newType)
 	{
-		// Customers read the tag to tell which bread this is.
+		// The tag names the kind of bread; tutorial customers take any kind.
 		gameObject.tag = tag;
 		((tk2dSprite)gameObject.GetComponent(typeof(tk2dSprite))).SetSprite(TypeTagToSpriteBread(tag));
 		direction = newDirection;

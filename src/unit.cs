@@ -105,8 +105,10 @@ public class unit : MonoBehaviour
 		}
 	}
 	
+	// Bread that reaches it (a chain link, a splash piece) is taken whatever its kind, while it
+	// still needs some; the kind is checked only as a bread flies up its lane (OnTriggerEnter).
 	public virtual void BreadReceived(int count, string breadTag){
-		if(breadTag != neededBreadTag || neededBreadAmount <= 0)
+		if(neededBreadAmount <= 0)
 			return;
 		main.neededBreadReceived += count;
 		SetNeededBreadAmount(Mathf.Max(neededBreadAmount - count, 0));

@@ -160,8 +160,7 @@ public class CustomerTests
 		Assert.Equal(2, c[0].neededBreadAmount);
 		Host.Wait(1.2f);
 		Assert.Equal(1, main.outOfSceneBreads);
-		// Chain: hops from the customer it hit to one it has not fed yet, or is gone when none is left.
-		c[1].neededBreadTag = c[2].neededBreadTag = "cake2";
+		// Chain: from the customer it hit it flies on to one it has not fed yet, whatever bread that one needs.
 		main.SpawnBread("cake2", EBreadType.Chain, main.GreedToWorldPositionTypes(new Vector2(0, 0)));
 		Host.Wait(0.25f);
 		Assert.Equal(1, c[0].neededBreadAmount);
@@ -171,15 +170,15 @@ public class CustomerTests
 			chain.findARandomUnit();
 			Assert.NotEqual(c[0].gameObject, chain.currentDestActor);
 		}
-		chain.unitsRecieved.AddRange(c.Select(u => u.gameObject));
-		chain.findARandomUnit();
-		Host.Wait(0.1f);
+		Host.Wait(1);
 		Assert.True(chain == null);
+		Assert.Equal(2 + 3 - 1, c[1].neededBreadAmount + c[2].neededBreadAmount); // Unit5 (cake1) or SpecialUnit2 (cake3)
 		// Splash: a piece for each near customer (Unit5, 60 away), none for the special one (210 away).
+		int[] before = { c[1].neededBreadAmount, c[2].neededBreadAmount };
 		Fly(main, "cake2", EBreadType.Splash, 0);
 		Assert.True(c[0] == null);
-		Assert.Equal(1, c[1].neededBreadAmount);
-		Assert.Equal(3, c[2].neededBreadAmount);
+		Assert.Equal(before[0] - 1, c[1].neededBreadAmount);
+		Assert.Equal(before[1], c[2].neededBreadAmount);
 	}
 
 	[Fact]
