@@ -100,10 +100,12 @@ public static class MenuScenes
 		MapItem("Map", new Vector3(0, 0, 10), "Map", selection.gameObject, "MainSpriteDown", 2000, 2000);
 		Scroll(camera);
 
-		// Cities start behind the map (z 20); their release shows the up sprite again.
-		CityScript tehran = Build.Add<CityScript>(MapItem("Tehran", new Vector3(-50, 80, 20), "TehranUp", null, "Up", 60, 60));
-		CityScript isfahan = Build.Add<CityScript>(MapItem("Isfahan", new Vector3(60, -60, 20), "IsfahanLocked", null, "Up", 60, 60));
+		// Cities start behind the map (z 20); a tap on an unlocked one opens its level map.
+		CityScript tehran = Build.Add<CityScript>(MapItem("Tehran", new Vector3(-50, 80, 20), "TehranUp", null, "Click", 60, 60));
+		CityScript isfahan = Build.Add<CityScript>(MapItem("Isfahan", new Vector3(60, -60, 20), "IsfahanLocked", null, "Click", 60, 60));
 		tehran.bIsUnlocked = true;
+		tehran.cityLevelsName = "TehranLevels";
+		isfahan.cityLevelsName = "IsfahanLevels";
 		tehran.upSpriteName = "TehranUp"; tehran.downSpriteName = "TehranDown"; tehran.lockedSpriteName = "TehranLocked";
 		isfahan.upSpriteName = "IsfahanUp"; isfahan.downSpriteName = "IsfahanDown"; isfahan.lockedSpriteName = "IsfahanLocked";
 

@@ -8,6 +8,10 @@ public class CityScript : MonoBehaviour
   public string downSpriteName;
   public string upSpriteName;
   public string lockedSpriteName;
+  /// <summary>
+  /// The scene of this city's level map, opened by a tap on the city.
+  /// </summary>
+  public string cityLevelsName;
   internal LevelSelectionScript levelSelectionScript;
 
   /// <summary>
@@ -17,6 +21,12 @@ public class CityScript : MonoBehaviour
   {
     if ((UnityEngine.Object)GameObject.FindGameObjectWithTag("LevelSelection") != (UnityEngine.Object)null)
       levelSelectionScript = (LevelSelectionScript)GameObject.FindGameObjectWithTag("LevelSelection").GetComponent(typeof (LevelSelectionScript));
+    // MainScript.WonTheMatch saves a reached city's name under its own name.
+    if (PlayerPrefs.GetString(name) == name)
+    {
+      bIsUnlocked = true;
+      Up();
+    }
   }
 
   public virtual void Down()
@@ -30,5 +40,13 @@ public class CityScript : MonoBehaviour
   public virtual void Up()
   {
     ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(bIsUnlocked ? upSpriteName : lockedSpriteName);
+  }
+
+  public virtual void Click()
+  {
+    Up();
+    // A release counts as a tap only when CamScroll reports no drag.
+    if (bIsUnlocked && !((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).bDidDrag)
+      Application.LoadLevel(cityLevelsName);
   }
 }

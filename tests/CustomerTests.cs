@@ -111,6 +111,25 @@ public class CustomerTests
 		Assert.Equal(0, Time.timeScale);
 	}
 
+	// The country map: a reached city's tap opens its level map; before Tehran2 is won, Isfahan's does nothing.
+	[Fact]
+	public void WinningTehran2UnlocksIsfahanOnTheCountryMap()
+	{
+		Host.Boot();
+		Host.Load("LevelSelection");
+		Host.Click("Iran");
+		Host.Click("Isfahan");
+		Assert.Equal("LevelSelection", Application.loadedLevelName);
+		MainScript main = Play("Tehran2");
+		FeedAll(main);
+		Host.Wait(3);
+		Assert.True(PlayerPrefs.GetInt("Tehran2") > 0);
+		Host.Load("LevelSelection");
+		Host.Click("Iran");
+		Host.Click("Isfahan");
+		Assert.Equal("IsfahanLevels", Application.loadedLevelName);
+	}
+
 	[Fact]
 	public void TooLittleGoldLosesTheLevel()
 	{
