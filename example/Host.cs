@@ -50,18 +50,36 @@ public static class Host
 		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 	}
 
+	// What the last press hit: its name, "" for nothing, null when there was no object to press at.
+	static string hit;
+
+	// The finger goes down at the object's screen point; the press lands on what is in front there.
+	static bool PressAt(GameObject go)
+	{
+		Vector3 p = ScreenPoint(go);
+		Input.mousePosition = p;
+		Input.SetButton(true);
+		Input.SetTouches(p);
+		GameObject front = Engine.Press(p);
+		hit = front == null ? "" : front.name;
+		return front == go;
+	}
+
+	static string Missed(string name)
+	{
+		return "no tap landed on " + name + (hit == null ? ": there is none" : hit == "" ? ": nothing was hit" : ": it hit " + hit);
+	}
+
 	public static bool Click(string name)
 	{
 		GameObject go = Find(name);
+		hit = null;
 		return go != null && Click(go);
 	}
 
 	public static bool Click(GameObject go)
 	{
-		Input.mousePosition = ScreenPoint(go);
-		Input.SetButton(true);
-		Input.SetTouches(Input.mousePosition);
-		bool landed = Engine.Press(go);
+		bool landed = PressAt(go);
 		Engine.Frame();
 		Engine.Frame();
 		Input.SetButton(false);
@@ -74,16 +92,14 @@ public static class Host
 	public static bool Drag(string name, float dx, float dy)
 	{
 		GameObject go = Find(name);
+		hit = null;
 		return go != null && Drag(go, dx, dy);
 	}
 
 	public static bool Drag(GameObject go, float dx, float dy)
 	{
 		Vector3 start = ScreenPoint(go);
-		Input.mousePosition = start;
-		Input.SetButton(true);
-		Input.SetTouches(start);
-		bool landed = Engine.Press(go);
+		bool landed = PressAt(go);
 		Engine.Frame();
 		// The finger moves over 0.2 s, a step each frame.
 		for (int k = 1; k <= 12; k++)
@@ -110,6 +126,7 @@ public static class Host
 	public static bool Swipe(int row, int col, string dir)
 	{
 		GameObject tile = Tile(row, col);
+		hit = null;
 		if (tile == null) return false;
 		float dx = dir == "left" ? -60 : dir == "right" ? 60 : 0;
 		float dy = dir == "up" ? 60 : dir == "down" ? -60 : 0;
@@ -223,9 +240,9 @@ public static class Host
 		{
 			case "load": Load(w[1]); return "loaded " + Application.loadedLevelName;
 			case "wait": Wait(F(w[1])); return "";
-			case "click": return Click(w[1]) ? "" : "no tap landed on " + w[1];
-			case "drag": return Drag(w[1], F(w[2]), F(w[3])) ? "" : "no drag on " + w[1];
-			case "swipe": return Swipe(int.Parse(w[1]), int.Parse(w[2]), w[3]) ? "" : "no tile swiped";
+			case "click": return Click(w[1]) ? "" : Missed(w[1]);
+			case "drag": return Drag(w[1], F(w[2]), F(w[3])) ? "" : Missed(w[1]);
+			case "swipe": return Swipe(int.Parse(w[1]), int.Parse(w[2]), w[3]) ? "" : Missed("the tile at " + w[1] + "," + w[2]);
 			case "touch":
 				var points = new List<Vector2>();
 				for (int i = 1; i + 1 < w.Length; i += 2) points.Add(new Vector2(F(w[i]), F(w[i + 1])));

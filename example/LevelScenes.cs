@@ -84,11 +84,12 @@ public static class LevelScenes
 		main.applauseLevelThree.Add(Build.Clip("Applause3"));
 
 		// The shutters: clips carry the events their scripts are written for; the top one holds the LevelSelection
-		// button that Escape uses while it is down.
-		TopKerkere top = Build.TopKerkere(LevelView + new Vector3(0, 430, 90), 100);
+		// button that Escape uses while it is down. The top shutter and the pause button lie in front of the Disabler
+		// (z -20), the bottom shutter, the sale button and the board (z 0) behind it.
+		TopKerkere top = Build.TopKerkere(LevelView + new Vector3(0, 430, 75), 100);
 		GameObject topKerkere = top.gameObject;
-		Build.Button<Button>("LevelSelection", topKerkere.transform.position + new Vector3(0, -20, -1), "BackToLevelSelection", topKerkere);
-		Button topButton = Build.Button<Button>("TopKerkereButton", LevelView + new Vector3(250, 440, 85), "TopKerkereButtonKerkereDown");
+		Build.Button<Button>("LevelSelection", topKerkere.transform.position + new Vector3(-200, -20, -1), "BackToLevelSelection", topKerkere);
+		Button topButton = Build.Button<Button>("TopKerkereButton", LevelView + new Vector3(250, 440, 70), "TopKerkereButtonKerkereDown");
 		topButton.kerkere = topKerkere;
 		top.button = topButton.gameObject;
 
@@ -100,7 +101,7 @@ public static class LevelScenes
 		bottomItem.SendMessageOnDownMethodName = "ResourceKerkereDown";
 		Build.Button<Button>("BottomKerkereButton", LevelView + new Vector3(250, -440, 85), "BottomKerkereButtonDown").kerkere = bottomKerkere;
 
-		main.fastWaveButton = Build.Button<Button>("FastWaveButton", LevelView + new Vector3(-250, 380, 90), "FastWavePressed").gameObject;
+		main.fastWaveButton = Build.Button<Button>("FastWaveButton", LevelView + new Vector3(-250, 350, 90), "FastWavePressed").gameObject;
 		Build.Button<Button>("Backbtn", PreLevelView + new Vector3(-250, 420, 0), "BackToLevelSelection");
 
 		// Start/Back of the pre-level screen and the win menu's Next (FinalMessage) send to these.

@@ -61,6 +61,7 @@ public static class MenuScenes
 
 	static void BuildMainMenu()
 	{
+		Build.Add<Camera>(Build.Obj("MenuCamera", new Vector3(0, 0, -10), null, "MainCamera"));
 		AudioScript audio = Build.Add<AudioScript>(Build.Obj("Audio", Vector3.zero, null, "Audio"));
 		Build.Add<AudioSource>(audio.gameObject);
 		Build.Add<AudioSource>(audio.gameObject);
@@ -96,8 +97,8 @@ public static class MenuScenes
 		selection.citySpritesInvisPositionZ = 20;
 		selection.citySpritesVisiblePositionZ = -1;
 		selection.iranSound = Build.Clip("IranSound");
-		// The backdrop (2000 x 2000 at z 10): a tap on it deselects the country.
-		MapItem("Map", new Vector3(0, 0, 10), "Map", selection.gameObject, "MainSpriteDown", 2000, 2000);
+		// The backdrop (3000 x 3000 at z 10, its centre clear of the countries): a tap on it deselects the country.
+		MapItem("Map", new Vector3(300, -300, 10), "Map", selection.gameObject, "MainSpriteDown", 3000, 3000);
 		Scroll(camera);
 
 		// Cities start behind the map (z 20); a tap on an unlocked one opens its level map.
@@ -117,9 +118,9 @@ public static class MenuScenes
 		iran.cities.Add(tehran.gameObject);
 		iran.cities.Add(isfahan.gameObject);
 		iran.camPos = new Vector3(20, 30, -10);
-		CountryButton turkey = Build.Add<CountryButton>(MapItem("Turkey", new Vector3(-500, 500, 0), "TurkeyLocked", null, "Click", 300, 300));
+		CountryButton turkey = Build.Add<CountryButton>(MapItem("Turkey", new Vector3(-160, 320, 0), "TurkeyLocked", null, "Click", 300, 300));
 		turkey.lockedSprite = "TurkeyLocked";
-		turkey.camPos = new Vector3(-500, 500, -10);
+		turkey.camPos = new Vector3(-160, 320, -10);
 	}
 
 	static readonly string[] Situations = { "ready", "locked", "zeroStar", "oneStar", "twoStar", "threeStar" };

@@ -87,8 +87,8 @@ public static class TutorialScenes
 		main.fastTextPos = Build.Obj("FastTextPos", new Vector3(320, 880, -10));
 		main.goldTextObject = Build.Text("GoldText", new Vector3(60, 940, -10), "$0");
 
-		// The message: a tap goes on by the number of the clip it shows.
-		main.message = Hidden(Build.Box(Build.Sprite("Message", new Vector3(320, 480, -20), "Message"), 600, 300));
+		// The message, between the customers and the board: a tap goes on by the number of the clip it shows.
+		main.message = Hidden(Build.Box(Build.Sprite("Message", new Vector3(320, 480, -20), "Message"), 600, 150));
 		Build.Add<TutorialMessage>(main.message);
 		var clips = new (string, float, bool)[11];
 		for (int i = 0; i < 11; i++) clips[i] = ((i + 1).ToString(), 0.5f, false);
@@ -112,7 +112,7 @@ public static class TutorialScenes
 		// The top shutter; Escape leaves through BackToMainMenu while it is down.
 		TopKerkere top = Build.TopKerkere(new Vector3(320, 930, -12), 60);
 		GameObject topKerkere = top.gameObject;
-		Build.Button<Button>("BackToMainMenu", new Vector3(320, 910, -13), "BackToLevelSelection", topKerkere);
+		Build.Button<Button>("BackToMainMenu", new Vector3(420, 910, -13), "BackToLevelSelection", topKerkere);
 		Button topButton = Build.Button<Button>("TopKerkereButton", new Vector3(560, 900, -14), "TopKerkereButtonKerkereDown");
 		topButton.kerkere = topKerkere;
 		top.button = topButton.gameObject;

@@ -23,7 +23,8 @@ public class tk2dTextMesh : MonoBehaviour
 }
 
 // A press on the item (Engine.Press) sends SendMessageOnDownMethodName to sendMessageTarget; letting go of the button and
-// of every touch then sends SendMessageOnReleaseMethodName and SendMessageOnClickMethodName.
+// of every touch then sends SendMessageOnReleaseMethodName, and SendMessageOnClickMethodName when the finger (the mouse
+// position) is let go over this same item.
 public class tk2dUIItem : MonoBehaviour
 {
 	public GameObject sendMessageTarget;
@@ -41,8 +42,9 @@ public class tk2dUIItem : MonoBehaviour
 	{
 		if (!held || Input.GetButton("Fire1") || Input.touchCount > 0) return;
 		held = false;
+		Collider over = Engine.HitAt(Input.mousePosition);
 		Send(SendMessageOnReleaseMethodName);
-		Send(SendMessageOnClickMethodName);
+		if (over != null && over.gameObject == gameObject) Send(SendMessageOnClickMethodName);
 	}
 }
 

@@ -160,6 +160,18 @@ public class BoardTests
 		Assert.True(bottom.bIsDown);
 	}
 
+	// The Disabler that the lowered shutter raises lies in front of the board: a swipe presses it, not the tile.
+	[Fact]
+	public void WhileTheShutterPausesTheLevelASwipeMovesNoTile()
+	{
+		MainScript main = Play();
+		Lay(main, Base);
+		Host.Click("TopKerkereButton");
+		Host.Wait(1);
+		Assert.Equal("no tap landed on the tile at 4,2: it hit Disabler", Host.Execute("swipe 4 2 right"));
+		Assert.Equal("22124", Row(main, 4));
+	}
+
 	[Fact]
 	public void EscapeLowersTheTopShutterThenLeavesToTheMap()
 	{

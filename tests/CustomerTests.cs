@@ -148,6 +148,8 @@ public class CustomerTests
 		Assert.Equal(LevelScenes.LevelView.x, main.lostMenuLevel.transform.position.x);
 		Assert.Contains("text GameText(Clone): 50", Host.State());
 		Assert.False(PlayerPrefs.HasKey("Tehran1"));
+		Assert.False(Host.Click("Next")); // the win menu's, off screen
+		Assert.Equal("MainLevel", Application.loadedLevelName);
 	}
 
 	[Fact]

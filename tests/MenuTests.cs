@@ -116,7 +116,7 @@ public class MenuTests
 		Host.Load("LevelSelection");
 		CamScroll scroll = Get<CamScroll>("CamScroll");
 		Input.SetButton(true);
-		Engine.Press(Host.Find("Iran"));
+		Engine.Press(Host.ScreenPoint(Host.Find("Iran")));
 		Assert.Equal("2", Sprite("Iran"));
 		Host.Touch(new Vector2(320, 480));
 		Host.Touch(new Vector2(100, 480));
@@ -129,7 +129,8 @@ public class MenuTests
 		Assert.Null(Get<LevelSelectionScript>("LevelSelection").selectedCountry);
 		Assert.True(Host.Find("tk2dCamera").transform.position.x > 0);
 		Input.SetButton(true);
-		Engine.Press(Host.Find("Back"));
+		Input.mousePosition = Host.ScreenPoint(Host.Find("Back"));
+		Engine.Press(Input.mousePosition);
 		Assert.Same(scroll.backtext_Down, scroll.currentTexture);
 		Input.SetButton(false);
 		Engine.Frame();
@@ -171,6 +172,8 @@ public class MenuTests
 	public void CityMapShowsProgressAndATapLoadsTheLevel()
 	{
 		Host.Boot();
+		Assert.True(Host.Drag("Play", 0, 300)); // let go away from it: no tap
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Host.Click("Play");
 		Assert.Equal("readyCityUp", Sprite("TehranTutorial"));
 		Assert.Equal("lockedCityUp", Sprite("Tehran1"));

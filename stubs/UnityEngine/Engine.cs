@@ -91,13 +91,25 @@ namespace UnityEngine
 			for (int n = (int)Math.Ceiling(seconds / dt - 1e-4); n > 0; n--) Frame(dt);
 		}
 
-		public static bool Press(GameObject go)
+		// A touch at a screen point reaches only the front-most enabled collider that the main camera's ray hits there
+		// (none off screen): it gets OnMouseDown and, as a tk2d UI item, its down message. Returns what was hit.
+		public static GameObject Press(Vector3 screenPoint)
 		{
-			if (go == null || !go.Live || go.collider == null || !go.collider.enabled) return false;
+			Collider hit = HitAt(screenPoint);
+			if (hit == null) return null;
+			GameObject go = hit.gameObject;
 			foreach (Component c in go.comps.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, "OnMouseDown");
 			tk2dUIItem ui = go.GetComponent<tk2dUIItem>();
 			if (ui != null) { ui.held = true; ui.Send(ui.SendMessageOnDownMethodName); }
-			return true;
+			return go;
+		}
+
+		internal static Collider HitAt(Vector3 screenPoint)
+		{
+			Camera cam = Camera.main;
+			if (cam == null || screenPoint.x < 0 || screenPoint.y < 0 || screenPoint.x > Screen.width || screenPoint.y > Screen.height) return null;
+			Ray ray = cam.ScreenPointToRay(screenPoint);
+			return Physics.Raycast(ray.origin, ray.direction, out RaycastHit hit, float.PositiveInfinity) ? hit.collider : null;
 		}
 
 		// ---- internals ----
