@@ -6,8 +6,8 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum KeyCode { None, Escape, Space, Return, Mouse0 }
+	public enum ScaleMode { StretchToFill }
+	public enum KeyCode { None, Escape }
 
 	public sealed class AsyncOperation
 	{
@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static bool quitRequested;
 
 		public static void LoadLevel(string name) { Engine.Load(name, false); }
-		public static void LoadLevel(int index) { Engine.Load(Engine.SceneName(index), false); }
 		public static void LoadLevelAdditive(string name) { Engine.Load(name, true); }
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
@@ -45,9 +44,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); }
-		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Time
@@ -111,7 +107,7 @@ namespace UnityEngine
 							&& (best == null || Mathf.Abs(col.transform.position.z - origin.z) < Mathf.Abs(best.transform.position.z - origin.z)))
 							best = col;
 			if (best == null) return false;
-			hitInfo = new RaycastHit { collider = best, point = new Vector3(origin.x, origin.y, best.transform.position.z) };
+			hitInfo = new RaycastHit { collider = best };
 			return true;
 		}
 	}

@@ -95,8 +95,6 @@ namespace UnityEngine
 		{
 			states.Add(new AnimationState { name = name, length = length, events = events });
 		}
-		public bool isPlaying { get { return states.Exists(s => s.playing); } }
-		public bool Play() { return states.Count > 0 && Play(states[0].name); }
 		public bool Play(string name)
 		{
 			AnimationState st = this[name];

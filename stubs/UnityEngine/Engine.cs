@@ -124,12 +124,6 @@ namespace UnityEngine
 			return l;
 		}
 
-		internal static string SceneName(int index)
-		{
-			foreach (KeyValuePair<string, KeyValuePair<int, Action>> s in scenes) if (s.Value.Key == index) return s.Key;
-			return "#" + index;
-		}
-
 		static void Build(Action build)
 		{
 			List<MonoBehaviour> outer = building, made = building = new List<MonoBehaviour>();
@@ -267,7 +261,7 @@ namespace UnityEngine
 		}
 
 		// Instantiate: clones the hierarchy, copies serialized fields with references inside it remapped, then Awakes the clones.
-		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null) throw new ArgumentException("Instantiate: only GameObjects and Components can be cloned");
@@ -275,8 +269,8 @@ namespace UnityEngine
 			List<Component> made = new List<Component>();
 			GameObject root = CloneTree(src, null, map, made);
 			root.name = src.name + "(Clone)";
-			root.transform.localPosition = position ?? src.transform.position;
-			root.transform.rotation = position.HasValue ? rotation : src.transform.rotation;
+			root.transform.localPosition = position;
+			root.transform.rotation = rotation;
 			foreach (Component s in made) CopyFields(s, (Component)map[s], map);
 			foreach (Component s in made)
 				if (map[s] is MonoBehaviour mb)

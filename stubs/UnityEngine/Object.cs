@@ -25,7 +25,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.keep = true;
 		}
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, default(Quaternion)); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 	}
 
@@ -38,7 +37,6 @@ namespace UnityEngine
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool Live { get { return !destroyed && !prefab && activeInHierarchy; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -101,10 +99,7 @@ namespace UnityEngine
 		public Animation animation { get { return go.animation; } }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component[] GetComponents(Type t) { return go.GetComponents(t); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
 		// Engine components deep-copy their inner state after the field copy of Instantiate.
 		internal virtual void OnCloned() { }
 	}
@@ -132,8 +127,6 @@ namespace UnityEngine
 			_parent = p;
 			p?.children.Add(this);
 		}
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
@@ -153,9 +146,7 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new Engine.Inv { mb = this, method = methodName, next = Engine.now + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.mb == (object)this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.mb == (object)this && i.method == methodName); }
-		public bool IsInvoking() { return Engine.invokes.Exists(i => i.mb == (object)this); }
 		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.mb == (object)this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -166,7 +157,6 @@ namespace UnityEngine
 			return c;
 		}
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == (object)this) c.done = true; }
 	}
 
 	public sealed class Coroutine
