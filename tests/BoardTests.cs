@@ -8,8 +8,8 @@ public class BoardTests
 	static readonly string[] Base = { "12341", "34123", "12341", "34123", "22124" };
 
 	// The player's choice on the city map (a tap on Tehran1 once the tutorial is won, or its name on the dontdestroy
-	// NextLevel), then Start on the pre-level screen; the opening check settles.
-	static MainScript Play(bool tap = false)
+	// NextLevel), then Start on the pre-level screen; the opening check (0.5 s after Start) settles.
+	static MainScript Play(bool tap = false, bool settle = true)
 	{
 		Host.Boot();
 		PlayerPrefs.SetInt("TehranTutorial", 3);
@@ -27,8 +27,11 @@ public class BoardTests
 		Assert.Equal("MainLevel", Application.loadedLevelName);
 		Host.Click("Start");
 		MainScript main = GameObject.FindGameObjectWithTag("MainScript").GetComponent<MainScript>();
-		Host.Wait(0.6f);
-		Settle(main);
+		if (settle)
+		{
+			Host.Wait(0.6f);
+			Settle(main);
+		}
 		return main;
 	}
 
@@ -237,8 +240,8 @@ public class BoardTests
 	[Fact]
 	public void AFreshFillHasNoRunAndMakeNoMatchAvoidsThem()
 	{
-		MainScript main = Play();
-		Assert.False(HasRun(main));
+		MainScript main = Play(settle: false);
+		Assert.False(HasRun(main)); // before the opening check
 		// (2,2) between a pair to its left and a pair below it never gets either of their cakes.
 		Lay(main, "12341", "34123", "11241", "34323", "22324");
 		for (int i = 0; i < 40; i++)

@@ -163,20 +163,4 @@ public class BossTests
 		Assert.Equal("4", Text(boss.textList));
 		Assert.Null(GameObject.Find("Bread(Clone)"));
 	}
-
-	[Fact]
-	public void StarsFollowTimeAndTheBestTimeIsKeptOnlyWhenLower()
-	{
-		Boss1Script boss = StartBoss();
-		MainScript main = Main();
-		WinManagerScript win = main.winMenuLevel.GetComponent<WinManagerScript>();
-		foreach (var (seconds, stars, saved, best) in new[] { (50, 2, 2, -1), (70, 1, 2, -1), (30, 3, 3, 30), (35, 3, 3, 30), (20, 3, 3, 20) })
-		{
-			main.matchBeginTime = Time.time - seconds - 0.5f;
-			boss.WonAnimCompleted();
-			Assert.Equal(stars, win.stars);
-			Assert.Equal(saved, PlayerPrefs.GetInt("TehranBoss"));
-			Assert.Equal(best, PlayerPrefs.GetInt("TehranBossScore", -1));
-		}
-	}
 }

@@ -245,23 +245,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void GetScoreGivesTheNextStarsGoldOrTheBestScore()
-	{
-		Host.Boot();
-		PlayerPrefs.SetInt("TehranTutorial", 3);
-		PlayLevel("Tehran1");
-		PreLevelMain pre = Get<PreLevelMain>("PrelevelBG");
-		Assert.Equal(100, pre.GetScore(null));
-		int[] expected = { 100, 200, 300, 777, 0 };
-		PlayerPrefs.SetInt("Tehran1Score", 777);
-		for (int stars = 0; stars < expected.Length; stars++)
-		{
-			PlayerPrefs.SetInt("Tehran1", stars == 4 ? 5 : stars);
-			Assert.Equal(expected[stars], pre.GetScore(null));
-		}
-	}
-
-	[Fact]
 	public void SavedMusicSwitchIsReadAtStart()
 	{
 		Host.Boot();

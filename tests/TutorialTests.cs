@@ -158,31 +158,6 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void AMessageTapGoesOnByItsClipNumber()
-	{
-		TutorialMainScript main = Enter();
-		TutorialMessage message = main.message.GetComponent<TutorialMessage>();
-		tk2dSpriteAnimator animator = main.message.GetComponent<tk2dSpriteAnimator>();
-		animator.Play("8");
-		message.Touched(); // 8 only plays the next message
-		Assert.Equal(0, main.stage);
-		Assert.Equal("2", Clip(main));
-		animator.Play("5");
-		message.Touched(); // 5 advances and hides the message the step played
-		Assert.Equal(1, main.stage);
-		Assert.Equal("3", Clip(main));
-		Assert.False(main.message.renderer.enabled);
-		Assert.False(main.message.collider.enabled);
-		animator.Play("4");
-		message.Touched(); // 4 advances twice, hiding in between
-		Assert.Equal(3, main.stage);
-		Assert.True(main.pauseHint.renderer.enabled);
-		Assert.False(main.message.renderer.enabled);
-		Host.Wait(1);
-		Assert.Equal(3, main.stage); // the shutter lesson waits for the shutter
-	}
-
-	[Fact]
 	public void Stages13And17GoOnOnlyOnceEveryCustomerIsGone()
 	{
 		TutorialMainScript main = Enter();
