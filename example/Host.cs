@@ -50,7 +50,7 @@ public static class Host
 		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 	}
 
-	// What the last press hit: its name, "" for nothing, null when there was no object to press at.
+	// What the command's press hit: its name, "" for nothing, null when there was no object to press at.
 	static string hit;
 
 	// The finger goes down at the object's screen point; the press lands on what is in front there.
@@ -73,7 +73,6 @@ public static class Host
 	public static bool Click(string name)
 	{
 		GameObject go = Find(name);
-		hit = null;
 		return go != null && Click(go);
 	}
 
@@ -92,14 +91,13 @@ public static class Host
 	public static bool Drag(string name, float dx, float dy)
 	{
 		GameObject go = Find(name);
-		hit = null;
 		return go != null && Drag(go, dx, dy);
 	}
 
 	public static bool Drag(GameObject go, float dx, float dy)
 	{
-		Vector3 start = ScreenPoint(go);
 		bool landed = PressAt(go);
+		Vector3 start = Input.mousePosition;
 		Engine.Frame();
 		// The finger moves over 0.2 s, a step each frame.
 		for (int k = 1; k <= 12; k++)
@@ -126,7 +124,6 @@ public static class Host
 	public static bool Swipe(int row, int col, string dir)
 	{
 		GameObject tile = Tile(row, col);
-		hit = null;
 		if (tile == null) return false;
 		float dx = dir == "left" ? -60 : dir == "right" ? 60 : 0;
 		float dy = dir == "up" ? 60 : dir == "down" ? -60 : 0;
@@ -236,6 +233,7 @@ public static class Host
 	{
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return "";
+		hit = null;
 		switch (w[0])
 		{
 			case "load": Load(w[1]); return "loaded " + Application.loadedLevelName;
