@@ -52,7 +52,7 @@ public class AudioScript : MonoBehaviour
   {
     switch (level)
     {
-      // Scenes at build index 0–3 use menu music, which restarts only if something else was
+      // Scenes at build index 0–3 use menu music, which restarts only if it is not already
       // playing. Other scenes only stop the menu music.
       case 0:
       case 1:
@@ -70,7 +70,10 @@ public class AudioScript : MonoBehaviour
       default:
         print("play");
         if (currentMusic == "gameMusic")
+        {
           audio.Stop();
+          currentMusic = "";
+        }
         break;
     }
     print("audio clip" + audio.clip);

@@ -159,7 +159,7 @@ public partial class Boss1Script : MonoBehaviour
 	{
 		// The match is lost once elapsed time since matchBeginTime reaches the one-star limit;
 		// this runs every 0.025 s or 0.01 s while MyUpdate is scheduled, so losing is checked only
-		// while the boss is awake, not during rest.
+		// while the boss is awake, not during a blink or rest.
 		if (UnityEngine.Time.time - mainScript.matchBeginTime >= oneStarsGameWinTime)
 		{
 			Disable();
@@ -192,8 +192,9 @@ public partial class Boss1Script : MonoBehaviour
 		if (UnityEngine.Time.time >= currentBlinkTime + lastBlinkTime)
 		{
 			// The collider is turned off as the blink starts, so breads cannot hit the boss
-			// mid-teleport; blink() turns it back on.
+			// mid-teleport; blink() turns it back on. MyUpdate pauses until the blink ends.
 			Disable();
+			CancelInvoke("MyUpdate");
 			SetBlinkAnimation();
 		}
 	}
@@ -416,6 +417,8 @@ public partial class Boss1Script : MonoBehaviour
 			((AudioScript)((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript)))).playoneshotaudio(winAudio);
 		}
 		gameObject.collider.enabled = false;
+		// The rest ends here, so it cannot wake the boss over its Victory clip.
+		StopAllCoroutines();
 		mainScript.disablere.renderer.enabled = true;
 		mainScript.disablere.collider.enabled = true;
 		SetWinAnimation();
@@ -585,15 +588,14 @@ public partial class Boss1Script : MonoBehaviour
 		mainScript.disablere.renderer.enabled = true;
 		mainScript.disablere.collider.enabled = true;
 		mainScript.winMenuLevel.transform.position = mainScript.menusLoc;
-		// Stars here use the level's thresholds read directly, while WonAnimCompleted uses the
-		// copies taken in init; they match only if init found the NextLevel object.
-		if ( times <= ((level)((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level)))).threeStarGold )
+		// Stars here use the thresholds copied in init, as WonAnimCompleted does.
+		if ( times <= threeStarsGameWinTime )
 		{
 			((WinManagerScript)((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript)))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 3);
 		}
 		else 
 		{
-			if ( times <= ((level)((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level)))).twoStarGold )
+			if ( times <= twoStarsGameWinTime )
 			{
 				((WinManagerScript)((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript)))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 2);
 			}

@@ -37,6 +37,10 @@ public partial class ChainBread : MonoBehaviour
 		{
 			this.findARandomUnit();
 		}
+		else
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
 	}
 	
 	public virtual void Rotate()

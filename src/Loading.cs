@@ -35,6 +35,8 @@ public class Loading : MonoBehaviour
 
   public virtual void AnimCompleted()
   {
+    // The load starts once: a replay that completes again calls nothing.
+    ((tk2dSpriteAnimator)gameObject.GetComponent(typeof (tk2dSpriteAnimator))).AnimationCompleted = null;
     ((tk2dSpriteAnimator)gameObject.GetComponent(typeof (tk2dSpriteAnimator))).Play();
     ((tk2dSpriteAnimator)gameObject.GetComponent(typeof (tk2dSpriteAnimator))).playAutomatically = true;
     // The animation replays and loops while the scene loads.

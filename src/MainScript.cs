@@ -172,7 +172,7 @@ public partial class MainScript : MonoBehaviour
 	public virtual bool CheckEmptyWaves(){
 		for(var i = 0 ; i < waves.Count ; i++){
 			if(waves[i].unitSpawnList.Count <= 0)
-				waves.RemoveAt(i);
+				waves.RemoveAt(i--);
 		}
 		return waves.Count > 0;
 	}
@@ -183,17 +183,18 @@ public partial class MainScript : MonoBehaviour
 				if(waves[i].waveSpawnTime < Time.time){
 					if(i + 1 < waves.Count){
 						// The next wave's start time is relative to this one, so adding it turns
-						// it into absolute game time. The wave's own spawn entries are shifted the
-						// same way so their times line up with Time.time.
+						// it into absolute game time.
 						waves[i + 1].waveSpawnTime += waves[i].waveSpawnTime;
-						for(var x = 0 ; x < waves[i].unitSpawnList.Count ; x++){
-							// Entries with an empty tag or a negative time are removed here
-							// instead of being shifted, so CheckUnitQueue never sees them.
-							if(waves[i].unitSpawnList[x].unitTag != string.Empty && waves[i].unitSpawnList[x].time >= 0)
-								waves[i].unitSpawnList[x].time += waves[i].waveSpawnTime;
-							else
-								waves[i].unitSpawnList.RemoveAt(x);
-						}
+					}
+					// The wave's own spawn entries, the last wave's too, are shifted the same way
+					// so their times line up with Time.time.
+					for(var x = 0 ; x < waves[i].unitSpawnList.Count ; x++){
+						// Entries with an empty tag or a negative time are removed here
+						// instead of being shifted, so CheckUnitQueue never sees them.
+						if(waves[i].unitSpawnList[x].unitTag != string.Empty && waves[i].unitSpawnList[x].time >= 0)
+							waves[i].unitSpawnList[x].time += waves[i].waveSpawnTime;
+						else
+							waves[i].unitSpawnList.RemoveAt(x--);
 					}
 					if(waves[i].unitSpawnList.Count > 0){
 						// A waveSpawnTime of -1 marks the wave as running. CheckUnitQueue only
@@ -226,10 +227,10 @@ public partial class MainScript : MonoBehaviour
 					// neededBreadAmount is written again after construction, so the queued entry
 					// ends up with the wave's value whatever the constructor does with it.
 					unitQueues[waves[i].unitSpawnList[x].line].line[unitQueues[waves[i].unitSpawnList[x].line].line.Count - 1].neededBreadAmount = waves[i].unitSpawnList[x].neededBreadAmount;
-					waves[i].unitSpawnList.RemoveAt(x);
+					waves[i].unitSpawnList.RemoveAt(x--);
 				}
 				else
-					waves[i].unitSpawnList.RemoveAt(x);
+					waves[i].unitSpawnList.RemoveAt(x--);
 			}
 		}
 	}

@@ -32,6 +32,8 @@ public partial class TutorialChainBread : MonoBehaviour {
 		if(chainLength>0){
 			findARandomUnit();
 		}
+		else
+			Destroy(gameObject);
 	}	
 		
 		public virtual void Rotate() {			

@@ -109,6 +109,7 @@ public class BossTests
 	public void RegenAndBlinkIntervalFollowStrength()
 	{
 		Boss1Script boss = StartBoss();
+		Host.Wait(1.2f);
 		foreach (var (strength, regen, interval) in new[] { (100f, 5f, 4f), (50f, 12.5f, 2.5f), (0f, 20f, 1f) })
 		{
 			boss.SetStrengthPercent(strength);
@@ -119,6 +120,7 @@ public class BossTests
 			boss.lastBlinkTime = Time.time - interval - 0.01f;
 			boss.CheckBlink();
 			Assert.False(boss.collider.enabled);
+			Assert.False(boss.IsInvoking("MyUpdate")); // paused until the blink ends
 			boss.Enable();
 		}
 	}
@@ -162,5 +164,13 @@ public class BossTests
 		Assert.Equal(4, boss.neededBread);
 		Assert.Equal("4", Text(boss.textList));
 		Assert.Null(GameObject.Find("Bread(Clone)"));
+		// The last bread wins even when the rest ends before the Victory clip does.
+		boss.neededBread = 1;
+		Throw(boss, 0);
+		for (int i = 0; i < 50 && boss.neededBread > 0; i++) Host.Wait(0.02f);
+		boss.SetStrengthPercent(99);
+		Host.Wait(0.6f);
+		Assert.False(boss);
+		Assert.Equal(Main().menusLoc, Main().winMenuLevel.transform.position);
 	}
 }

@@ -230,15 +230,20 @@ public class CustomerTests
 	public void WavesStartOnTimeOrAtOnceWhenTheFieldIsEmpty()
 	{
 		MainScript main = Play("Tehran1");
+		main.waves[0].unitSpawnList.Insert(1, new UnitSpawn("", 0, 0, 0)); // a blank entry is dropped
 		float start = Time.time;
 		Host.Wait(0.8f);
 		Assert.Empty(Customers(main)); // the first wave comes 1 s after Start
 		WaitForCustomer(main);
+		Assert.Single(Customers(main)); // the entry after the blank one keeps its second
 		FeedAll(main, 3);
 		// The second wave is due 12 s after the first; with the field empty it comes at once.
 		unit next = WaitForCustomer(main, 1.5f);
 		Assert.True(Time.time - start < 8);
 		Assert.Equal("Unit4", next.tag);
+		Assert.Single(Customers(main)); // the last wave's entries keep their times too
+		Host.Wait(1.5f);
+		Assert.Contains(Customers(main), u => u.tag == "SpecialUnit1");
 	}
 
 	[Fact]

@@ -83,6 +83,11 @@ public class MenuTests
 		Assert.True(music.isPlaying);
 		PlayerPrefs.SetInt("TehranTutorial", 3);
 		PlayLevel("Tehran1");
+		Assert.False(music.isPlaying);
+		Host.Escape(); // back from the pre-level screen: the map's music again
+		Assert.True(music.isPlaying);
+		Host.Click("Tehran1");
+		Host.Wait(1.5f);
 		Host.Click("Start");
 		Host.Load("TehranLevels");
 		Assert.Equal("GameMusic", music.clip.name);

@@ -157,6 +157,7 @@ namespace UnityEngine
 			return c;
 		}
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
 	}
 
 	public sealed class Coroutine
