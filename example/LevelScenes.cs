@@ -132,8 +132,8 @@ public static class LevelScenes
 		Build.Button<Button>("LoseBack", new Vector3(3000, 1250, -31), "BackToLevelSelection", main.lostMenuLevel);
 
 		main.rateusPopup = Build.Sprite("RateUs", LevelView + new Vector3(0, 0, 60), "RateUs");
-		Build.Box(Build.Sprite("Yes", LevelView + new Vector3(-100, -100, 59), "Yes", main.rateusPopup), 100, 60).AddComponent<MenuButton_1>().isYes = true;
-		Build.Box(Build.Sprite("No", LevelView + new Vector3(100, -100, 59), "No", main.rateusPopup), 100, 60).AddComponent<MenuButton_1>();
+		Build.Box(Build.Sprite("Yes", LevelView + new Vector3(-100, -100, 59), "Yes", main.rateusPopup), 100, 60).AddComponent<RateUsButton>().isYes = true;
+		Build.Box(Build.Sprite("No", LevelView + new Vector3(100, -100, 59), "No", main.rateusPopup), 100, 60).AddComponent<RateUsButton>();
 		main.rateusPopup.SetActive(false);
 
 		BuildPreLevel(levelButtons);

@@ -80,10 +80,10 @@ public static class MenuScenes
 		music.musicOffSpriteName = "MusicOff";
 		music.musicOffDownSpriteName = "MusicOffDown";
 
-		Mainscript_1 main = Build.Add<Mainscript_1>(Build.Obj("MainScript", Vector3.zero));
+		MainMenuScript main = Build.Add<MainMenuScript>(Build.Obj("MainScript", Vector3.zero));
 		main.menu = Build.Sprite("RateMenu", new Vector3(0, 200, -5), "RateMenu");
-		Build.Box(Build.Sprite("Yes", new Vector3(-100, 150, -6), "Yes", main.menu), 100, 60).AddComponent<MenuButton_1>().isYes = true;
-		Build.Box(Build.Sprite("No", new Vector3(100, 150, -6), "No", main.menu), 100, 60).AddComponent<MenuButton_1>();
+		Build.Box(Build.Sprite("Yes", new Vector3(-100, 150, -6), "Yes", main.menu), 100, 60).AddComponent<RateUsButton>().isYes = true;
+		Build.Box(Build.Sprite("No", new Vector3(100, 150, -6), "No", main.menu), 100, 60).AddComponent<RateUsButton>();
 
 		Build.Add<CBJSTest>(Build.Box(Build.Sprite("CBJSTest", new Vector3(-250, 400, 0), "CBJSTest"), 100, 60));
 		Build.Add<AFJSTest>(Item("AFJSTest", new Vector3(250, 400, 0), "AFJSTest", null, "start"));

@@ -3,7 +3,7 @@ using System.IO;
 using Xunit;
 using UnityEngine;
 
-// Menus, music, the country map, the city levels map and the pre-level screen (issue 7).
+// Menus, music, the country map, the city levels map and the pre-level screen.
 public class MenuTests
 {
 	static T Get<T>(string name) where T : Component { return Host.Find(name).GetComponent<T>(); }
@@ -47,7 +47,7 @@ public class MenuTests
 		Assert.Contains(music.oneShots, c => c.name == "Hello");
 		Assert.Contains(music.oneShots, c => c.name.StartsWith("Welcome"));
 		Host.Click("No");
-		Assert.False(Host.Find("MainScript").GetComponent<Mainscript_1>().menu.activeSelf);
+		Assert.False(Host.Find("MainScript").GetComponent<MainMenuScript>().menu.activeSelf);
 		Host.Load("MainMenu");
 		Host.Click("Yes");
 		Assert.StartsWith("market://", Application.lastOpenedURL);

@@ -3,7 +3,7 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
-public class MenuButton_1 : MonoBehaviour
+public class RateUsButton : MonoBehaviour
 {
   public bool isYes;
 

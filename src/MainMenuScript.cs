@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class Mainscript_1 : MonoBehaviour
+public class MainMenuScript : MonoBehaviour
 {
   public GameObject menu;
 
