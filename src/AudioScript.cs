@@ -113,7 +113,7 @@ public class AudioScript : MonoBehaviour
 
   public virtual void PlayClick()
   {
-    if ((UnityEngine.Object)clickAudio != (UnityEngine.Object)null)
+    if (clickAudio != null)
       audio.PlayOneShot(clickAudio);
   }
 }

@@ -78,17 +78,16 @@ public partial class Boss1Script : MonoBehaviour
 	public virtual void init( MainScript newMainScript )
 	{
 		mainScript = newMainScript;
-		// Rows start at 1 and columns at 0; the float Random.Range overload is used here, so the
-		// start cell may be fractional, unlike in blink().
+		// Rows start at 1 and columns at 0, as in blink().
 		Vector2 greedLoc = new Vector2(UnityEngine.Random.Range(1, mainScript.tedadSatrhaUnitha), UnityEngine.Random.Range(0, mainScript.tedadSotoonhaUnitha));
 		transform.position = mainScript.GreedToWorldPositionUnits(greedLoc);
-		breadsLeftText = ((GameObject)(GameObject)UnityEngine.Object.Instantiate(TextMeshPrefab, breadsLeftTextPos, Quaternion.identity));
+		breadsLeftText = (GameObject)UnityEngine.Object.Instantiate(TextMeshPrefab, breadsLeftTextPos, Quaternion.identity);
 		SetNeededBreadText();
 		if (GameObject.FindGameObjectWithTag("NextLevel") != null)
 		{
-			oneStarsGameWinTime = ((level)((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level)))).oneStarGold;
-			twoStarsGameWinTime = ((level)((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level)))).twoStarGold;
-			threeStarsGameWinTime = ((level)((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level)))).threeStarGold;
+			oneStarsGameWinTime = ((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level))).oneStarGold;
+			twoStarsGameWinTime = ((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level))).twoStarGold;
+			threeStarsGameWinTime = ((level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level))).threeStarGold;
 		}
 		InitTimerText();
 		// A repeat rate of 0 makes this fire once, one second after init.
@@ -228,10 +227,10 @@ public partial class Boss1Script : MonoBehaviour
 	{
 		if ( blinkingAudio != null && GameObject.FindGameObjectWithTag("Audio") != null )
 		{
-			((AudioScript)((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript)))).playoneshotaudio(blinkingAudio);
+			((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript))).playoneshotaudio(blinkingAudio);
 		}
 		Enable();
-		Vector2 greedLoc = new Vector2((int)UnityEngine.Random.Range(1, mainScript.tedadSatrhaUnitha), (int)UnityEngine.Random.Range(0, mainScript.tedadSotoonhaUnitha));
+		Vector2 greedLoc = new Vector2(UnityEngine.Random.Range(1, mainScript.tedadSatrhaUnitha), UnityEngine.Random.Range(0, mainScript.tedadSotoonhaUnitha));
 		transform.position = mainScript.GreedToWorldPositionUnits(greedLoc);
 		SetStrengthPercent(strengthPercent - blinkStrengthDecrease);
 		lastBlinkTime = UnityEngine.Time.time;
@@ -351,7 +350,7 @@ public partial class Boss1Script : MonoBehaviour
 		SetRestAnimation();
 		if ( breathingAudio != null && GameObject.FindGameObjectWithTag("Audio") != null )
 		{
-			((AudioScript)((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript)))).playoneshotaudio(breathingAudio);
+			((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript))).playoneshotaudio(breathingAudio);
 		}
 		// Refilling from 0 takes 100 steps of waitTime/100, so with waitTime 5 the rest lasts
 		// about 5 s plus the half-second delay.
@@ -370,7 +369,7 @@ public partial class Boss1Script : MonoBehaviour
 	{
 		// The same collider is not handled twice in a row; any bread hitting an awake boss
 		// triggers an immediate blink to dodge it.
-		if ( lastRecievedBread != other && ((Bread)(Bread)other.gameObject.GetComponent(typeof(Bread))) != null )
+		if ( lastRecievedBread != other && (Bread)other.gameObject.GetComponent(typeof(Bread)) != null )
 		{
 			lastRecievedBread = other;
 			float thisZ = gameObject.transform.position.z;
@@ -402,10 +401,10 @@ public partial class Boss1Script : MonoBehaviour
 		// A bread scores when it leaves the trigger of a tired boss, and is then destroyed.
 		if ( bIsTired == true )
 		{
-			if ( (Bread)(Bread)other.gameObject.GetComponent(typeof(Bread)) != null )
+			if ( (Bread)other.gameObject.GetComponent(typeof(Bread)) != null )
 			{
 				BreadReceived(1, other.gameObject.tag);
-				((Bread)((Bread)other.gameObject.GetComponent(typeof(Bread)))).DestoryIt(other.gameObject);
+				((Bread)other.gameObject.GetComponent(typeof(Bread))).DestoryIt(other.gameObject);
 			}
 		}
 	}
@@ -414,7 +413,7 @@ public partial class Boss1Script : MonoBehaviour
 	{
 		if ( winAudio != null && GameObject.FindGameObjectWithTag("Audio") != null )
 		{
-			((AudioScript)((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript)))).playoneshotaudio(winAudio);
+			((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript))).playoneshotaudio(winAudio);
 		}
 		gameObject.collider.enabled = false;
 		// The rest ends here, so it cannot wake the boss over its Victory clip.
@@ -474,7 +473,7 @@ public partial class Boss1Script : MonoBehaviour
 						float tempvar77;
 						tempvar76.x = (tempvar77 = tempvar75);
 						child.transform.position = tempvar76;
-						tk2dUIItem tempvar78 = ((tk2dUIItem)(tk2dUIItem)child.GetComponent(typeof(tk2dUIItem)));
+						tk2dUIItem tempvar78 = (tk2dUIItem)child.GetComponent(typeof(tk2dUIItem));
 						tempvar78.SendMessageOnClickMethodName = "InitFinalMesssage";
 					}
 					else 
@@ -494,28 +493,28 @@ public partial class Boss1Script : MonoBehaviour
 		//Three star
 		if ( times <= threeStarsGameWinTime )
 		{
-			print("three star " + PlayerPrefs.GetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName));
-			if ( PlayerPrefs.HasKey(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName) == true )
+			print("three star " + PlayerPrefs.GetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName));
+			if ( PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName) == true )
 			{
-				print(!PlayerPrefs.HasKey(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score") + "" + PlayerPrefs.HasKey(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score") + "" + PlayerPrefs.GetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score") + "" + times);
+				print(!PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score") + "" + PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score") + "" + PlayerPrefs.GetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score") + "" + times);
 				// The best time under levelName + "Score" is kept only when missing or when the
 				// new time is lower; it is written only on three-star finishes.
-				if ( PlayerPrefs.HasKey(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score") == false || PlayerPrefs.HasKey(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score") == true && PlayerPrefs.GetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score") > times )
+				if ( PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score") == false || PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score") == true && PlayerPrefs.GetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score") > times )
 				{
-					PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score", times);
-					print("------------------" + ((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score");
+					PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score", times);
+					print("------------------" + ((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score");
 				}
 				
 				// Stored star counts only go up; a worse finish never lowers a saved rating.
-				if ( PlayerPrefs.GetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName) < ((int)3) )
+				if ( PlayerPrefs.GetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName) < 3 )
 				{
-					PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName, (int)3);
+					PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 3);
 				}
 			}
 			else
 			{
-				PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName, (int)3);
-				PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName + "Score", times);
+				PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 3);
+				PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score", times);
 			}
 		}
 		//Second star
@@ -524,31 +523,31 @@ public partial class Boss1Script : MonoBehaviour
 			if ( times <= twoStarsGameWinTime )
 			{
 				print("two star");
-				if ( PlayerPrefs.HasKey(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName) == true )
+				if ( PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName) == true )
 				{
-					if ( PlayerPrefs.GetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName) < ((int)2) )
+					if ( PlayerPrefs.GetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName) < 2 )
 					{
-						PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName, (int)2);
+						PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 2);
 					}
 				}
 				else 
 				{
-					PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName, (int)2);
+					PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 2);
 				}
 			}
 			//one star
 			else 
 			{
-				if ( PlayerPrefs.HasKey(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName) == false )
+				if ( PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName) == false )
 				{
 					print("one star");
-					PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName, (int)1);
+					PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 1);
 				}
 				else 
 				{
-					if ( PlayerPrefs.GetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName) < ((int)1) )
+					if ( PlayerPrefs.GetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName) < 1 )
 					{
-						PlayerPrefs.SetInt(((NextLevel)((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel)))).levelName, (int)1);
+						PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 1);
 					}
 				}
 			}
@@ -564,7 +563,7 @@ public partial class Boss1Script : MonoBehaviour
 		print("LostTheMatch");
 		if ( loseAudio != null && GameObject.FindGameObjectWithTag("Audio") != null )
 		{
-			((AudioScript)((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript)))).playoneshotaudio(loseAudio);
+			((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript))).playoneshotaudio(loseAudio);
 		}
 		mainScript.disablere.renderer.enabled = true;
 		mainScript.disablere.collider.enabled = true;
@@ -591,17 +590,17 @@ public partial class Boss1Script : MonoBehaviour
 		// Stars here use the thresholds copied in init, as WonAnimCompleted does.
 		if ( times <= threeStarsGameWinTime )
 		{
-			((WinManagerScript)((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript)))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 3);
+			((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 3);
 		}
 		else 
 		{
 			if ( times <= twoStarsGameWinTime )
 			{
-				((WinManagerScript)((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript)))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 2);
+				((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 2);
 			}
 			else 
 			{
-				((WinManagerScript)((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript)))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 1);
+				((WinManagerScript)mainScript.winMenuLevel.GetComponent(typeof(WinManagerScript))).BeginClass((int)(UnityEngine.Time.time - mainScript.matchBeginTime), 1);
 			}
 		}
 	}

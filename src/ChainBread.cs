@@ -119,7 +119,7 @@ public partial class ChainBread : MonoBehaviour
 		this.direction.z = 0f;
 		if (this.direction.magnitude >= 15f)
 		{
-			base.rigidbody.velocity = this.direction.normalized * (float)this.speed;
+			base.rigidbody.velocity = this.direction.normalized * this.speed;
 		}
 		else
 		{

@@ -26,7 +26,7 @@ public partial class CityLevelsScript : MonoBehaviour
     // Keeps stars within 0..3 so it matches the zero to three star sprite sets.
     stars = Mathf.Clamp(stars, 0, 3);
     // Without a LevelSelection object, cityLevelsMainScript stays null.
-    if ((UnityEngine.Object)GameObject.FindGameObjectWithTag("LevelSelection") != (UnityEngine.Object)null)
+    if (GameObject.FindGameObjectWithTag("LevelSelection") != null)
       cityLevelsMainScript = (CityLevelsMainScript)GameObject.FindGameObjectWithTag("LevelSelection").GetComponent(typeof (CityLevelsMainScript));
     SetLevelSituation();
     SetSprites();
@@ -44,7 +44,7 @@ public partial class CityLevelsScript : MonoBehaviour
         levelSituation = LevelSituation.Won;
       stars = PlayerPrefs.GetInt(levelName);
     }
-    else if ((UnityEngine.Object)previousLevel == (UnityEngine.Object)null)
+    else if (previousLevel == null)
     {
       levelSituation = LevelSituation.Ready;
       levelCamera.transform.position = camPos;
@@ -98,7 +98,7 @@ public partial class CityLevelsScript : MonoBehaviour
   public virtual void Down()
   {
     // Stores this object so CamScroll can release it when the press turns into a drag or pinch.
-    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null)
+    if (GameObject.Find("CamScroll") != null && (CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll)) != null)
       ((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).downLevelGameObject = gameObject;
     ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(currentDownSprite);
   }
@@ -116,7 +116,7 @@ public partial class CityLevelsScript : MonoBehaviour
     if (levelSituation != LevelSituation.Locked && !((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).bDidDrag)
     {
       foreach (GameObject oldLevel in GameObject.FindGameObjectsWithTag("NextLevel"))
-        UnityEngine.Object.Destroy((UnityEngine.Object)oldLevel);
+        UnityEngine.Object.Destroy(oldLevel);
       ((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof (NextLevel))).SetNextLevel(levelName);
       ((Loading)cityLevelsMainScript.loadingAnim.GetComponent(typeof (Loading))).StartAnim(nextMainLevelName);
     }

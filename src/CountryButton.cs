@@ -20,14 +20,14 @@ public class CountryButton : MonoBehaviour
 
   public virtual void Start()
   {
-    if ((UnityEngine.Object)GameObject.FindGameObjectWithTag("LevelSelection") != (UnityEngine.Object)null)
+    if (GameObject.FindGameObjectWithTag("LevelSelection") != null)
       levelSelectionScript = (LevelSelectionScript)GameObject.FindGameObjectWithTag("LevelSelection").GetComponent(typeof (LevelSelectionScript));
   }
 
   public virtual void Down()
   {
     // Stores this object so CamScroll can release it when the press turns into a drag or pinch.
-    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null)
+    if (GameObject.Find("CamScroll") != null && (CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll)) != null)
       ((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).downLevelGameObject = gameObject;
     if (bIsUnlocked)
       ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(downIndex);

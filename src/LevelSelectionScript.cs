@@ -24,14 +24,14 @@ public partial class LevelSelectionScript : MonoBehaviour
   {
     // A release counts as a tap only when CamScroll reports no drag. A drag that ends on the
     // backdrop keeps the country selected.
-    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null && !((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).bDidDrag)
+    if (GameObject.Find("CamScroll") != null && (CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll)) != null && !((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).bDidDrag)
       DeselectCountry();
   }
 
   public virtual void DeselectCountry()
   {
     // The selected country's cities go back behind the map.
-    if ((UnityEngine.Object)selectedCountry != (UnityEngine.Object)null)
+    if (selectedCountry != null)
     {
       foreach (GameObject city in ((CountryButton)selectedCountry.GetComponent(typeof (CountryButton))).cities)
         city.transform.position = new Vector3(city.transform.position.x, city.transform.position.y, citySpritesInvisPositionZ);
@@ -42,7 +42,7 @@ public partial class LevelSelectionScript : MonoBehaviour
   public virtual void Down()
   {
     // Stores this object so CamScroll can tell which item the press started on.
-    if ((UnityEngine.Object)GameObject.Find("CamScroll") != (UnityEngine.Object)null && (UnityEngine.Object)((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))) != (UnityEngine.Object)null)
+    if (GameObject.Find("CamScroll") != null && (CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll)) != null)
       ((CamScroll)GameObject.Find("CamScroll").GetComponent(typeof (CamScroll))).downLevelGameObject = gameObject;
   }
 
@@ -50,7 +50,7 @@ public partial class LevelSelectionScript : MonoBehaviour
   {
     AudioClip audioClip = null;
     print("PlaySound");
-    if ((UnityEngine.Object)GameObject.FindGameObjectWithTag("Audio") != (UnityEngine.Object)null)
+    if (GameObject.FindGameObjectWithTag("Audio") != null)
     {
       print("1");
       // selectedCountry must be set first, or this throws.
@@ -59,12 +59,12 @@ public partial class LevelSelectionScript : MonoBehaviour
         ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).PlayIranSound();
       // Any earlier AudioSource is destroyed before a fresh one is added, so two looping sources
       // don't play at once.
-      if ((UnityEngine.Object)((AudioSource)gameObject.GetComponent(typeof (AudioSource))) != (UnityEngine.Object)null)
-        UnityEngine.Object.Destroy((UnityEngine.Object)((AudioSource)gameObject.GetComponent(typeof (AudioSource))));
+      if ((AudioSource)gameObject.GetComponent(typeof (AudioSource)) != null)
+        UnityEngine.Object.Destroy((AudioSource)gameObject.GetComponent(typeof (AudioSource)));
       AudioSource audioSource = null;
       audioSource = (AudioSource)gameObject.AddComponent(typeof (AudioSource));
       // audioClip is never assigned above, so the new source gets no clip.
-      audioSource.clip = (AudioClip) audioClip;
+      audioSource.clip = audioClip;
       print("2" + audioClip);
       audioSource.loop = true;
       audioSource.Play();

@@ -19,7 +19,7 @@ public class Loading : MonoBehaviour
 
   public virtual void StartAnim(string newNextMainLevelName)
   {
-    if ((UnityEngine.Object)levelCamera != (UnityEngine.Object)null)
+    if (levelCamera != null)
     {
       // Centers on the animation, resets the zoom, then shifts by camOffset and pulls back 100 on
       // z. For example, an animation at (10,20,0) with offset (1,2) puts the camera at
@@ -56,10 +56,10 @@ public class Loading : MonoBehaviour
 
   public virtual void DestroyIt()
   {
-    if ((UnityEngine.Object)object1 != (UnityEngine.Object)null)
-      UnityEngine.Object.Destroy((UnityEngine.Object)object1);
-    if ((UnityEngine.Object)object2 != (UnityEngine.Object)null)
-      UnityEngine.Object.Destroy((UnityEngine.Object)object2);
-    UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+    if (object1 != null)
+      UnityEngine.Object.Destroy(object1);
+    if (object2 != null)
+      UnityEngine.Object.Destroy(object2);
+    UnityEngine.Object.Destroy(gameObject);
   }
 }

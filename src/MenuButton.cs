@@ -21,7 +21,7 @@ public partial class MenuButton : MonoBehaviour
       // calls BackToMainMenu.
       if (Application.loadedLevelName == "MainMenu")
       {
-        if (((UnityEngine.Object)gameObject).name == "Exit")
+        if (gameObject.name == "Exit")
           MenuExitDown();
       }
       else

@@ -39,7 +39,7 @@ public partial class MusicOptionButton : MonoBehaviour
     PlayerPrefs.SetString("music", bOn ? "on" : "off");
     ((tk2dSprite)GetComponent(typeof (tk2dSprite))).SetSprite(bOn ? musicOnSpriteName : musicOffSpriteName);
     // The music plays on the Audio object's first source.
-    if ((UnityEngine.Object)GameObject.FindGameObjectWithTag("Audio") != (UnityEngine.Object)null)
+    if (GameObject.FindGameObjectWithTag("Audio") != null)
       GameObject.FindGameObjectWithTag("Audio").audio.volume = bOn ? music1Volume : 0f;
   }
 }

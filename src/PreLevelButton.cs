@@ -18,30 +18,30 @@ public class PreLevelButton : MonoBehaviour
     GameObject gameObject = null;
     // A level scene has either MainScript or TutorialMainScript; MainScript is checked first, so a
     // scene holding both runs only the normal start.
-    if ((Object)GameObject.FindGameObjectWithTag("MainScript") != (Object)null)
+    if (GameObject.FindGameObjectWithTag("MainScript") != null)
     {
       ((MainScript)GameObject.FindGameObjectWithTag("MainScript").GetComponent(typeof (MainScript))).StartLevel();
       // The random level track is chosen only on the switch into level music, so a restart keeps
       // the track already playing. An empty levelAudios list would throw here.
-      if ((Object)GameObject.FindGameObjectWithTag("Audio") != (Object)null && ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).currentMusic != "levelMusic")
+      if (GameObject.FindGameObjectWithTag("Audio") != null && ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).currentMusic != "levelMusic")
       {
         ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).currentMusic = "levelMusic";
         ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).audio.clip = levelAudios[UnityEngine.Random.Range(0, levelAudios.Count)];
         ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).audio.Play();
       }
     }
-    else if ((Object)GameObject.FindGameObjectWithTag("TutorialMainScript") != (Object)null)
+    else if (GameObject.FindGameObjectWithTag("TutorialMainScript") != null)
       StartCoroutine(((TutorialMainScript)GameObject.FindGameObjectWithTag("TutorialMainScript").GetComponent(typeof (TutorialMainScript))).StartLevel());
     gameObject = GameObject.Find("PrelevelBG");
-    if ((Object)gameObject != (Object)null)
+    if (gameObject != null)
     {
       // Each pass destroys the parent, not the child; Destroy waits until frame end, so repeated
       // calls on one object make no difference.
       foreach (Transform child in gameObject.transform)
       {
-        Object.Destroy((Object)gameObject);
+        Object.Destroy(gameObject);
       }
-      Object.Destroy((Object)gameObject);
+      Object.Destroy(gameObject);
     }
   }
 

@@ -18,11 +18,11 @@ public class TempScript : MonoBehaviour
         // AudioScript, or the cast yields null and the call throws.
         if (welcomeAudios.Count > 0 && GameObject.FindGameObjectWithTag("Audio") != null)
         {
-            ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript))).playoneshotaudio(welcomeAudios[UnityEngine.Random.Range((int)0, (int)welcomeAudios.Count)]);
+            ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof(AudioScript))).playoneshotaudio(welcomeAudios[UnityEngine.Random.Range(0, welcomeAudios.Count)]);
         }
 
         // Fires DestroyIt once, three seconds after Start.
-        InvokeRepeating("DestroyIt", (float)3, (float)0);
+        InvokeRepeating("DestroyIt", 3, 0);
     }
 
     public virtual void DestroyIt()

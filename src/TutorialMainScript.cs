@@ -26,7 +26,7 @@ public partial class TutorialMainScript : MonoBehaviour
 
 	public float rowOffsetUnit = 20;
 
-	internal Vector2 spawnInterval = new Vector2((float)1, (float)2);
+	internal Vector2 spawnInterval = new Vector2(1, 2);
 
 	public GameObject[] typePrefabs;
 
@@ -48,7 +48,7 @@ public partial class TutorialMainScript : MonoBehaviour
 
 	internal bool bIsFindingMatch;
 
-	internal Vector2 selectedGreed = new Vector2((float)-1, (float)-1);
+	internal Vector2 selectedGreed = new Vector2(-1, -1);
 
 	public GameObject unitGreedPrefab;
 
@@ -183,7 +183,7 @@ public partial class TutorialMainScript : MonoBehaviour
 	public GameObject matchHint;
 
 	// The two cells of the swap the lesson opened, (-1,-1) while none is open.
-	internal Vector2[] lessonSwap = new Vector2[]{new Vector2((float)-1, (float)-1), new Vector2((float)-1, (float)-1)};
+	internal Vector2[] lessonSwap = new Vector2[]{new Vector2(-1, -1), new Vector2(-1, -1)};
 
 	internal List<GameObject> fastWaveText = new List<GameObject>();
 
@@ -345,7 +345,7 @@ public partial class TutorialMainScript : MonoBehaviour
         ((TutorialTypeScript)types[1, 3].GetComponent(typeof(TutorialTypeScript))).bAllowRight = true;
         types[1, 4].collider.enabled = true;
         ((TutorialTypeScript)types[1, 4].GetComponent(typeof(TutorialTypeScript))).bAllowLeft = true;
-        InitUnit(0, new Vector2((float)3, (float)3), 3, 0);
+        InitUnit(0, new Vector2(3, 3), 3, 0);
     }
 
     public virtual void FastWave()
@@ -355,9 +355,9 @@ public partial class TutorialMainScript : MonoBehaviour
         int i = 300;
         string str = RuntimeServices.op_Addition("+", i.ToString());
         SetFastWaveText(str);
-        InitUnit(1, new Vector2((float)1, (float)1), 2, 0);
-        InitUnit(0, new Vector2((float)1, (float)2), 2, 0);
-        InitUnit(1, new Vector2((float)1, (float)3), 2, 0);
+        InitUnit(1, new Vector2(1, 1), 2, 0);
+        InitUnit(0, new Vector2(1, 2), 2, 0);
+        InitUnit(1, new Vector2(1, 3), 2, 0);
         UpdateGold(i);
         fastWaveObject.collider.enabled = false;
     }
@@ -371,8 +371,8 @@ public partial class TutorialMainScript : MonoBehaviour
             ClearFastWaveText();
             CancelInvoke("ClearFastWaveText");
         }
-        SetText(orangeTextPrefab, fastTextPos.transform.position, (float)7, str, fastWaveText);
-        InvokeRepeating("ClearFastWaveText", (float)2, (float)0);
+        SetText(orangeTextPrefab, fastTextPos.transform.position, 7, str, fastWaveText);
+        InvokeRepeating("ClearFastWaveText", 2, 0);
     }
 
     public virtual void ClearFastWaveText()
@@ -405,9 +405,9 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         levelCamera.transform.position = levelCameraPosition;
         // The grids must exist before StartLevel runs, because initType indexes types.
-        typeGreedArray = (GameObject[,])Array.CreateInstance(typeof(GameObject), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
-        types = (GameObject[,])Array.CreateInstance(typeof(GameObject), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
-        units = (GameObject[,])Array.CreateInstance(typeof(GameObject), new int[]{tedadSatrhaUnitha, tedadSotoonhaUnitha});
+        typeGreedArray = new GameObject[tedadSatrhaTypeha, tedadSotoonhaTypeha];
+        types = new GameObject[tedadSatrhaTypeha, tedadSotoonhaTypeha];
+        units = new GameObject[tedadSatrhaUnitha, tedadSotoonhaUnitha];
         // The level runs at double speed until a pause sets 0 or UnPause sets 1.
         Time.timeScale = 2;
         StartCoroutine_Auto(StartLevel());
@@ -424,31 +424,31 @@ public partial class TutorialMainScript : MonoBehaviour
         if (timeScroller != null)
             ((TimeScroller)timeScroller.GetComponent(typeof(TimeScroller))).init(80, 120, 420);
         initTypeGreeds();
-        initType(typePrefabs[0].tag, new Vector2((float)0, (float)0));
-        initType(typePrefabs[1].tag, new Vector2((float)0, (float)1));
-        initType(typePrefabs[2].tag, new Vector2((float)0, (float)2));
-        initType(typePrefabs[3].tag, new Vector2((float)0, (float)3));
-        initType(typePrefabs[3].tag, new Vector2((float)0, (float)4));
-        initType(typePrefabs[2].tag, new Vector2((float)1, (float)0));
-        initType(typePrefabs[2].tag, new Vector2((float)1, (float)1));
-        initType(typePrefabs[0].tag, new Vector2((float)1, (float)2));
-        initType(typePrefabs[2].tag, new Vector2((float)1, (float)3));
-        initType(typePrefabs[2].tag, new Vector2((float)1, (float)4));
-        initType(typePrefabs[3].tag, new Vector2((float)2, (float)0));
-        initType(typePrefabs[1].tag, new Vector2((float)2, (float)1));
-        initType(typePrefabs[1].tag, new Vector2((float)2, (float)2));
-        initType(typePrefabs[0].tag, new Vector2((float)2, (float)3));
-        initType(typePrefabs[0].tag, new Vector2((float)2, (float)4));
-        initType(typePrefabs[0].tag, new Vector2((float)3, (float)0));
-        initType(typePrefabs[2].tag, new Vector2((float)3, (float)1));
-        initType(typePrefabs[0].tag, new Vector2((float)3, (float)2));
-        initType(typePrefabs[3].tag, new Vector2((float)3, (float)3));
-        initType(typePrefabs[2].tag, new Vector2((float)3, (float)4));
-        initType(typePrefabs[1].tag, new Vector2((float)4, (float)0));
-        initType(typePrefabs[3].tag, new Vector2((float)4, (float)1));
-        initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
-        initType(typePrefabs[2].tag, new Vector2((float)4, (float)3));
-        initType(typePrefabs[0].tag, new Vector2((float)4, (float)4));
+        initType(typePrefabs[0].tag, new Vector2(0, 0));
+        initType(typePrefabs[1].tag, new Vector2(0, 1));
+        initType(typePrefabs[2].tag, new Vector2(0, 2));
+        initType(typePrefabs[3].tag, new Vector2(0, 3));
+        initType(typePrefabs[3].tag, new Vector2(0, 4));
+        initType(typePrefabs[2].tag, new Vector2(1, 0));
+        initType(typePrefabs[2].tag, new Vector2(1, 1));
+        initType(typePrefabs[0].tag, new Vector2(1, 2));
+        initType(typePrefabs[2].tag, new Vector2(1, 3));
+        initType(typePrefabs[2].tag, new Vector2(1, 4));
+        initType(typePrefabs[3].tag, new Vector2(2, 0));
+        initType(typePrefabs[1].tag, new Vector2(2, 1));
+        initType(typePrefabs[1].tag, new Vector2(2, 2));
+        initType(typePrefabs[0].tag, new Vector2(2, 3));
+        initType(typePrefabs[0].tag, new Vector2(2, 4));
+        initType(typePrefabs[0].tag, new Vector2(3, 0));
+        initType(typePrefabs[2].tag, new Vector2(3, 1));
+        initType(typePrefabs[0].tag, new Vector2(3, 2));
+        initType(typePrefabs[3].tag, new Vector2(3, 3));
+        initType(typePrefabs[2].tag, new Vector2(3, 4));
+        initType(typePrefabs[1].tag, new Vector2(4, 0));
+        initType(typePrefabs[3].tag, new Vector2(4, 1));
+        initType(typePrefabs[3].tag, new Vector2(4, 2));
+        initType(typePrefabs[2].tag, new Vector2(4, 3));
+        initType(typePrefabs[0].tag, new Vector2(4, 4));
         SetToolkitText(goldTextObject, RuntimeServices.op_Addition("$", gold.ToString()));
         // WaitForSeconds uses scaled time, so at timeScale 2 this is 0.75 real seconds.
         yield return new WaitForSeconds(1.5f);
@@ -462,7 +462,7 @@ public partial class TutorialMainScript : MonoBehaviour
         {
             for (int x = 0; x < tedadSotoonhaTypeha; x++)
             {
-                typeGreedArray[i, x] = (GameObject)Instantiate(typeGreedPrefab, GreedToWorldPositionTypes(new Vector2((float)i, (float)x)), Quaternion.identity);
+                typeGreedArray[i, x] = (GameObject)Instantiate(typeGreedPrefab, GreedToWorldPositionTypes(new Vector2(i, x)), Quaternion.identity);
                 // Grid cells sit 20 units further along z than the tiles, which are at z 0, so
                 // they never share a depth.
                 float y = (typeGreedArray[i, x].transform.position.z + 20);
@@ -563,8 +563,8 @@ public partial class TutorialMainScript : MonoBehaviour
                         ((TutorialTypeScript)types[i, j].GetComponent(typeof(TutorialTypeScript))).DestroyIt(0);
                     else
                     {
-                        SpawnBread(types[i, j].tag, SetBreadType(3), GreedToWorldPositionTypes(new Vector2((float)i, (float)j)));
-                        SpawnMatchParticle(new Vector2((float)i, (float)j), 3);
+                        SpawnBread(types[i, j].tag, SetBreadType(3), GreedToWorldPositionTypes(new Vector2(i, j)));
+                        SpawnMatchParticle(new Vector2(i, j), 3);
                         ((TutorialTypeScript)types[i, j].GetComponent(typeof(TutorialTypeScript))).DestroyIt(0);
                     }
                     yield return new WaitForSeconds(0.02f);
@@ -588,8 +588,8 @@ public partial class TutorialMainScript : MonoBehaviour
                 if (matches[i, j] > 2 && types[i, j].renderer.enabled)
                 {
                     ((TutorialTypeScript)types[i, j].GetComponent(typeof(TutorialTypeScript))).DestroyIt(matches[i, j]);
-                    SpawnBread(types[i, j].tag, SetBreadType(matches[i, j]), GreedToWorldPositionTypes(new Vector2((float)i, (float)j)));
-                    SpawnMatchParticle(new Vector2((float)i, (float)j), matches[i, j]);
+                    SpawnBread(types[i, j].tag, SetBreadType(matches[i, j]), GreedToWorldPositionTypes(new Vector2(i, j)));
+                    SpawnMatchParticle(new Vector2(i, j), matches[i, j]);
                     yield return new WaitForSeconds(delayDestroyType);
                 }
             }
@@ -650,7 +650,7 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         // Marks every cell of rows 0 and 1 as a 3-match, so both rows are cleared and turn into
         // bread.
-        int[,] i = (int[,])Array.CreateInstance(typeof(int), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        int[,] i = new int[tedadSatrhaTypeha, tedadSotoonhaTypeha];
         int x = 0;
         for (; x < 2; x++)
         {
@@ -673,9 +673,9 @@ public partial class TutorialMainScript : MonoBehaviour
         if (i == 4)
         {
             matchHint.renderer.enabled = false;
-            initType(typePrefabs[0].tag, new Vector2((float)2, (float)2));
-            initType(typePrefabs[1].tag, new Vector2((float)3, (float)2));
-            initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
+            initType(typePrefabs[0].tag, new Vector2(2, 2));
+            initType(typePrefabs[1].tag, new Vector2(3, 2));
+            initType(typePrefabs[3].tag, new Vector2(4, 2));
             ((TutorialTypeScript)types[2, 2].GetComponent(typeof(TutorialTypeScript))).bAllowRight = false;
             types[2, 3].collider.enabled = false;
             ((TutorialTypeScript)types[2, 3].GetComponent(typeof(TutorialTypeScript))).bAllowLeft = false;
@@ -686,9 +686,9 @@ public partial class TutorialMainScript : MonoBehaviour
             if (i == 6)
             {
                 matchHint.renderer.enabled = false;
-                initType(typePrefabs[1].tag, new Vector2((float)4, (float)1));
-                initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
-                initType(typePrefabs[0].tag, new Vector2((float)4, (float)3));
+                initType(typePrefabs[1].tag, new Vector2(4, 1));
+                initType(typePrefabs[3].tag, new Vector2(4, 2));
+                initType(typePrefabs[0].tag, new Vector2(4, 3));
                 GameObject.Find("Alpha").renderer.enabled = false;
             }
             else
@@ -700,10 +700,10 @@ public partial class TutorialMainScript : MonoBehaviour
                     types[2, 3].collider.enabled = false;
                     ((TutorialTypeScript)types[2, 3].GetComponent(typeof(TutorialTypeScript))).bAllowLeft = false;
                     matchHint.renderer.enabled = false;
-                    initType(typePrefabs[0].tag, new Vector2((float)1, (float)2));
-                    initType(typePrefabs[3].tag, new Vector2((float)2, (float)2));
-                    initType(typePrefabs[1].tag, new Vector2((float)3, (float)2));
-                    initType(typePrefabs[3].tag, new Vector2((float)4, (float)2));
+                    initType(typePrefabs[0].tag, new Vector2(1, 2));
+                    initType(typePrefabs[3].tag, new Vector2(2, 2));
+                    initType(typePrefabs[1].tag, new Vector2(3, 2));
+                    initType(typePrefabs[3].tag, new Vector2(4, 2));
                     GameObject.Find("Alpha").renderer.enabled = false;
                 }
                 else
@@ -715,21 +715,21 @@ public partial class TutorialMainScript : MonoBehaviour
                         ((TutorialTypeScript)types[0, 2].GetComponent(typeof(TutorialTypeScript))).bAllowDown = false;
                         types[1, 2].collider.enabled = false;
                         ((TutorialTypeScript)types[1, 2].GetComponent(typeof(TutorialTypeScript))).bAllowUp = false;
-                        initType(typePrefabs[0].tag, new Vector2((float)2, (float)0));
-                        initType(typePrefabs[2].tag, new Vector2((float)2, (float)1));
-                        initType(typePrefabs[3].tag, new Vector2((float)2, (float)2));
-                        initType(typePrefabs[1].tag, new Vector2((float)2, (float)3));
-                        initType(typePrefabs[2].tag, new Vector2((float)2, (float)4));
-                        initType(typePrefabs[2].tag, new Vector2((float)3, (float)0));
-                        initType(typePrefabs[3].tag, new Vector2((float)3, (float)1));
-                        initType(typePrefabs[1].tag, new Vector2((float)3, (float)2));
-                        initType(typePrefabs[0].tag, new Vector2((float)3, (float)3));
-                        initType(typePrefabs[1].tag, new Vector2((float)3, (float)4));
-                        initType(typePrefabs[1].tag, new Vector2((float)4, (float)0));
-                        initType(typePrefabs[2].tag, new Vector2((float)4, (float)1));
-                        initType(typePrefabs[0].tag, new Vector2((float)4, (float)2));
-                        initType(typePrefabs[1].tag, new Vector2((float)4, (float)3));
-                        initType(typePrefabs[2].tag, new Vector2((float)4, (float)4));
+                        initType(typePrefabs[0].tag, new Vector2(2, 0));
+                        initType(typePrefabs[2].tag, new Vector2(2, 1));
+                        initType(typePrefabs[3].tag, new Vector2(2, 2));
+                        initType(typePrefabs[1].tag, new Vector2(2, 3));
+                        initType(typePrefabs[2].tag, new Vector2(2, 4));
+                        initType(typePrefabs[2].tag, new Vector2(3, 0));
+                        initType(typePrefabs[3].tag, new Vector2(3, 1));
+                        initType(typePrefabs[1].tag, new Vector2(3, 2));
+                        initType(typePrefabs[0].tag, new Vector2(3, 3));
+                        initType(typePrefabs[1].tag, new Vector2(3, 4));
+                        initType(typePrefabs[1].tag, new Vector2(4, 0));
+                        initType(typePrefabs[2].tag, new Vector2(4, 1));
+                        initType(typePrefabs[0].tag, new Vector2(4, 2));
+                        initType(typePrefabs[1].tag, new Vector2(4, 3));
+                        initType(typePrefabs[2].tag, new Vector2(4, 4));
                         GameObject.Find("Alpha").renderer.enabled = false;
                     }
                 }
@@ -807,7 +807,7 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         int i = 0;
         int x = 0;
-        string[,] y = (string[,])Array.CreateInstance(typeof(string), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        string[,] y = new string[tedadSatrhaTypeha, tedadSotoonhaTypeha];
         i = 0;
         for (; i < tedadSatrhaTypeha; i++)
         {
@@ -978,7 +978,7 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         // Advances the stage 2 s after the last unit is gone.
         if (DidAllDie())
-            InvokeRepeating("SetStage", (float)2, (float)0);
+            InvokeRepeating("SetStage", 2, 0);
     }
 
     public virtual void CheckForGameEnd()
@@ -1019,7 +1019,7 @@ public partial class TutorialMainScript : MonoBehaviour
             // Brings the end game menu to z -200 and leaves its x and y unchanged.
             int i = -200;
             Vector3 a = GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position;
-            a.z = (float)i;
+            a.z = i;
             GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position = a;
         }
     }
@@ -1086,7 +1086,7 @@ public partial class TutorialMainScript : MonoBehaviour
             case 2:
                 // The first customers: one sits at (3,3), one walks down lane 2 to be fed by the first match.
                 StageTwo();
-                SpawnUnit(new Vector2((float)0, (float)2), 3, new Vector2((float)3, (float)2));
+                SpawnUnit(new Vector2(0, 2), 3, new Vector2(3, 2));
                 PlayNextMessage();
                 break;
             case 3:
@@ -1097,10 +1097,10 @@ public partial class TutorialMainScript : MonoBehaviour
                 // The shutter is down: the pause now holds until the player raises it (UnPause), and the
                 // first swap waits behind it.
                 Anim4Finished();
-                OpenSwap(0, new Vector2((float)2, (float)2), new Vector2((float)2, (float)3));
+                OpenSwap(0, new Vector2(2, 2), new Vector2(2, 3));
                 break;
             case 6:
-                OpenSwap(1, new Vector2((float)2, (float)2), new Vector2((float)3, (float)2));
+                OpenSwap(1, new Vector2(2, 2), new Vector2(3, 2));
                 break;
             case 8:
                 // The fast wave lesson: the next stage comes once the fast wave has been used.
@@ -1108,7 +1108,7 @@ public partial class TutorialMainScript : MonoBehaviour
                 SetStage();
                 break;
             case 10:
-                InvokeRepeating("Stage10", (float)1, (float)0);
+                InvokeRepeating("Stage10", 1, 0);
                 break;
             case 12:
                 // The four-match's swap opens at 13, the stage whose refill afterFillTypes knows.
@@ -1116,7 +1116,7 @@ public partial class TutorialMainScript : MonoBehaviour
                 break;
             case 13:
                 // The four-match: its chain bread feeds the fast wave's customers and the one at (3,3).
-                OpenSwap(2, new Vector2((float)2, (float)2), new Vector2((float)2, (float)3));
+                OpenSwap(2, new Vector2(2, 2), new Vector2(2, 3));
                 break;
             case 14:
                 CancelInvoke("Stage13");
@@ -1124,12 +1124,12 @@ public partial class TutorialMainScript : MonoBehaviour
                 break;
             case 15:
                 // Two neighbours for the five-match's splash bread; its swap opens at 16.
-                InitUnit(0, new Vector2((float)3, (float)1), 2, 0);
-                InitUnit(1, new Vector2((float)3, (float)2), 2, 0);
+                InitUnit(0, new Vector2(3, 1), 2, 0);
+                InitUnit(1, new Vector2(3, 2), 2, 0);
                 SetStage();
                 break;
             case 16:
-                OpenSwap(3, new Vector2((float)0, (float)2), new Vector2((float)1, (float)2));
+                OpenSwap(3, new Vector2(0, 2), new Vector2(1, 2));
                 break;
             case 18:
                 Anim6Finished();
@@ -1182,14 +1182,14 @@ public partial class TutorialMainScript : MonoBehaviour
             {
                 for (y = x + 1; y < tedadSotoonhaTypeha && types[i, y].tag == types[i, x].tag; y++) ;
                 if (y - x >= 3)
-                    hoMatches.Add(new MatchNumberClass(i, new Vector2((float)x, (float)(y - 1)), y - x));
+                    hoMatches.Add(new MatchNumberClass(i, new Vector2(x, y - 1), y - x));
             }
         for (x = 0; x < tedadSotoonhaTypeha; x++)
             for (i = 0; i < tedadSatrhaTypeha; i = y)
             {
                 for (y = i + 1; y < tedadSatrhaTypeha && types[y, x].tag == types[i, x].tag; y++) ;
                 if (y - i >= 3)
-                    veMatches.Add(new MatchNumberClass(x, new Vector2((float)i, (float)(y - 1)), y - i));
+                    veMatches.Add(new MatchNumberClass(x, new Vector2(i, y - 1), y - i));
             }
         if (hoMatches.Count + veMatches.Count == 0)
         {
@@ -1206,7 +1206,7 @@ public partial class TutorialMainScript : MonoBehaviour
             for (x = 0; x < veMatches.Count; x++)
                 if (veMatches[x].line >= hoMatches[i].match.x && veMatches[x].line <= hoMatches[i].match.y && hoMatches[i].line >= veMatches[x].match.x && hoMatches[i].line <= veMatches[x].match.y)
                     hoNum[i] = veNum[x] = hoMatches[i].length + veMatches[x].length - 1;
-        int[,] matches = (int[,])Array.CreateInstance(typeof(int), new int[]{tedadSatrhaTypeha, tedadSotoonhaTypeha});
+        int[,] matches = new int[tedadSatrhaTypeha, tedadSotoonhaTypeha];
         for (i = 0; i < hoMatches.Count; i++)
         {
             for (y = (int)hoMatches[i].match.x; y <= hoMatches[i].match.y; y++)
@@ -1221,14 +1221,14 @@ public partial class TutorialMainScript : MonoBehaviour
             if (veNum[x] == veMatches[x].length)
                 SetMatchNumberVariable(veNum[x]);
         }
-        lessonSwap[0] = lessonSwap[1] = new Vector2((float)-1, (float)-1);
+        lessonSwap[0] = lessonSwap[1] = new Vector2(-1, -1);
         StartCoroutine_Auto(DestroyMatches(matches));
         if (stage == 13)
-            InvokeRepeating("Stage13", (float)1, 2.5f);
+            InvokeRepeating("Stage13", 1, 2.5f);
         else
         {
             if (stage == 16)
-                InvokeRepeating("Stage17", (float)1, 0.5f);
+                InvokeRepeating("Stage17", 1, 0.5f);
             else
                 SetStage();
         }

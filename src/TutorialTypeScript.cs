@@ -35,8 +35,8 @@ public class TutorialTypeScript : MonoBehaviour
         speed = defaultSpeed;
         // The swipe threshold scales with screen width: 20 px at 640 wide, 40 px at 1280. This
         // replaces the constructor's 10.
-        verticalSwapOffset = ((float)Screen.width + 0f) * 20f / 640f;
-        horizontalSwapOffset = ((float)Screen.width + 0f) * 20f / 640f;
+        verticalSwapOffset = Screen.width * 20f / 640f;
+        horizontalSwapOffset = Screen.width * 20f / 640f;
     }
 
     public virtual void DestroyIt(int i)

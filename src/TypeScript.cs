@@ -25,8 +25,8 @@ public partial class TypeScript : MonoBehaviour
 			this.main = (MainScript)GameObject.FindGameObjectWithTag("MainScript").GetComponent(typeof(MainScript));
 		}
 		// Offsets are authored for a 640-wide screen; at 1280 wide, 40 becomes 80.
-		this.verticalSwapOffset = ((float)Screen.width + 0f) * this.verticalSwapOffset / 640f;
-		this.horizontalSwapOffset = ((float)Screen.width + 0f) * this.horizontalSwapOffset / 640f;
+		this.verticalSwapOffset = Screen.width * this.verticalSwapOffset / 640f;
+		this.horizontalSwapOffset = Screen.width * this.horizontalSwapOffset / 640f;
 	}
 	
 	public virtual void SetGreed(Vector2 newGreed)
@@ -105,7 +105,7 @@ public partial class TypeScript : MonoBehaviour
 			{
 				greed = new Vector2(this.currentGreed.x, this.currentGreed.y - 1f);
 			}
-			else if (this.currentGreed.y < (float)(this.main.tedadSotoonhaTypeha - 1) && Input.mousePosition.x - this.StartDragMouseLocation.x > this.horizontalSwapOffset)
+			else if (this.currentGreed.y < this.main.tedadSotoonhaTypeha - 1 && Input.mousePosition.x - this.StartDragMouseLocation.x > this.horizontalSwapOffset)
 			{
 				greed = new Vector2(this.currentGreed.x, this.currentGreed.y + 1f);
 			}
@@ -113,7 +113,7 @@ public partial class TypeScript : MonoBehaviour
 			{
 				greed = new Vector2(this.currentGreed.x - 1f, this.currentGreed.y);
 			}
-			else if (this.currentGreed.x < (float)(this.main.tedadSatrhaTypeha - 1) && Input.mousePosition.y - this.StartDragMouseLocation.y < -this.verticalSwapOffset)
+			else if (this.currentGreed.x < this.main.tedadSatrhaTypeha - 1 && Input.mousePosition.y - this.StartDragMouseLocation.y < -this.verticalSwapOffset)
 			{
 				greed = new Vector2(this.currentGreed.x + 1f, this.currentGreed.y);
 			}

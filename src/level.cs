@@ -25,6 +25,6 @@ public class level : MonoBehaviour
 	{
 		// Survives scene loads so the level data stays readable after the game scene loads; every
 		// load of a scene holding this object adds another copy.
-		UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object)base.gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 	}
 }
