@@ -90,8 +90,7 @@ public class AudioScript : MonoBehaviour
     Component[] audioComponents = gameObject.GetComponents(typeof (AudioSource));
     // This object needs at least two AudioSources. The second one holds the country sound, and it
     // is stopped on every scene load.
-    Component secondComponent = audioComponents[1];
-    AudioSource audioSource = (AudioSource)secondComponent;
+    AudioSource audioSource = (AudioSource)audioComponents[1];
     audioSource.Stop();
   }
 
@@ -99,8 +98,7 @@ public class AudioScript : MonoBehaviour
   {
     Component[] audioComponents = gameObject.GetComponents(typeof (AudioSource));
     // Uses the second source so the country sound plays over the music.
-    Component secondComponent = audioComponents[1];
-    AudioSource audioSource = (AudioSource)secondComponent;
+    AudioSource audioSource = (AudioSource)audioComponents[1];
     audioSource.Stop();
     audioSource.clip = iranSound;
     audioSource.Play();

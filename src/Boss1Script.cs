@@ -184,10 +184,9 @@ public partial class Boss1Script : MonoBehaviour
 	
 	public virtual void CheckBlink()
 	{
-		float currentBlinkTime;
 		// Blink interval grows with strength: with range (1, 4), 100% strength waits 4 s, 50%
 		// waits 2.5 s and 0% waits 1 s.
-		currentBlinkTime = blinkTimeRange.x + (blinkTimeRange.y - blinkTimeRange.x) * strengthPercent / 100;
+		float currentBlinkTime = blinkTimeRange.x + (blinkTimeRange.y - blinkTimeRange.x) * strengthPercent / 100;
 		if (UnityEngine.Time.time >= currentBlinkTime + lastBlinkTime)
 		{
 			// The collider is turned off as the blink starts, so breads cannot hit the boss
@@ -214,12 +213,10 @@ public partial class Boss1Script : MonoBehaviour
 		strengthPercent = Mathf.Clamp(newStrength, 0, 100);
 		if ( strengthBar != null )
 		{
-			float barScale;
 			// The bar's x scale mirrors strength, so 40% strength gives a bar scaled to 0.4 wide.
-			barScale = strengthPercent / 100;
-			Vector3 tempScale = strengthBar.transform.localScale;
-			tempScale.x = barScale;
-			strengthBar.transform.localScale = tempScale;
+			Vector3 barScale = strengthBar.transform.localScale;
+			barScale.x = strengthPercent / 100;
+			strengthBar.transform.localScale = barScale;
 		}
 	}
 	
@@ -372,18 +369,13 @@ public partial class Boss1Script : MonoBehaviour
 		if ( lastRecievedBread != other && (Bread)other.gameObject.GetComponent(typeof(Bread)) != null )
 		{
 			lastRecievedBread = other;
-			float thisZ = gameObject.transform.position.z;
-			Vector3 tempvar71 = other.gameObject.transform.position;
-			float tempvar72;
-			tempvar71.z = (tempvar72 = thisZ);
-			other.gameObject.transform.position = tempvar71;
+			Vector3 breadPosition = other.gameObject.transform.position;
+			breadPosition.z = gameObject.transform.position.z;
+			other.gameObject.transform.position = breadPosition;
 			// The bread is moved to the boss's depth and then 2 units closer in z, so it draws in
 			// front of the boss.
-			float z = other.gameObject.transform.position.z - 2;
-			Vector3 tempvar73 = other.gameObject.transform.position;
-			float tempvar74;
-			tempvar73.z = (tempvar74 = z);
-			other.gameObject.transform.position = tempvar73;
+			breadPosition.z = other.gameObject.transform.position.z - 2;
+			other.gameObject.transform.position = breadPosition;
 			// Only an awake boss reacts here; while resting or blinking MyUpdate is not scheduled,
 			// so the hit is left to OnTriggerExit.
 			if ( IsInvoking("MyUpdate") == true )
@@ -468,23 +460,18 @@ public partial class Boss1Script : MonoBehaviour
 				{
 					if ( child.name == "Next" )
 					{
-						float tempvar75 = child.transform.position.x + 100;
-						Vector3 tempvar76 = child.transform.position;
-						float tempvar77;
-						tempvar76.x = (tempvar77 = tempvar75);
-						child.transform.position = tempvar76;
-						tk2dUIItem tempvar78 = (tk2dUIItem)child.GetComponent(typeof(tk2dUIItem));
-						tempvar78.SendMessageOnClickMethodName = "InitFinalMesssage";
+						Vector3 nextPosition = child.transform.position;
+						nextPosition.x = child.transform.position.x + 100;
+						child.transform.position = nextPosition;
+						((tk2dUIItem)child.GetComponent(typeof(tk2dUIItem))).SendMessageOnClickMethodName = "InitFinalMesssage";
 					}
 					else 
 					{
 						if ( child.name == "Restart" )
 						{
-							float tempvar79 = child.transform.position.x + 120;
-							Vector3 tempvar80 = child.transform.position;
-							float tempvar81;
-							tempvar80.x = (tempvar81 = tempvar79);
-							child.transform.position = tempvar80;
+							Vector3 restartPosition = child.transform.position;
+							restartPosition.x = child.transform.position.x + 120;
+							child.transform.position = restartPosition;
 						}
 					}
 				}
@@ -581,9 +568,7 @@ public partial class Boss1Script : MonoBehaviour
 	public virtual void SetWinScore()
 	{
 		print("SetWinScore");
-		int times;
-		times = 0;
-		times = (int)(UnityEngine.Time.time - mainScript.matchBeginTime);
+		int times = (int)(UnityEngine.Time.time - mainScript.matchBeginTime);
 		mainScript.disablere.renderer.enabled = true;
 		mainScript.disablere.collider.enabled = true;
 		mainScript.winMenuLevel.transform.position = mainScript.menusLoc;

@@ -367,11 +367,9 @@ public class CamScroll : MonoBehaviour
 	
 	public virtual void StartAccumulateTwoTouches()
 	{
-		float touchesDistance;
-		touchesDistance = default(float);
 		if (Input.touchCount == 2)
 		{
-			touchesDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+			float touchesDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
 			this.desiredZoom = ((tk2dCamera)this.levelCamera.GetComponent(typeof(tk2dCamera))).zoomScale;
 			// Each pixel of pinch spread adds 0.03 zoom, for example 20 px adds 0.6, clamped
 			// between 0.5 and 1.5.

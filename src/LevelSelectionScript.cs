@@ -54,15 +54,13 @@ public partial class LevelSelectionScript : MonoBehaviour
     {
       print("1");
       // selectedCountry must be set first, or this throws.
-      string str = selectedCountry.tag;
-      if (str == "Iran")
+      if (selectedCountry.tag == "Iran")
         ((AudioScript)GameObject.FindGameObjectWithTag("Audio").GetComponent(typeof (AudioScript))).PlayIranSound();
       // Any earlier AudioSource is destroyed before a fresh one is added, so two looping sources
       // don't play at once.
       if ((AudioSource)gameObject.GetComponent(typeof (AudioSource)) != null)
         UnityEngine.Object.Destroy((AudioSource)gameObject.GetComponent(typeof (AudioSource)));
-      AudioSource audioSource = null;
-      audioSource = (AudioSource)gameObject.AddComponent(typeof (AudioSource));
+      AudioSource audioSource = (AudioSource)gameObject.AddComponent(typeof (AudioSource));
       // audioClip is never assigned above, so the new source gets no clip.
       audioSource.clip = audioClip;
       print("2" + audioClip);

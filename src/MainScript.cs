@@ -320,8 +320,7 @@ public partial class MainScript : MonoBehaviour
 	}
 	
 	public virtual void SetSaleBtn(bool bEnable){
-		GameObject actionBtn;
-		actionBtn = GameObject.Find("FastWaveButton");
+		GameObject actionBtn = GameObject.Find("FastWaveButton");
 		if(actionBtn != null){
 			if(bEnable)
 				actionBtn.collider.enabled = true;
@@ -388,11 +387,10 @@ public partial class MainScript : MonoBehaviour
 	}
 	
 	public virtual void Awake () {
-		GameObject DontDestroy;
-		DontDestroy = GameObject.FindGameObjectWithTag("dontdestroy");
+		GameObject dontDestroy = GameObject.FindGameObjectWithTag("dontdestroy");
 		// The level's data scene is loaded beside this one; each load adds another copy of its level object.
-		if(DontDestroy != null)
-			Application.LoadLevelAdditive(DontDestroy.GetComponent<NextLevel>().levelName);
+		if(dontDestroy != null)
+			Application.LoadLevelAdditive(dontDestroy.GetComponent<NextLevel>().levelName);
 	}
 	
 	public virtual void Start () {
@@ -992,8 +990,7 @@ public partial class MainScript : MonoBehaviour
 	
 	public virtual void SpawnBread(string breadTag, EBreadType type, Vector3 pos){
 		if(type != EBreadType.NoBread){
-			GameObject breadObj = null;
-			breadObj = Object.Instantiate(breadPrefab, pos, Quaternion.identity) as GameObject;
+			GameObject breadObj = Object.Instantiate(breadPrefab, pos, Quaternion.identity) as GameObject;
 			if(spawnBreadAudio != null && GameObject.FindGameObjectWithTag("Audio") != null)
 				GameObject.FindGameObjectWithTag("Audio").GetComponent<AudioScript>().playoneshotaudio(spawnBreadAudio);
 			breadObj.GetComponent<Bread>().init(breadTag, new Vector3( 0 , 1, 0), type);
@@ -1001,8 +998,7 @@ public partial class MainScript : MonoBehaviour
 	}
 	
 	public virtual void SpawnMatchParticle(Vector2 greed, int i){
-		Vector3 p;
-		p = GreedToWorldPositionTypes(greed);
+		Vector3 p = GreedToWorldPositionTypes(greed);
 		p.z = p.z - 3;
 		if(matchingAudio != null && GameObject.FindGameObjectWithTag("Audio") != null)
 			GameObject.FindGameObjectWithTag("Audio").GetComponent<AudioScript>().playoneshotaudio(matchingAudio);

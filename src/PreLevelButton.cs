@@ -15,7 +15,6 @@ public class PreLevelButton : MonoBehaviour
 
   public virtual void StartLevel()
   {
-    GameObject gameObject = null;
     // A level scene has either MainScript or TutorialMainScript; MainScript is checked first, so a
     // scene holding both runs only the normal start.
     if (GameObject.FindGameObjectWithTag("MainScript") != null)
@@ -32,16 +31,16 @@ public class PreLevelButton : MonoBehaviour
     }
     else if (GameObject.FindGameObjectWithTag("TutorialMainScript") != null)
       StartCoroutine(((TutorialMainScript)GameObject.FindGameObjectWithTag("TutorialMainScript").GetComponent(typeof (TutorialMainScript))).StartLevel());
-    gameObject = GameObject.Find("PrelevelBG");
-    if (gameObject != null)
+    GameObject prelevelBG = GameObject.Find("PrelevelBG");
+    if (prelevelBG != null)
     {
       // Each pass destroys the parent, not the child; Destroy waits until frame end, so repeated
       // calls on one object make no difference.
-      foreach (Transform child in gameObject.transform)
+      foreach (Transform child in prelevelBG.transform)
       {
-        Object.Destroy(gameObject);
+        Object.Destroy(prelevelBG);
       }
-      Object.Destroy(gameObject);
+      Object.Destroy(prelevelBG);
     }
   }
 

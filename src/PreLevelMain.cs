@@ -211,8 +211,7 @@ public partial class PreLevelMain : MonoBehaviour
 	//returns the player's score of the current level
 	public int GetScore(Transform go)
 	{
-		level obj = null;
-		obj = (level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level));
+		level obj = (level)GameObject.FindGameObjectWithTag("NextLevel").GetComponent(typeof(level));
 
 		print("get score");
 		if (PlayerPrefs.HasKey(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName))

@@ -32,10 +32,9 @@ public class SplashBreadMain : MonoBehaviour
 
     public virtual void SpawnSplashBreads(List<GameObject> unitList)
     {
-        GameObject splashBread = null;
         for (int i = 0; i < unitList.Count; i++)
         {
-            splashBread = (GameObject)Instantiate(gameObject, gameObject.transform.position, Quaternion.identity);
+            GameObject splashBread = (GameObject)Instantiate(gameObject, gameObject.transform.position, Quaternion.identity);
             ((SplashBread)splashBread.GetComponent(typeof(SplashBread))).Init(unitList[i]);
         }
     }

@@ -87,44 +87,31 @@ public class TopKerkere : MonoBehaviour
 	
 	public virtual bool KerkereUp()
 	{
-		bool result;
 		// Unscaled pixels: an upward drag of more than 10 raises the shade, and only while it is
 		// down.
 		if (Input.mousePosition.y - this.StartDragMousePosition.y > 10f && this.bIsDown)
 		{
 			this.GamePauseButtonDown();
-			result = true;
+			return true;
 		}
-		else
-		{
-			result = false;
-		}
-		return result;
+		return false;
 	}
 	
 	public virtual bool KerkereDown()
 	{
-		bool result;
 		if (-(Input.mousePosition.y - this.StartDragMousePosition.y) > 10f && !this.bIsDown)
 		{
 			this.GamePauseButtonDown();
-			result = true;
+			return true;
 		}
-		else
-		{
-			result = false;
-		}
-		return result;
+		return false;
 	}
 	
 	public virtual void DraggingKerkere()
 	{
 		if (Input.GetButton("Fire1"))
 		{
-			if (this.KerkereDown())
-			{
-			}
-			else
+			if (!this.KerkereDown())
 			{
 				this.KerkereUp();
 			}

@@ -28,8 +28,6 @@ public class TutorialBread : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		int i;
-		int x;
 		lifeSpan-=Time.deltaTime;
 		if(lifeSpan<=0)
 		{

@@ -239,10 +239,9 @@ public partial class TutorialMainScript : MonoBehaviour
         {
             pauseHint.renderer.enabled = false;
             ((tk2dSpriteAnimator)message.GetComponent(typeof(tk2dSpriteAnimator))).StopAndResetFrame();
-            float i = (message.transform.position.z + 4);
-            Vector3 a = message.transform.position;
-            a.z = i;
-            message.transform.position = a;
+            Vector3 messagePosition = message.transform.position;
+            messagePosition.z = message.transform.position.z + 4;
+            message.transform.position = messagePosition;
         }
     }
 
@@ -331,7 +330,7 @@ public partial class TutorialMainScript : MonoBehaviour
 
     public virtual void PlayNextMessage()
     {
-        print(RuntimeServices.op_Addition("playmessage ", stage));
+        print("playmessage " + stage);
         message.renderer.enabled = true;
         message.collider.enabled = true;
         ((TutorialMessage)message.GetComponent(typeof(TutorialMessage))).PlayNextMessage();
@@ -352,13 +351,12 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         // Fast wave grants 300 gold, shown as "+300", and spawns three units across row 1, columns
         // 1 to 3.
-        int i = 300;
-        string str = RuntimeServices.op_Addition("+", i.ToString());
-        SetFastWaveText(str);
+        int award = 300;
+        SetFastWaveText("+" + award);
         InitUnit(1, new Vector2(1, 1), 2, 0);
         InitUnit(0, new Vector2(1, 2), 2, 0);
         InitUnit(1, new Vector2(1, 3), 2, 0);
-        UpdateGold(i);
+        UpdateGold(award);
         fastWaveObject.collider.enabled = false;
     }
 
@@ -449,7 +447,7 @@ public partial class TutorialMainScript : MonoBehaviour
         initType(typePrefabs[3].tag, new Vector2(4, 2));
         initType(typePrefabs[2].tag, new Vector2(4, 3));
         initType(typePrefabs[0].tag, new Vector2(4, 4));
-        SetToolkitText(goldTextObject, RuntimeServices.op_Addition("$", gold.ToString()));
+        SetToolkitText(goldTextObject, "$" + gold);
         // WaitForSeconds uses scaled time, so at timeScale 2 this is 0.75 real seconds.
         yield return new WaitForSeconds(1.5f);
         message.collider.enabled = true;
@@ -465,10 +463,9 @@ public partial class TutorialMainScript : MonoBehaviour
                 typeGreedArray[i, x] = (GameObject)Instantiate(typeGreedPrefab, GreedToWorldPositionTypes(new Vector2(i, x)), Quaternion.identity);
                 // Grid cells sit 20 units further along z than the tiles, which are at z 0, so
                 // they never share a depth.
-                float y = (typeGreedArray[i, x].transform.position.z + 20);
-                Vector3 z = typeGreedArray[i, x].transform.position;
-                z.z = y;
-                typeGreedArray[i, x].transform.position = z;
+                Vector3 position = typeGreedArray[i, x].transform.position;
+                position.z = typeGreedArray[i, x].transform.position.z + 20;
+                typeGreedArray[i, x].transform.position = position;
             }
         }
     }
@@ -477,25 +474,24 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         // Gold stays in [0, goldMax]. For example, 500 + 300 = 800, and 500 - 1000 clamps to 0.
         gold = Mathf.Clamp(gold + addedGold, 0, goldMax);
-        SetToolkitText(goldTextObject, RuntimeServices.op_Addition("$", gold.ToString()));
+        SetToolkitText(goldTextObject, "$" + gold);
         if (timeScroller != null)
             ((TimeScroller)timeScroller.GetComponent(typeof(TimeScroller))).UpdateScroller(gold);
     }
 
     public virtual void SetMatchNumberVariable(int number)
     {
-        int i = number;
         // Only 3 to 8 have their own counter. Every other number, including values below 3, counts
         // as nineMatch.
-        if (i == 3)
+        if (number == 3)
             threeMatch++;
         else
         {
-            if (i == 4)
+            if (number == 4)
                 fourMatch++;
             else
             {
-                if (i == 5)
+                if (number == 5)
                 {
                     // FillTypes checks this flag and runs FiveMatchAction instead of the stage
                     // step.
@@ -504,15 +500,15 @@ public partial class TutorialMainScript : MonoBehaviour
                 }
                 else
                 {
-                    if (i == 6)
+                    if (number == 6)
                         sixMatch++;
                     else
                     {
-                        if (i == 7)
+                        if (number == 7)
                             sevenMatch++;
                         else
                         {
-                            if (i == 8)
+                            if (number == 8)
                                 eightMatch++;
                             else
                                 nineMatch++;
@@ -529,8 +525,7 @@ public partial class TutorialMainScript : MonoBehaviour
     /// </summary>
     public virtual int getPrefabIndex(GameObject[] ary, string tag)
     {
-        int i = 0;
-        for (; i < ary.Length; i++)
+        for (int i = 0; i < ary.Length; i++)
             if (tag == ary[i].tag)
             {
             return i;
@@ -650,17 +645,17 @@ public partial class TutorialMainScript : MonoBehaviour
     {
         // Marks every cell of rows 0 and 1 as a 3-match, so both rows are cleared and turn into
         // bread.
-        int[,] i = new int[tedadSatrhaTypeha, tedadSotoonhaTypeha];
+        int[,] matches = new int[tedadSatrhaTypeha, tedadSotoonhaTypeha];
         int x = 0;
         for (; x < 2; x++)
         {
             int y;
             for (y = 0; y < tedadSotoonhaTypeha; y++)
-                i[x, y] = 3;
+                matches[x, y] = 3;
         }
         // Cleared before the new clear starts, so the next FillTypes does not trigger this again.
         bFound5Match = false;
-        StartCoroutine_Auto(DestroyMatches(i));
+        StartCoroutine_Auto(DestroyMatches(matches));
     }
 
     /// <summary>
@@ -669,8 +664,7 @@ public partial class TutorialMainScript : MonoBehaviour
     /// </summary>
     public virtual void afterFillTypes(int newstage)
     {
-        int i = newstage;
-        if (i == 4)
+        if (newstage == 4)
         {
             matchHint.renderer.enabled = false;
             initType(typePrefabs[0].tag, new Vector2(2, 2));
@@ -683,7 +677,7 @@ public partial class TutorialMainScript : MonoBehaviour
         }
         else
         {
-            if (i == 6)
+            if (newstage == 6)
             {
                 matchHint.renderer.enabled = false;
                 initType(typePrefabs[1].tag, new Vector2(4, 1));
@@ -693,7 +687,7 @@ public partial class TutorialMainScript : MonoBehaviour
             }
             else
             {
-                if (i == 13)
+                if (newstage == 13)
                 {
                     types[2, 2].collider.enabled = false;
                     ((TutorialTypeScript)types[2, 2].GetComponent(typeof(TutorialTypeScript))).bAllowRight = false;
@@ -708,7 +702,7 @@ public partial class TutorialMainScript : MonoBehaviour
                 }
                 else
                 {
-                    if (i == 16)
+                    if (newstage == 16)
                     {
                         matchHint.renderer.enabled = false;
                         types[0, 2].collider.enabled = false;
@@ -739,10 +733,9 @@ public partial class TutorialMainScript : MonoBehaviour
 
     public virtual EBreadType SetBreadType(int i)
     {
-        int x = i;
-        // Match size to bread type: 3 gives 1, 4 gives 2, 5 gives 3 and 6 gives 1. Any other size
-        // gives 0.
-        return (EBreadType)((x != 3) ? ((x != 4) ? ((x != 5) ? ((x != 6) ? 0 : 1) : 3) : 2) : 1);
+        // Match size to bread type: 3 and 6 give Normal, 4 Iranian and 5 Sangak. Any other size
+        // gives NoBread.
+        return (i != 3) ? ((i != 4) ? ((i != 5) ? ((i != 6) ? EBreadType.NoBread : EBreadType.Normal) : EBreadType.Sangak) : EBreadType.Iranian) : EBreadType.Normal;
     }
 
     public virtual void SpawnBread(string breadTag, EBreadType type, Vector3 pos)
@@ -750,9 +743,8 @@ public partial class TutorialMainScript : MonoBehaviour
         // No object and no sound for NoBread.
         if (type != EBreadType.NoBread)
         {
-            GameObject i = null;
-            i = (GameObject)Instantiate(breadPrefab, pos, Quaternion.identity);
-            ((TutorialBread)i.GetComponent(typeof(TutorialBread))).init(breadTag, new Vector3(0, 1, 0), type);
+            GameObject breadObj = (GameObject)Instantiate(breadPrefab, pos, Quaternion.identity);
+            ((TutorialBread)breadObj.GetComponent(typeof(TutorialBread))).init(breadTag, new Vector3(0, 1, 0), type);
             if (spawnBreadAudio != null)
                 audio.PlayOneShot(spawnBreadAudio);
         }
@@ -760,26 +752,24 @@ public partial class TutorialMainScript : MonoBehaviour
 
     public virtual void SpawnMatchParticle(Vector2 greed, int i)
     {
-        Vector3 a = default(Vector3);
-        a = GreedToWorldPositionTypes(greed);
+        Vector3 p = GreedToWorldPositionTypes(greed);
         // The match sound plays for any i. Particles appear only for matches of 3 or more.
         if (matchingAudio != null)
             audio.PlayOneShot(matchingAudio);
         // Moved 3 units along -z from the tile so the particle does not share its depth.
-        a.z = (a.z - 3);
+        p.z = p.z - 3;
         if (i > 2)
         {
-            int y = i;
-            if (y == 3)
-                Instantiate(matchParticles[0], a, Quaternion.identity);
+            if (i == 3)
+                Instantiate(matchParticles[0], p, Quaternion.identity);
             else
             {
                 // Index 0 is for 3, 1 for 4 and 2 for 5 or more, so matchParticles needs three
                 // entries.
-                if (y == 4)
-                    Instantiate(matchParticles[1], a, Quaternion.identity);
+                if (i == 4)
+                    Instantiate(matchParticles[1], p, Quaternion.identity);
                 else
-                    Instantiate(matchParticles[2], a, Quaternion.identity);
+                    Instantiate(matchParticles[2], p, Quaternion.identity);
             }
         }
     }
@@ -805,35 +795,29 @@ public partial class TutorialMainScript : MonoBehaviour
     /// </summary>
     public virtual bool WillThereBeMatch()
     {
-        int i = 0;
-        int x = 0;
-        string[,] y = new string[tedadSatrhaTypeha, tedadSotoonhaTypeha];
-        i = 0;
-        for (; i < tedadSatrhaTypeha; i++)
+        string[,] tags = new string[tedadSatrhaTypeha, tedadSotoonhaTypeha];
+        for (int i = 0; i < tedadSatrhaTypeha; i++)
         {
-            x = 0;
-            for (; x < tedadSotoonhaTypeha; x++)
-                y[i, x] = types[i, x].tag;
+            for (int x = 0; x < tedadSotoonhaTypeha; x++)
+                tags[i, x] = types[i, x].tag;
         }
-        i = 0;
-        for (; i < tedadSatrhaTypeha; i++)
+        for (int i = 0; i < tedadSatrhaTypeha; i++)
         {
-            x = 0;
-            for (; x < tedadSotoonhaTypeha; x++)
+            for (int x = 0; x < tedadSotoonhaTypeha; x++)
             {
                 // Horizontal pair at x, x+1. The third tile is checked diagonally beside x+2, or
                 // straight at x+3.
-                if (x + 1 < tedadSotoonhaTypeha && y[i, x] == y[i, x + 1])
+                if (x + 1 < tedadSotoonhaTypeha && tags[i, x] == tags[i, x + 1])
                 {
-                    if (i - 1 >= 0 && x + 2 < tedadSotoonhaTypeha && y[i, x] == y[i - 1, x + 2])
+                    if (i - 1 >= 0 && x + 2 < tedadSotoonhaTypeha && tags[i, x] == tags[i - 1, x + 2])
                     {
                         return true;
                     }
-                    if (x + 3 < tedadSotoonhaTypeha && y[i, x] == y[i, x + 3])
+                    if (x + 3 < tedadSotoonhaTypeha && tags[i, x] == tags[i, x + 3])
                     {
                         return true;
                     }
-                    if (i + 1 < tedadSatrhaTypeha && x + 2 < tedadSotoonhaTypeha && y[i, x] == y[i + 1, x + 2])
+                    if (i + 1 < tedadSatrhaTypeha && x + 2 < tedadSotoonhaTypeha && tags[i, x] == tags[i + 1, x + 2])
                     {
                         return true;
                     }
@@ -841,17 +825,17 @@ public partial class TutorialMainScript : MonoBehaviour
                 else
                 {
                     // Horizontal pair ending at x. The third tile is checked on the left side.
-                    if (x - 1 >= 0 && y[i, x] == y[i, x - 1])
+                    if (x - 1 >= 0 && tags[i, x] == tags[i, x - 1])
                     {
-                        if (i - 1 >= 0 && x - 2 >= 0 && y[i, x] == y[i - 1, x - 2])
+                        if (i - 1 >= 0 && x - 2 >= 0 && tags[i, x] == tags[i - 1, x - 2])
                         {
                             return true;
                         }
-                        if (x - 3 >= 0 && y[i, x] == y[i, x - 3])
+                        if (x - 3 >= 0 && tags[i, x] == tags[i, x - 3])
                         {
                             return true;
                         }
-                        if (i + 1 < tedadSatrhaTypeha && x - 2 >= 0 && y[i, x] == y[i + 1, x - 2])
+                        if (i + 1 < tedadSatrhaTypeha && x - 2 >= 0 && tags[i, x] == tags[i + 1, x - 2])
                         {
                             return true;
                         }
@@ -859,34 +843,34 @@ public partial class TutorialMainScript : MonoBehaviour
                     else
                     {
                         // Vertical pair at rows i, i+1, checked below.
-                        if (i + 1 < tedadSatrhaTypeha && y[i, x] == y[i + 1, x])
+                        if (i + 1 < tedadSatrhaTypeha && tags[i, x] == tags[i + 1, x])
                         {
-                            if (x - 1 >= 0 && i + 2 < tedadSatrhaTypeha && y[i, x] == y[i + 2, x - 1])
+                            if (x - 1 >= 0 && i + 2 < tedadSatrhaTypeha && tags[i, x] == tags[i + 2, x - 1])
                             {
                                 return true;
                             }
-                            if (i + 3 < tedadSatrhaTypeha && y[i, x] == y[i + 3, x])
+                            if (i + 3 < tedadSatrhaTypeha && tags[i, x] == tags[i + 3, x])
                             {
                                 return true;
                             }
-                            if (x + 1 < tedadSotoonhaTypeha && i + 2 < tedadSatrhaTypeha && y[i, x] == y[i + 2, x + 1])
+                            if (x + 1 < tedadSotoonhaTypeha && i + 2 < tedadSatrhaTypeha && tags[i, x] == tags[i + 2, x + 1])
                             {
                                 return true;
                             }
                         }
                         else
                         {
-                            if (i - 1 > 0 && y[i, x] == y[i - 1, x])
+                            if (i - 1 > 0 && tags[i, x] == tags[i - 1, x])
                             {
-                                if (x - 1 >= 0 && i - 2 >= 0 && y[i, x] == y[i - 2, x - 1])
+                                if (x - 1 >= 0 && i - 2 >= 0 && tags[i, x] == tags[i - 2, x - 1])
                                 {
                                     return true;
                                 }
-                                if (i - 3 >= 0 && y[i, x] == y[i - 3, x])
+                                if (i - 3 >= 0 && tags[i, x] == tags[i - 3, x])
                                 {
                                     return true;
                                 }
-                                if (x + 1 < tedadSotoonhaTypeha && i - 2 >= 0 && y[i, x] == y[i - 2, x + 1])
+                                if (x + 1 < tedadSotoonhaTypeha && i - 2 >= 0 && tags[i, x] == tags[i - 2, x + 1])
                                 {
                                     return true;
                                 }
@@ -895,26 +879,26 @@ public partial class TutorialMainScript : MonoBehaviour
                             {
                                 // Gap pattern: the same tag at x and x+2, with the middle filled
                                 // from the row above or below.
-                                if (x + 2 < tedadSotoonhaTypeha && y[i, x] == y[i, x + 2])
+                                if (x + 2 < tedadSotoonhaTypeha && tags[i, x] == tags[i, x + 2])
                                 {
-                                    if (i - 1 >= 0 && y[i, x] == y[i - 1, x + 1])
+                                    if (i - 1 >= 0 && tags[i, x] == tags[i - 1, x + 1])
                                     {
                                         return true;
                                     }
-                                    if (i + 1 < tedadSatrhaTypeha && y[i, x] == y[i + 1, x + 1])
+                                    if (i + 1 < tedadSatrhaTypeha && tags[i, x] == tags[i + 1, x + 1])
                                     {
                                         return true;
                                     }
                                 }
                                 else
                                 {
-                                    if (i + 2 < tedadSatrhaTypeha && y[i, x] == y[i + 2, x])
+                                    if (i + 2 < tedadSatrhaTypeha && tags[i, x] == tags[i + 2, x])
                                     {
-                                        if (x - 1 >= 0 && y[i, x] == y[i + 1, x - 1])
+                                        if (x - 1 >= 0 && tags[i, x] == tags[i + 1, x - 1])
                                         {
                                             return true;
                                         }
-                                        if (x + 1 < tedadSotoonhaTypeha && y[i, x] == y[i + 1, x + 1])
+                                        if (x + 1 < tedadSotoonhaTypeha && tags[i, x] == tags[i + 1, x + 1])
                                         {
                                             return true;
                                         }
@@ -931,8 +915,7 @@ public partial class TutorialMainScript : MonoBehaviour
     
     public virtual bool FindIntInList(List<int> list, int x)
     {
-        int i = 0;
-        for (; i < list.Count; i++)
+        for (int i = 0; i < list.Count; i++)
             if (list[i] == x)
             {
             return true;
@@ -959,13 +942,9 @@ public partial class TutorialMainScript : MonoBehaviour
     /// </summary>
     public virtual bool DidAllDie()
     {
-        int i = 0;
-        int x = 0;
-        i = 0;
-        for (; i < tedadSatrhaUnitha; i++)
+        for (int i = 0; i < tedadSatrhaUnitha; i++)
         {
-            x = 0;
-            for (; x < tedadSotoonhaUnitha; x++)
+            for (int x = 0; x < tedadSotoonhaUnitha; x++)
                 if (units[i, x] != null)
             {
             return false;
@@ -983,13 +962,9 @@ public partial class TutorialMainScript : MonoBehaviour
 
     public virtual void CheckForGameEnd()
     {
-        int i = 0;
-        int x = 0;
-        i = 0;
-        for (; i < tedadSatrhaUnitha; i++)
+        for (int i = 0; i < tedadSatrhaUnitha; i++)
         {
-            x = 0;
-            for (; x < tedadSotoonhaUnitha; x++)
+            for (int x = 0; x < tedadSotoonhaUnitha; x++)
                 if (units[i, x] != null)
                     return;
         }
@@ -1017,10 +992,9 @@ public partial class TutorialMainScript : MonoBehaviour
         if (GameObject.FindGameObjectWithTag("EndGameMenu") != null)
         {
             // Brings the end game menu to z -200 and leaves its x and y unchanged.
-            int i = -200;
-            Vector3 a = GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position;
-            a.z = i;
-            GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position = a;
+            Vector3 menuPosition = GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position;
+            menuPosition.z = -200;
+            GameObject.FindGameObjectWithTag("EndGameMenu").gameObject.transform.position = menuPosition;
         }
     }
 
@@ -1031,8 +1005,8 @@ public partial class TutorialMainScript : MonoBehaviour
             // A level named N stores 3 under N and gold under "NScore". Without the persistent
             // object nothing is saved, but the win screen still opens.
             PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, 3);
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName, "Score"), gold);
-            print(RuntimeServices.op_Addition("loadedlevel", ((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName));
+            PlayerPrefs.SetInt(((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName + "Score", gold);
+            print("loadedlevel" + ((NextLevel)GameObject.FindGameObjectWithTag("dontdestroy").GetComponent(typeof(NextLevel))).levelName);
         }
         SetWinScore();
     }
@@ -1147,12 +1121,12 @@ public partial class TutorialMainScript : MonoBehaviour
     /// </summary>
     public virtual void OpenSwap(int hint, Vector2 a, Vector2 b)
     {
-        TutorialTypeScript i = (TutorialTypeScript)types[(int)a.x, (int)a.y].GetComponent(typeof(TutorialTypeScript));
-        TutorialTypeScript x = (TutorialTypeScript)types[(int)b.x, (int)b.y].GetComponent(typeof(TutorialTypeScript));
-        i.collider.enabled = true;
-        x.collider.enabled = true;
-        i.bAllowRight = x.bAllowLeft = a.x == b.x;
-        i.bAllowDown = x.bAllowUp = a.x != b.x;
+        TutorialTypeScript tileA = (TutorialTypeScript)types[(int)a.x, (int)a.y].GetComponent(typeof(TutorialTypeScript));
+        TutorialTypeScript tileB = (TutorialTypeScript)types[(int)b.x, (int)b.y].GetComponent(typeof(TutorialTypeScript));
+        tileA.collider.enabled = true;
+        tileB.collider.enabled = true;
+        tileA.bAllowRight = tileB.bAllowLeft = a.x == b.x;
+        tileA.bAllowDown = tileB.bAllowUp = a.x != b.x;
         lessonSwap[0] = a;
         lessonSwap[1] = b;
         SetMatchHint(matchHintInfos[hint]);
@@ -1240,11 +1214,11 @@ public partial class TutorialMainScript : MonoBehaviour
     /// </summary>
     public virtual void ExchangeTypes(Vector2 a, Vector2 b)
     {
-        GameObject i = types[(int)a.x, (int)a.y];
+        GameObject tileA = types[(int)a.x, (int)a.y];
         types[(int)a.x, (int)a.y] = types[(int)b.x, (int)b.y];
-        types[(int)b.x, (int)b.y] = i;
+        types[(int)b.x, (int)b.y] = tileA;
         ((TutorialTypeScript)types[(int)a.x, (int)a.y].GetComponent(typeof(TutorialTypeScript))).currentGreed = a;
-        ((TutorialTypeScript)i.GetComponent(typeof(TutorialTypeScript))).currentGreed = b;
+        ((TutorialTypeScript)tileA.GetComponent(typeof(TutorialTypeScript))).currentGreed = b;
     }
 
     /// <summary>
@@ -1252,9 +1226,9 @@ public partial class TutorialMainScript : MonoBehaviour
     /// </summary>
     public virtual void SetText(GameObject prefab, Vector3 position, float size, string text, List<GameObject> list)
     {
-        GameObject i = (GameObject)Instantiate(prefab, position, Quaternion.identity);
-        SetToolkitText(i, text);
-        list.Add(i);
+        GameObject textObject = (GameObject)Instantiate(prefab, position, Quaternion.identity);
+        SetToolkitText(textObject, text);
+        list.Add(textObject);
     }
 
     public virtual void Main()

@@ -37,12 +37,10 @@ public class TutorialSplashBreadMain : MonoBehaviour
 
     public virtual void SpawnSplashBreads(List<GameObject> unitList)
     {
-        int i = default(int);
-        GameObject splashBread = null;
-        for (i = 0; i < unitList.Count; i++)
+        for (int i = 0; i < unitList.Count; i++)
             if ((TutorialSplashBread)gameObject.GetComponent(typeof(TutorialSplashBread)))
             {
-                splashBread = (GameObject)Instantiate(gameObject, gameObject.transform.position, Quaternion.identity);
+                GameObject splashBread = (GameObject)Instantiate(gameObject, gameObject.transform.position, Quaternion.identity);
                 ((TutorialSplashBread)splashBread.GetComponent(typeof(TutorialSplashBread))).Init(unitList[i]);
             }
     }
@@ -54,16 +52,14 @@ public class TutorialSplashBreadMain : MonoBehaviour
         // + 50 = 150.
         int columnCount = mainScript.tedadSotoonhaUnitha;
         int rowCount = mainScript.tedadSatrhaUnitha;
-        int row = default(int);
-        int column = default(int);
         List<GameObject> nearUnits = new List<GameObject>();
-        for (row = 0; row < rowCount; row++)
-            for (column = 0; column < columnCount; column++)
+        for (int row = 0; row < rowCount; row++)
+            for (int column = 0; column < columnCount; column++)
                 if (mainScript.units[row, column])
                     if (mainScript.units[row, column] != owner)
                         if ((TutorialUnit)mainScript.units[row, column].GetComponent(typeof(TutorialUnit)))
                             if (((TutorialUnit)mainScript.units[row, column].GetComponent(typeof(TutorialUnit))).currentGreed == new Vector2(row, column))
-                                if (Mathf.Abs((mainScript.units[row, column].transform.position - gameObject.transform.position).magnitude) < Mathf.Sqrt(((TutorialMainScript)mainScript.GetComponent(typeof(TutorialMainScript))).rowOffsetUnit * ((TutorialMainScript)mainScript.GetComponent(typeof(TutorialMainScript))).rowOffsetUnit + ((TutorialMainScript)mainScript.GetComponent(typeof(TutorialMainScript))).columnOffsetUnit * ((TutorialMainScript)mainScript.GetComponent(typeof(TutorialMainScript))).columnOffsetUnit) + 50)
+                                if (Mathf.Abs((mainScript.units[row, column].transform.position - gameObject.transform.position).magnitude) < Mathf.Sqrt(mainScript.rowOffsetUnit * mainScript.rowOffsetUnit + mainScript.columnOffsetUnit * mainScript.columnOffsetUnit) + 50)
                                     nearUnits.Add(mainScript.units[row, column]);
         return nearUnits;
     }

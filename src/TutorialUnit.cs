@@ -41,8 +41,8 @@ public class TutorialUnit : MonoBehaviour
     {
         if (main != null)
         {
-            Vector3 a = main.GreedToWorldPositionUnits(currentGreed);
-            transform.position = Vector3.Distance(transform.position, a) <= speed * Time.deltaTime ? a : transform.position + (a - transform.position).normalized * speed * Time.deltaTime;
+            Vector3 target = main.GreedToWorldPositionUnits(currentGreed);
+            transform.position = Vector3.Distance(transform.position, target) <= speed * Time.deltaTime ? target : transform.position + (target - transform.position).normalized * speed * Time.deltaTime;
         }
     }
 

@@ -51,17 +51,17 @@ public partial class WinManagerScript : MonoBehaviour
 	
 	public virtual void SetStars()
 	{
-		GameObject gameObject = null;
+		GameObject star = null;
 		switch (this.currentSettingStar)
 		{
 		case 1:
-			gameObject = this.Star1;
+			star = this.Star1;
 			break;
 		case 2:
-			gameObject = this.Star2;
+			star = this.Star2;
 			break;
 		case 3:
-			gameObject = this.Star3;
+			star = this.Star3;
 			break;
 		}
 		// Only 1 to 3 show a star; any other value hides the animation and pauses the game, which
@@ -71,11 +71,11 @@ public partial class WinManagerScript : MonoBehaviour
 			if (this.starAnim == null)
 			{
 				// One animation object is reused for every star and moved to each star in turn.
-				this.starAnim = (GameObject)UnityEngine.Object.Instantiate(this.starAnimPrefab, gameObject.transform.position, Quaternion.identity);
+				this.starAnim = (GameObject)UnityEngine.Object.Instantiate(this.starAnimPrefab, star.transform.position, Quaternion.identity);
 			}
 			else
 			{
-				this.starAnim.transform.position = gameObject.transform.position;
+				this.starAnim.transform.position = star.transform.position;
 			}
 			// Pulled 1 unit toward the camera so it draws in front of the star sprite.
 			this.starAnim.transform.position = new Vector3(this.starAnim.transform.position.x, this.starAnim.transform.position.y, this.starAnim.transform.position.z - 1f);

@@ -10,7 +10,6 @@ namespace Boo.Lang.Runtime
 				return (UnityEngine.Object)lhs == (UnityEngine.Object)rhs;
 			return Equals(lhs, rhs);
 		}
-		public static string op_Addition(object lhs, object rhs) { return string.Concat(lhs, rhs); }
 	}
 }
 
