@@ -735,11 +735,8 @@ public partial class MainScript : MonoBehaviour
 						// vertical span. num counts the shared cell only once: for example, 3 + 3
 						// crossing gives 5.
 						if(!(veMatches[x].match.x > hoMatches[i].line) && !(veMatches[x].match.y < hoMatches[i].line) && !(veMatches[x].line < hoMatches[i].match.x) && !(veMatches[x].line > hoMatches[i].match.y)){
-							// The names are swapped on purpose: veMatch holds the horizontal run
-							// and hoMatch the vertical one, and the writes below index them to
-							// match that.
-							veMatch = hoMatches[i];
-							hoMatch = veMatches[x];
+							hoMatch = hoMatches[i];
+							veMatch = veMatches[x];
 							num = veMatches[x].length + hoMatches[i].length - 1;
 						}
 					}
@@ -747,13 +744,13 @@ public partial class MainScript : MonoBehaviour
 				// Crossings are cleared one at a time and the scan runs again, so several L or T
 				// shapes can each be scored. Any other runs are cleared once no crossing is left.
 				if(num > 0){
-					for(i = 0 ; i < veMatch.length ; i++){
-						name[veMatch.line, (int)(veMatch.match.x + i)] = string.Empty;
-						matches[veMatch.line, (int)(veMatch.match.x + i)] = num;
-					}
 					for(i = 0 ; i < hoMatch.length ; i++){
-						name[(int)(hoMatch.match.x + i), hoMatch.line] = string.Empty;
-						matches[(int)(hoMatch.match.x + i), hoMatch.line] = num;
+						name[hoMatch.line, (int)(hoMatch.match.x + i)] = string.Empty;
+						matches[hoMatch.line, (int)(hoMatch.match.x + i)] = num;
+					}
+					for(i = 0 ; i < veMatch.length ; i++){
+						name[(int)(veMatch.match.x + i), veMatch.line] = string.Empty;
+						matches[(int)(veMatch.match.x + i), veMatch.line] = num;
 					}
 					allMatches.Add(num);
 				}
